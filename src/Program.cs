@@ -1,0 +1,8 @@
+namespace main {
+public static class Program
+{
+	public static void Main(string[] args)
+	{
+	}
+}
+}
