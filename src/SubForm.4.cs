@@ -1,21 +1,14 @@
 using Vector = java.util.Vector;
 
 using System;
-using form.dlg;
 using game;
 using bririlin.common.cfg;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using kairoclub;
-using welmelia.rsrc;
 using lobi;
-using local.com;
-using lwm;
 using main;
-using City.Mmo;
 using data;
 using bririlin.common;
-using bririlin.gl2d;
 using bririlin.unity;
 using system.panel;
 

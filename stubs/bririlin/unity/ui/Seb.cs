@@ -1,0 +1,41 @@
+// Stands in for the framework's sprite set (an element of ResourceManager.seb): blank, one frame, zero sizes.
+namespace bririlin.unity.ui
+{
+	public class Seb
+	{
+		private int frame_;
+
+		public void DrawFrame(Graphics g, float x, float y, Image[] img, int frame, int part)
+		{
+		}
+
+		public void Draw(Graphics g, float x, float y, Image[] img, int part)
+		{
+		}
+
+		public void Frame()
+		{
+			frame_ = (frame_ + 1) % GetMaxFrame();
+		}
+
+		public int GetMaxFrame()
+		{
+			return 1;
+		}
+
+		public int[] GetBoundingRect()
+		{
+			return new int[4];
+		}
+
+		public int[] GetBoundingRect(int frame)
+		{
+			return new int[4];
+		}
+
+		public int[] GetSprite(int frame, int part)
+		{
+			return new int[8];
+		}
+	}
+}

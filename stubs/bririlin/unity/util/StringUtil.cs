@@ -1,0 +1,35 @@
+// Stands in for the framework's string helpers: placeholder replacement and splitting.
+namespace bririlin.unity.util
+{
+	public static class StringUtil
+	{
+		// Tab-separated piece i of args replaces every "<i>" in text.
+		public static string Replace(string text, string args)
+		{
+			if (text == null || args == null)
+			{
+				return text;
+			}
+			string[] pieces = args.Split('\t');
+			for (int i = 0; i < pieces.Length; i++)
+			{
+				text = text.Replace("<" + i + ">", pieces[i]);
+			}
+			return text;
+		}
+
+		public static string Replace(string text, string from, string to)
+		{
+			if (text == null || string.IsNullOrEmpty(from))
+			{
+				return text;
+			}
+			return text.Replace(from, to ?? "");
+		}
+
+		public static string[] Split(string text, string sep)
+		{
+			return text.Split(new string[] { sep }, System.StringSplitOptions.None);
+		}
+	}
+}
