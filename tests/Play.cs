@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Linq;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// Runs the game from its start through the console host, as `dotnet run --project src` does.
+public static class Play
+{
+	// Title -> 85: farm name "Farm", first staff "Hanako", confirm -> the game form.
+	public static readonly string[] NEW_GAME = { "ok", "ok", "text Farm", "touch 120 100", "text Hanako", "touch 120 370" };
+
+	public static string NewFolder()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "farmtest-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		return dir;
+	}
+
+	// Runs the commands in a save folder of its own (or the one given) and returns what the host printed.
+	public static string Run(params string[] commands)
+	{
+		return RunIn(NewFolder(), commands);
+	}
+
+	public static string RunIn(string folder, params string[] commands)
+	{
+		main.AppData.saveFolder_ = folder;
+		StringWriter output = new StringWriter();
+		main.Program.Run(new StringReader(string.Join("\n", commands)), output);
+		return output.ToString();
+	}
+
+	// A new game, then the commands.
+	public static string Game(params string[] commands)
+	{
+		return Run(NEW_GAME.Concat(commands).ToArray());
+	}
+
+	// What the last command's frames printed.
+	public static string Last(string output)
+	{
+		return output.Substring(output.LastIndexOf("\n> ", StringComparison.Ordinal) + 1);
+	}
+
+	public static main.AppData Data()
+	{
+		return main.AppData.GetInstance();
+	}
+}
