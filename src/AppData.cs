@@ -236,6 +236,7 @@ public class AppData
 		}
 		scene_ = new game.Scene(map);
 		game.Building home = map.PutBuilding(house, hx, hy);
+		home.buildWait_ = 0;
 		nextHumanId_ = Math.Max(nextHumanId_, first.id_ + 1);
 		first.home_ = home;
 		first.map_ = map;
@@ -1423,7 +1424,7 @@ public class AppData
 		Graphics.SetImageExpand(scale / 100f);
 		data.Character c = characters_[chara] ?? characters_[0];
 		if (clothBody != -1) {
-			c.Draw(g, x, y, anim, frame, frame2);
+			resBody_.seb[anim].DrawFrame(g, x, y, resBody_.img, c.id_ + frame, -1);
 		}
 		if (hat != -1) {
 			resBody_.seb[anim].DrawFrame(g, x, y, resBody_.img, hat, -1);

@@ -26,6 +26,7 @@ namespace data
 			name_ = StreamingData.Col(cols, 1);
 			category_ = StreamingData.Int(cols, 2);
 			state_ = StreamingData.Int(cols, 3);
+			new_ = state_ == 1;
 			sort_ = StreamingData.Int(cols, 4);
 			gender_ = StreamingData.Int(cols, 5);
 			oyako_ = StreamingData.Int(cols, 6);

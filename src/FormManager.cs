@@ -47,8 +47,13 @@ public class FormManager
 		bool top = i == forms_.Size() - 1;
 		forms_.RemoveElementAt(i);
 		f.Terminate();
+		if (top && GetTopForm() is MyFormBase) {
+			((MyFormBase)GetTopForm()).RestoreSoftLabel();
+		}
 		SubForm parent = GetTopForm() as SubForm;
-		if (top && parent != null && f is SubForm) {
+		// A talk window (type 0) carries no result, and a parent that waits on a message dialog (type 1) holds it
+		// in dialog_ itself (a plain notice must not pass as a "yes"), so neither replaces the dialog the parent waits on.
+		if (top && parent != null && f is SubForm && ((SubForm)f).type_ > 1) {
 			parent.dialog_ = (SubForm)f;
 		}
 		return true;

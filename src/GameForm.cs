@@ -183,6 +183,7 @@ public class GameForm : MyFormBase
 		} else if (mode_ == MODE_CHANGE) {
 			if (changeBuilding_ == null) {
 				changeBuilding_ = b;
+				ResetOffscreen();
 			} else {
 				if (!town.MoveBuilding(changeBuilding_, xi, yi)) {
 					Push(LT("ここには移動できません。"));

@@ -43,6 +43,7 @@ namespace data
 			category_ = StreamingData.Int(cols, 3);
 			season_ = StreamingData.Int(cols, 4);
 			state_ = StreamingData.Int(cols, 5);
+			new_ = state_ == 1;
 			sort_ = StreamingData.Int(cols, 6);
 			price_ = StreamingData.Int(cols, 7);
 			chip_ = StreamingData.Int(cols, 8);

@@ -14,6 +14,7 @@ public class MyFormBase : bririlin.unity.form.FormBase
 	protected surface.GameView app_ = surface.GameView.GetInstance();
 	internal int select_;
 	internal int select2_;
+	int[] softLabels_;
 
 	public override bool Update()
 	{
@@ -68,7 +69,16 @@ public class MyFormBase : bririlin.unity.form.FormBase
 
 	public void SetSoftLabel(int left, int right)
 	{
+		softLabels_ = new int[] { left, right };
 		bririlin.unity.ui.Canvas.GetInstance().SetSoftLabels(left, right);
+	}
+
+	// Shows this form's soft labels again when the form above it closes.
+	public void RestoreSoftLabel()
+	{
+		if (softLabels_ != null) {
+			SetSoftLabel(softLabels_[0], softLabels_[1]);
+		}
 	}
 
 	public void SetSoftLabel(int left, int right, object leftArg, object rightArg)

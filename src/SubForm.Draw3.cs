@@ -170,11 +170,10 @@ namespace form {
 				}
 			}else if( type_==36 ){
 				D3Window(g, LT("成長結果"));
-				game.Hatake hatake = mapchip_.GetBuilding().hatake_;
 				data.HatakeData hd = mapchip_.GetBuilding().GetHatakeData();
 				D3Text(g, hd.name_+" Lv"+hd.level_, 12, D3_TOP+10);
 				for( int i=0; i<5; i++ ){
-					D3Text(g, data.HatakeData.PARAM_NAME[i]+" "+hatake.GetParam(i, true), 12, D3_TOP+30+i*20);
+					D3Text(g, data.HatakeData.PARAM_NAME[i]+" "+data.HatakeData.sKanseiValue[i], 12, D3_TOP+30+i*20);
 				}
 				D3Text(g, LT("経験値")+" "+value1_, 12, D3_TOP+140);
 				surface.GameView.AddTouch(2);

@@ -41,7 +41,7 @@ namespace bririlin.unity.host
 			string line;
 			while (!quit_ && (line = input.ReadLine()) != null)
 			{
-				line = line.Trim();
+				line = line.Trim(' ', '\t', '\r');
 				if (line.Length == 0)
 				{
 					continue;
@@ -78,7 +78,8 @@ namespace bririlin.unity.host
 				}
 				else if (cmd == "text")
 				{
-					text = line.Length > 4 ? line.Substring(5).Trim() : "";
+					// Only the console's own blanks are cut: a full-width space is typed text.
+					text = line.Length > 4 ? line.Substring(5).Trim(' ', '\t', '\r') : "";
 					if (InputPanel.GetPending() == null)
 					{
 						note = "no text input is open";

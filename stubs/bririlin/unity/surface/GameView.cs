@@ -194,7 +194,8 @@ namespace bririlin.unity.surface
 			{
 				return 1 << (a.extend_ & 31);
 			}
-			if (a.value_ == NO_VALUE || a.value_ >> 16 == 2)
+			// 131072|n (select_) and 786432|n (select2_: banner, high-score box) confirm on release.
+			if (a.value_ == NO_VALUE || a.value_ >> 16 == 2 || a.value_ >> 16 == 12)
 			{
 				return 1048576;
 			}

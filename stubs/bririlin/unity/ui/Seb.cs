@@ -1,4 +1,4 @@
-// Stands in for the framework's sprite set (an element of ResourceManager.seb): blank, one frame, zero sizes.
+// Stands in for the framework's sprite set (an element of ResourceManager.seb): blank, two frames (so a countdown of GetMaxFrame() - 1 still runs), zero sizes.
 namespace bririlin.unity.ui
 {
 	public class Seb
@@ -20,7 +20,7 @@ namespace bririlin.unity.ui
 
 		public int GetMaxFrame()
 		{
-			return 1;
+			return 2;
 		}
 
 		public int[] GetBoundingRect()

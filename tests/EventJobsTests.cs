@@ -1,0 +1,116 @@
+using System.Linq;
+using Xunit;
+
+public class EventJobsTests
+{
+	// 50 -> コンテスト (event 50's two-line talk) -> CONTEST_LIST -> CONTEST_CONFIRM.
+	static readonly string[] TO_CONTEST = { "open 50", "down", "ok", "ok", "ok", "ok" };
+	// Second contest (located, judged on facilities): select mode, the staff-house area, 67 参加する.
+	static readonly string[] ENTER_LOCATED = { "right", "touch 50 340", "tap 6 5", "touch 50 340", "ok" };
+
+	static string[] Cmds(params object[] parts)
+	{
+		return parts.SelectMany(p => p is string s ? new[] { s } : (string[])p).ToArray();
+	}
+
+	// What command i (0 = the first after the new game) printed.
+	static string At(string output, int i)
+	{
+		return ("\n" + output).Split("\n> ")[8 + i];
+	}
+
+	[Fact]
+	public void ContestRefusesAnEmptyTownThenEntersALocatedContest()
+	{
+		string output = Play.Game(Cmds(TO_CONTEST, "touch 50 340", "ok", ENTER_LOCATED, "open 50"));
+		Assert.Contains("育ちきった畑や動物がありません。", output);
+		Assert.Equal("展示会2", Play.Data().contest_.data_.name_);
+		Assert.Contains("参加中", Play.Last(output));
+	}
+
+	[Fact]
+	public void ContestResultShowsTheLossAndEndsTheContest()
+	{
+		string output = Play.Game(Cmds(TO_CONTEST, ENTER_LOCATED, "open TYPE_CONTEST_RESULT", "ok", "ok", "ok", "ok", "ok", "wait 200", "ok"));
+		Assert.Contains("残念ながら優勝を逃しました", Play.Last(output));
+		Assert.Contains("また挑戦しましょう。", Play.Last(output));
+		Play.Game(Cmds(TO_CONTEST, ENTER_LOCATED, "open TYPE_CONTEST_RESULT", "ok", "ok", "ok", "ok", "ok", "wait 200", "ok", "ok"));
+		Assert.Null(Play.Data().contest_);
+		Assert.Equal(0, Play.Data().contestData_[1].best_);
+		Assert.Equal(1, Play.Data().contestData_[1].state_);
+	}
+
+	[Fact]
+	public void TournamentListOpensTheDetailAndRefusesWithoutAnimals()
+	{
+		string output = Play.Game("open 50", "down", "down", "ok", "ok", "ok", "touch 60 50", "touch 60 370", "ok");
+		Assert.Contains("forms: GameForm SubForm(75)\n", At(output, 5));
+		Assert.Contains("大会1", At(output, 6));
+		Assert.Contains("動物がいないので参加できません。", output);
+		Assert.Contains("forms: GameForm SubForm(75) SubForm(76)\n", Play.Last(output));
+	}
+
+	[Fact]
+	public void MoneyNoticesAddTheirMoneyOnClose()
+	{
+		Play.Game("open 66 value1=500", "wait 100", "ok", "open TYPE_NENMATSU_RANKING", "wait 200", "ok", "wait 200", "ok");
+		Assert.Equal(3000 + 500 + 5000 + 5000 + 3000 + 3000, Play.Data().GetMoney());
+	}
+
+	[Fact]
+	public void EachNoticeShowsItsText()
+	{
+		string[][] notices = {
+			new[] { "open 11 chipModel=20 value1=1", "設置可能になりました" }, new[] { "open 16 value1=0", "新しい帽子を" },
+			new[] { "open 20 value1=0", "購入できるようになりました" }, new[] { "open 66 value1=500", "お金を手にいれました" },
+			new[] { "open 70", "アイテムの効果がありました" }, new[] { "open TYPE_NEW_HATAKE hatakedata=0", "育てられるようになりました" },
+			new[] { "open TYPE_NEW_CUSTOMER value1=0", "訪れるようになりました" }, new[] { "open TYPE_NEW_SOUBI value2=0", "新しい装備を作れる" },
+			new[] { "open TYPE_GET_ITEM value1=8 value2=5", "5個手に入れました" },
+			new[] { "open TYPE_TUUSAN_RAIJYOUSYASUU chara=0 value1=100 value2=1", "100人を突破しました" },
+			new[] { "open TYPE_MANZOKU_LEVEL_UP chara=0", "満足Lvがアップしました" }, new[] { "open TYPE_JOB_RANKUP human=0", "職業ランクUP" },
+			new[] { "open TYPE_HATAKE_LEVEL_UP hatakedata=0", "レベルが上がりました" },
+			new[] { "open TYPE_ITEM_KOUKA_KODOMO", "動物の子供が増えました" }, new[] { "open TYPE_NENMATSU_RANKING", "年末ランキング発表" },
+		};
+		string output = Play.Game(notices.Select(n => n[0]).ToArray());
+		foreach (string[] n in notices) {
+			Assert.Contains(n[1], At(output, System.Array.IndexOf(notices, n)));
+		}
+	}
+
+	[Fact]
+	public void RecitalShowsItsTextsAndRaisesSatisfaction()
+	{
+		string output = Play.Game("open 80", "touch 60 75", "ok", "ok", "ok", "ok", "ok", "ok", "ok", "ok", "ok", "ok");
+		Assert.Contains("ご満足いただけたようです!!", At(output, 1));
+		data.CharaCategoryData c = Play.Data().charaCategoryData_[1];
+		Assert.True(c.exp_ > 0 || c.level_ > 1);
+	}
+
+	[Fact]
+	public void EventWindowsPageAndClose()
+	{
+		string output = Play.Game("open 8 value1=10", "open TYPE_EVENT_ZENGAMEN eventIds=1", "wait 80", "ok", "open 3 eventIds=1,2", "wait 80", "ok", "wait 80", "ok", "open 59", "soft 3");
+		Assert.Contains("forms: GameForm\n", At(output, 0));
+		Assert.Contains("forms: GameForm\n", Play.Last(output));
+	}
+
+	[Fact]
+	public void MessageDialogAnswersItsParentByKeysAndTouch()
+	{
+		string output = Play.Game("open 2", "touch 100 215", "ok", "touch 100 215", "touch 160 200", "touch 100 215", "left", "ok");
+		Assert.Contains("forms: GameForm SubForm(2)\n", At(output, 2));
+		Assert.Contains("forms: GameForm SubForm(2)\n", At(output, 4));
+		Assert.Contains("forms:\n", Play.Last(output));
+		Assert.Contains("forms:\n", Play.Last(Play.Game("open 2", "touch 100 215", "touch 60 200")));
+	}
+
+	[Fact]
+	public void TalkFollowsItsNextIndexAndAnEventRunsOnce()
+	{
+		string output = Play.Game("open TYPE_CONTEST_LIST", "ok", "ok", "soft 3", "open TYPE_CONTEST_LIST");
+		Assert.Contains("コンテストに参加できるようになりました！", At(output, 0));
+		Assert.Contains("優勝すると勝利ボーナスがもらえます。", At(output, 1));
+		Assert.True(Play.Data().CheckAlreadyEvent(50));
+		Assert.DoesNotContain("SubForm(0)", Play.Last(output));
+	}
+}

@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+// Screens.md jobs 19-23 and 25: fields, things raised, growth results, customers, spot dictionary, farm rename.
+public class FieldJobsTests
+{
+	// Shop -> 建築する -> 畑・牧場 tab -> 畑 -> 建てる, a field at 6,5; then a map tap on it -> BUILD_INFO ->
+	// 育てるモノを選ぶ (32) -> 野菜1 (34) -> これにする -> 33 決定.
+	static readonly string[] PLANT = { "open TYPE_SHOP_MENU", "ok", "ok", "ok", "ok", "touch 120 15", "ok", "touch 60 370",
+		"tap 6 5", "soft 3", "tap 6 5", "ok", "touch 120 330", "ok", "touch 120 75", "touch 120 370", "ok", "touch 60 370", "ok" };
+
+	static game.Hatake Field()
+	{
+		return Play.Data().scene_.GetTownMap().GetMapChip(6, 5).GetBuilding().hatake_;
+	}
+
+	// `open 36` on the planted field (the map opens it when a field finishes), then OK through its steps, n times.
+	static string[] Harvests(int n)
+	{
+		List<string> cmds = PLANT.ToList();
+		for (int i = 0; i < n; i++) {
+			cmds.Add("open 36 mapchip=6,5");
+			cmds.AddRange(Enumerable.Repeat("ok", 12));
+		}
+		return cmds.ToArray();
+	}
+
+	[Fact]
+	public void PlantingAFieldPaysThePriceAndSetsItsData()
+	{
+		Play.Game(PLANT);
+		Assert.Equal(3000 - 100 - 100, Play.Data().GetMoney());
+		Assert.Same(Play.Data().hatakeData_[0], Field().data_);
+	}
+
+	[Fact]
+	public void ThingsRaisedShowTheDetailAndCloseClearsNew()
+	{
+		string output = Play.Game("open TYPE_INFO_MENU", "touch 60 180", "touch 120 75", "soft 3", "soft 3");
+		Assert.Contains("NEW 野菜1", output);
+		Assert.Contains("野菜1 Lv1", output);
+		Assert.DoesNotContain(Play.Data().hatakeData_, h => h != null && h.new_);
+	}
+
+	[Fact]
+	public void GrowthResultSetsTheShownParamsAsBonusAndTheBest()
+	{
+		string output = Play.Game(Harvests(1));
+		int taste = Field().GetParam(0, true);
+		Assert.True(taste >= 12);	// 10 + 2 for the road next to the field
+		Assert.Contains("味 " + taste + "\n", output);
+		Assert.Equal(taste, Play.Data().save_.ints[30]);
+	}
+
+	[Fact]
+	public void GrowthResultsLevelTheDataUpWithANotice()
+	{
+		string output = Play.Game(Harvests(26));
+		Assert.True(Play.Data().hatakeData_[0].level_ >= 2);
+		Assert.Contains("野菜1</co>のレベルが上がりました!!", output);
+	}
+
+	[Fact]
+	public void CustomersListShowsTheCategoryAndClearsNew()
+	{
+		string output = Play.Game("open TYPE_INFO_MENU", "touch 180 130", "ok", "soft 3");
+		Assert.Contains("キャラ10", output);
+		Assert.False(Play.Data().characters_[10].new_);
+	}
+
+	[Fact]
+	public void SpotDictionaryShowsAFoundCombinationAndClearsNew()
+	{
+		// A 売店 next to the vegetable field finds 組合せ2.
+		string[] shop = { "open TYPE_SHOP_MENU", "ok", "ok", "touch 60 370", "tap 7 5", "soft 3" };
+		string[] look = { "open TYPE_INFO_MENU", "touch 60 230", "touch 120 70", "soft 3", "soft 3" };
+		string output = Play.Game(PLANT.Concat(shop).Concat(look).ToArray());
+		Assert.Contains("組合せ2", output);
+		Assert.Equal(1, Play.Data().combinationData_[1].state_);
+		Assert.False(Play.Data().combinationData_[1].new_);
+	}
+
+	[Fact]
+	public void OverallInfoRenamesTheFarm()
+	{
+		string output = Play.Game("open 50", "ok", "soft 17", "text Ranch");
+		Assert.Contains("Ranch", Play.Last(output));
+		Assert.Equal("Ranch", Play.Data().save_.strs[0]);
+	}
+}

@@ -1,0 +1,116 @@
+using System.Linq;
+using Xunit;
+
+public class StaffJobsTests
+{
+	// Shop menu -> 建築する -> その他 tab -> スタッフの家 -> 建てる, placed at cell 7,3 next to the road.
+	static readonly string[] BUILD_HOUSE = { "open TYPE_SHOP_MENU", "ok", "ok", "ok", "ok", "touch 200 15", "touch 160 130", "ok", "touch 60 370", "tap 7 3", "soft 3" };
+	// Info menu -> スタッフ一覧 -> the first staff's card (12).
+	static readonly string[] CARD = { "open TYPE_INFO_MENU", "touch 50 120", "ok" };
+
+	static string Run(params string[][] parts)
+	{
+		return Play.Game(parts.SelectMany(p => p).ToArray());
+	}
+
+	static game.Human First()
+	{
+		return Play.Data().GetFirstResident();
+	}
+
+	[Fact]
+	public void HiringAtANewHouseFindsNoApplicantsInANewGame()
+	{
+		string output = Run(BUILD_HOUSE, new[] { "tap 7 3", "ok" });
+		Assert.Contains("応募がありませんでした。", Play.Last(output));
+		Assert.Equal(1, Play.Data().humans_.Size());
+		Assert.Equal(2500, Play.Data().GetMoney());
+	}
+
+	[Fact]
+	public void StaffListOpensTheCardAndShowsTheStaffOnTheMap()
+	{
+		string output = Run(CARD);
+		Assert.Contains("スタッフ詳細", Play.Last(output));
+		Assert.Contains("Hanako", Play.Last(output));
+		output = Run(CARD, new[] { "soft 25" });
+		Assert.StartsWith("> soft 25\nforms: GameForm\n", Play.Last(output));
+	}
+
+	[Fact]
+	public void RenameAndLooksAndHatChangeTheStaff()
+	{
+		string output = Run(CARD, new[] { "touch 60 330", "ok", "text Taro" });
+		Assert.Equal("Taro", First().name_);
+		Assert.Contains("Taro", Play.Last(output));
+		// 見た目を変更する -> スタッフ -> the third look -> 決定; 帽子を変更する -> the second hat -> 決定.
+		Run(CARD, new[] { "touch 60 330", "touch 100 180", "ok", "touch 100 90", "touch 120 370", "touch 60 330", "touch 100 230", "touch 100 65", "touch 120 370" });
+		Assert.Equal(2, First().characterIndex_);
+		Assert.Equal(1, First().accessory_);
+	}
+
+	[Theory]
+	[InlineData("text 　", "空白以外で入力してください")]
+	[InlineData("text Ta\tro", "利用できない文字があります")]
+	[InlineData("text mybanword", "不可使用禁用词")]
+	public void RenameRefusesBadNames(string input, string message)
+	{
+		string output = Run(CARD, new[] { "touch 60 330", "ok", input });
+		Assert.Contains(message, Play.Last(output));
+		Assert.Equal("Hanako", First().name_);
+	}
+
+	[Fact]
+	public void MovingHouseAndTheFirstStaffCannotBeDismissed()
+	{
+		// メニュー -> 引っ越し -> tap the new house -> 引っ越す.
+		Run(BUILD_HOUSE, CARD, new[] { "touch 170 330", "touch 100 150", "tap 7 3", "touch 60 370" });
+		Assert.Equal(7, First().home_.xi_);
+		Assert.Same(First(), Play.Data().scene_.GetTownMap().GetMapChip(7, 3).GetBuilding().resident_);
+		Assert.Null(Play.Data().scene_.GetTownMap().GetMapChip(5, 3).GetBuilding().resident_);
+		// メニュー -> お別れ: refused, and closing the notice keeps the staff.
+		string output = Run(CARD, new[] { "touch 170 330", "touch 100 200" });
+		Assert.Contains("最初のスタッフとは\\nお別れできません。", Play.Last(output));
+		output = Run(CARD, new[] { "touch 170 330", "touch 100 200", "ok" });
+		Assert.Equal(1, Play.Data().humans_.Size());
+		Assert.NotNull(First().home_);
+	}
+
+	[Fact]
+	public void JobRankUpChallengeThenRankUp()
+	{
+		Run(CARD, new[] { "touch 170 370", "touch 60 370" });
+		Assert.Equal(1500, Play.Data().GetMoney());
+		Assert.Same(First(), Play.Data().rankup_.human_);
+		int id = First().id_;
+		Run(new[] { "open TYPE_JOB_RANKUP human=" + id, "ok", "ok" });
+		game.Human h = Play.Data().GetHuman(id);
+		Assert.Equal(2, h.jobRank_);
+		Assert.Equal(new[] { 3, 3, 3 }, new[] { h.paramSub0_, h.paramSub1_, h.paramSub2_ });
+	}
+
+	[Fact]
+	public void EquipmentDevelopmentThenTheFinishedPiece()
+	{
+		// 装備 -> slot 1 -> 道具1 -> extra slot: 写真0 x1 -> 開発する.
+		string[] develop = { "touch 60 370", "touch 100 50", "ok", "touch 120 125", "ok", "ok", "touch 60 370", "ok", "soft 3" };
+		Run(CARD, develop);
+		game.Human h = First();
+		Assert.Equal(0, h.soubi_kaihtasu_id_);
+		Assert.Equal(1, Play.Data().GetZaikoNum(0, false));
+		Assert.Equal(new[] { 0, 1 }, h.soubi_zairyou_.Single());
+		string[] finish = { "open TYPE_SOUBI_KAIHATSU human=" + h.id_ + " value1=0", "ok", "wait 200", "ok", "ok", "ok", "ok" };
+		Run(CARD, develop, finish);
+		h = First();
+		Assert.Equal(-1, h.soubi_kaihtasu_id_);
+		Assert.Equal("道具1", h.equip_[0].equipData_.name_);
+		Assert.Equal(1, Play.Data().equipData_[0].num_);
+		// A second piece for the full slot: 42 -> 入れ替える.
+		string output = Run(finish, finish);
+		Assert.Contains("入れ替える", Play.Last(output));
+		Assert.Equal(2, Play.Data().equipData_[0].num_);
+		output = Run(finish, finish, new[] { "touch 60 370" });
+		Assert.StartsWith("> touch 60 370\nforms: GameForm\n", Play.Last(output));
+		Assert.Equal("道具1", First().equip_[0].equipData_.name_);
+	}
+}

@@ -1,0 +1,121 @@
+using System.Linq;
+using Xunit;
+
+// Jobs 2-5, 31, 34, 35 (base menu, title flow, clear points and carry-over) and the save/load rules.
+public class SystemJobsTests
+{
+	// Builds a shop (money 3000 -> 2200) through the shop menu, then saves from the base menu.
+	static readonly string[] BUILD_AND_SAVE = { "open 17", "ok", "touch 100 120", "ok", "ok", "ok", "touch 50 370", "tap 1 2", "soft 3", "open 2", "ok" };
+
+	static string[] NewGame(params string[] commands)
+	{
+		return Play.NEW_GAME.Concat(commands).ToArray();
+	}
+
+	[Fact]
+	public void QuitFromTheBaseMenuClosesAllForms()
+	{
+		string output = Play.Game("open 2", "touch 100 220", "touch 50 200");
+		Assert.Contains("ゲームを終了します", output);
+		Assert.Equal(0, form.FormManager.GetInstance().GetFormsNum());
+	}
+
+	[Fact]
+	public void SettingsChangeIsSavedOnClose()
+	{
+		string folder = Play.NewFolder();
+		// 設定 -> BGM row (two rows down) -> one step up -> close.
+		Play.RunIn(folder, NewGame("open 2", "touch 100 150", "down", "down", "right", "soft 3"));
+		int bgm = form.MyFormBase.TOUCH_VALUE_BASE + 3;
+		Assert.Equal(1 + 2, Play.Data().sysSave_.ints[bgm]);
+		Play.RunIn(folder, "quit");
+		Assert.Equal(1 + 2, Play.Data().sysSave_.ints[bgm]);
+	}
+
+	[Fact]
+	public void ManualShowsPagesAndTheAboutPageLast()
+	{
+		string output = Play.Game("open 2", "touch 100 185", "left");
+		Assert.Contains("SubForm(5)", output);
+		Assert.Contains(Play.Data().manualTexts_[0].Split('\n')[0], output);
+		Assert.Contains("このゲームについて", Play.Last(output));
+	}
+
+	[Fact]
+	public void SiteOpensTheBrowserFromBaseAndOtherMenus()
+	{
+		string site = "asked: browser " + GameDefines.URL_SITE;
+		Assert.Contains(site, Play.Last(Play.Game("open 2", "soft 11")));
+		Assert.Contains(site, Play.Last(Play.Game("open 50", "soft 44")));
+	}
+
+	[Fact]
+	public void HighScoreBoxSavesAndShowsTheRanking()
+	{
+		string folder = Play.NewFolder();
+		Play.RunIn(folder, NewGame());
+		Play.Data().SetHighScore(42);
+		Play.Data().SaveSystem();
+		string output = Play.RunIn(folder, NewGame("open 50", "touch 120 270"));
+		Assert.Contains("ハイスコア", output);
+		Assert.Contains("asked: ranking id 1 mode 1", Play.Last(output));
+		Assert.True(Play.Data().ExistSaveData());
+	}
+
+	[Fact]
+	public void SaveThenContinueRestoresTheGame()
+	{
+		string folder = Play.NewFolder();
+		Play.RunIn(folder, NewGame(BUILD_AND_SAVE));
+		main.AppData saved = Play.Data();
+		long money = saved.GetMoney();
+		int buildings = saved.scene_.GetTownMap().buildings_.Size();
+		Assert.Equal(2200, money);
+		// A restart, then つづきから on the save choice.
+		string output = Play.RunIn(folder, "ok", "ok");
+		Assert.Contains("GameForm", Play.Last(output));
+		main.AppData data = Play.Data();
+		Assert.NotSame(saved, data);
+		Assert.Equal(money, data.GetMoney());
+		Assert.Equal(buildings, data.scene_.GetTownMap().buildings_.Size());
+		Assert.Equal("Hanako", data.GetFirstResident().name_);
+	}
+
+	[Fact]
+	public void NewGameOverASaveStartsFreshWithTheNewNames()
+	{
+		string folder = Play.NewFolder();
+		Play.RunIn(folder, NewGame(BUILD_AND_SAVE));
+		// はじめから -> yes -> 85 with new names.
+		Play.RunIn(folder, "ok", "touch 300 340", "touch 50 220", "ok", "text Ranch", "touch 120 100", "text Taro", "touch 120 370");
+		main.AppData data = Play.Data();
+		Assert.Equal("Ranch", data.save_.strs[0]);
+		Assert.Equal("Taro", data.GetFirstResident().name_);
+		Assert.Equal(3000, data.GetMoney());
+	}
+
+	[Fact]
+	public void ClearPointsWriteCarryOverAndMoneyCarriesToTheNextGame()
+	{
+		string folder = Play.NewFolder();
+		Play.RunIn(folder, NewGame(BUILD_AND_SAVE));
+		// One cleared achievement (3 points), saved into the game.
+		Play.Data().zissekiData_[0].state_ = 2;
+		Play.Data().SaveGame(false);
+		// Continue, clear: the points screen, then yes to the high-score prompt and the closing talk.
+		string output = Play.RunIn(folder, "ok", "ok", "open 87", "wait 400", "ok", "ok", "ok", "ok");
+		Assert.Contains("asked: ranking id 1 mode 1", Play.Last(output));
+		long score = Play.Data().GetHighScore();
+		Assert.True(score >= 3);
+		Assert.Contains("合計 " + score + "pt", output);
+		Assert.Equal(2200, Play.Data().sysSave_.lngs[4]);
+		Assert.NotEmpty(Play.Data().sysSave_.bins[4]);
+		// Enough clear points for the money row (150).
+		Play.Data().SetHighScore(200);
+		Play.Data().SaveSystem();
+		// New game over the save: carry-over screen, take お金 (row 6), 決定, then 85.
+		Play.RunIn(folder, "ok", "touch 300 340", "touch 50 220", "ok", "touch 100 215", "touch 100 365",
+			"ok", "text Farm", "touch 120 100", "text Hanako", "touch 120 370");
+		Assert.Equal(3000 + 2200, Play.Data().GetMoney());
+	}
+}
