@@ -1,6 +1,7 @@
 namespace game
 {
-	// A running contest: the judges vote each judged param of the area around (xi_, yi_).
+	// A running contest: the judges vote each judged param of the area around (xi_, yi_): each of the num_
+	// judges gives weight votes per param point (the opponents get up to 40 votes a judge, SubForm TYPE_CONTEST_RESULT).
 	public class Contest
 	{
 		public data.ContestData data_;
@@ -29,7 +30,7 @@ namespace game
 					continue;
 				}
 				int value = data.IsHatake() ? apdat.GetAroundHatakeParam(i, town, x, y, radius, data) : apdat.GetAroundBuildingParam(i, town, x, y, radius);
-				shinsaTensuu_[i] = value * data.GetShinsaParam(i) / 10;
+				shinsaTensuu_[i] = value * data.GetShinsaParam(i) * data.num_;
 				point_ += shinsaTensuu_[i];
 			}
 		}

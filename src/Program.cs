@@ -99,6 +99,16 @@ public static class Program
 		if (type == typeof(int[])) {
 			return Array.ConvertAll(text.Split(','), int.Parse);
 		}
+		if (type == typeof(string[])) {
+			return text.Replace('_', ' ').Split(',');
+		}
+		if (type == typeof(bririlin.unity.ui.TextLayout)) {
+			bririlin.unity.ui.TextLayout lay = new bririlin.unity.ui.TextLayout();
+			lay.SetSize(158, 120);
+			lay.SetText(text.Replace('_', ' '));
+			lay.Flush();
+			return lay;
+		}
 		if (type == typeof(game.MapChip)) {
 			string[] xy = text.Split(',');
 			return apdat.scene_.GetTownMap().GetMapChip(int.Parse(xy[0]), int.Parse(xy[1]));

@@ -307,7 +307,8 @@ namespace form {
 				D3Rows(g, D3_TOP, 310, ary1_.Size(), i => ((data.TaikaiData)ary1_.ElementAt(i)).name_, select_, null, true);
 			}else if( type_==76 ){
 				D3Window(g, LT("大会に出場する"));
-				D3Text(g, ((data.TaikaiData)ary1_.ElementAt(page_)).name_, 12, D3_TOP+10);
+				// page_ stays -1 until a key picks a tournament when the list's OK had no row.
+				if( page_>=0 ) D3Text(g, ((data.TaikaiData)ary1_.ElementAt(page_)).name_, 12, D3_TOP+10);
 				D3Text(g, (page_+1)+"/"+ary1_.Size(), 200, D3_TOP+10);
 				D3Button(g, 8, 318, 110, 28, LT("前へ"), 16);
 				D3Button(g, 122, 318, 110, 28, LT("次へ"), 18);

@@ -222,10 +222,6 @@ public partial class SubForm : MyFormBase
 			return true;
 		}
 		FrameMenuCursor();
-		// The tournament list clears select_ in Init (-1 = no row touched yet): SELECT then has no row to open.
-		if (type_ == TYPE_TAIKAI_LIST && select_ < 0 && canvas_.CheckKeyPulse(1048576)) {
-			return true;
-		}
 		int frame = frame_;
 		bool ret = Update1();
 		if (frame_ == frame) {

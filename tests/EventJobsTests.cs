@@ -36,18 +36,48 @@ public class EventJobsTests
 		Assert.Contains("また挑戦しましょう。", Play.Last(output));
 		Play.Game(Cmds(TO_CONTEST, ENTER_LOCATED, "open TYPE_CONTEST_RESULT", "ok", "ok", "ok", "ok", "ok", "wait 200", "ok", "ok"));
 		Assert.Null(Play.Data().contest_);
-		Assert.Equal(0, Play.Data().contestData_[1].best_);
+		Assert.Equal(2, Play.Data().contestData_[1].best_);	// the staff house's 景観 1, from each of the 2 judges
 		Assert.Equal(1, Play.Data().contestData_[1].state_);
 	}
 
 	[Fact]
-	public void TournamentListOpensTheDetailAndRefusesWithoutAnimals()
+	public void ContestResultShowsTheWinAndGivesTheBonus()
 	{
-		string output = Play.Game("open 50", "down", "down", "ok", "ok", "ok", "touch 60 50", "touch 60 370", "ok");
-		Assert.Contains("forms: GameForm SubForm(75)\n", At(output, 5));
-		Assert.Contains("大会1", At(output, 6));
+		// Two vegetable fields (6,5 and 8,5) of 野菜1 grown to Lv5 (味 18, 量 14 each): 64 votes against at most 40.
+		string[] fields = { "open TYPE_SHOP_MENU", "ok", "ok", "ok", "ok", "touch 120 15", "ok", "touch 60 370", "tap 6 5", "tap 8 5", "soft 3",
+			"tap 6 5", "ok", "touch 120 330", "ok", "touch 120 75", "touch 120 370", "ok", "touch 60 370", "ok",
+			"tap 8 5", "touch 120 330", "touch 120 75", "touch 120 370", "touch 60 370" };
+		string[] result = { "open TYPE_CONTEST_RESULT", "ok", "ok", "ok", "ok", "ok", "wait 200", "ok" };
+		// The first contest (whole town): 参加する on the details and on 67.
+		string output = Play.Game(d => d.hatakeData_[0].level_ = 5, Cmds(fields, TO_CONTEST, "touch 50 340", "touch 50 340", "ok", result, "ok"));
+		Assert.Contains("優勝おめでとうございます！！", At(output, fields.Length + TO_CONTEST.Length + 3 + result.Length - 1));
+		Assert.Null(Play.Data().contest_);
+		data.ContestData contest = Play.Data().contestData_[0];
+		Assert.Equal(64, contest.best_);
+		Assert.Equal(2, contest.state_);
+		Assert.Equal(10 + 2, Play.Data().hatakeData_[0].param_[0]);
+	}
+
+	[Fact]
+	public void TournamentListOpensTheDetailAndEntersWithAnimals()
+	{
+		// 50 -> 大会に出場する (its talk closed) -> TAIKAI_LIST -> 大会1 -> 76 参加する.
+		string[] enter = { "open 50", "down", "down", "ok", "ok", "touch 60 50", "touch 60 370" };
+		string output = Play.Game(Cmds(enter, "ok"));
+		Assert.Contains("forms: GameForm SubForm(75)\n", At(output, 4));
+		Assert.Contains("forms: GameForm SubForm(75) SubForm(76)\n", At(output, 5));
+		Assert.Contains("drawn: 大会1\ndrawn: 1/3\n", At(output, 5));
 		Assert.Contains("動物がいないので参加できません。", output);
 		Assert.Contains("forms: GameForm SubForm(75) SubForm(76)\n", Play.Last(output));
+		// A 動物小屋 at 6,5 with 動物1 (BUILD_INFO -> 32 -> 34 -> 33) brings an animal; the entry talk, then the tug of war.
+		string[] animals = { "open TYPE_SHOP_MENU", "ok", "ok", "ok", "ok", "touch 120 15", "touch 60 130", "touch 60 130", "touch 60 370",
+			"tap 6 5", "soft 3", "tap 6 5", "ok", "touch 120 330", "touch 120 75", "touch 120 370", "touch 60 370", "ok" };
+		output = Play.Game(Cmds(animals, enter, "ok"));
+		Assert.Equal(1, Play.Data().GetAnimalNum());
+		Assert.Contains("forms: GameForm TaikaiTsunahikiForm\n", Play.Last(output));
+		Assert.Contains("drawn: 大会1\n", Play.Last(output));
+		output = Play.Game(Cmds(animals, enter, "ok", "soft 3"));
+		Assert.StartsWith("> soft 3\nforms: GameForm\n", Play.Last(output));
 	}
 
 	[Fact]

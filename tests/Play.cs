@@ -37,6 +37,32 @@ public static class Play
 		return Run(NEW_GAME.Concat(commands).ToArray());
 	}
 
+	// A new game, then setup on its AppData (standing in for the simulation), then the commands.
+	public static string Game(Action<main.AppData> setup, params string[] commands)
+	{
+		main.AppData.saveFolder_ = NewFolder();
+		StringWriter output = new StringWriter();
+		main.Program.Run(new HookReader(string.Join("\n", NEW_GAME.Concat(commands)), () => setup(Data())), output);
+		return output.ToString();
+	}
+
+	// Runs the hook before the first line after the new game's.
+	class HookReader : StringReader
+	{
+		int lines_;
+		readonly Action hook_;
+
+		public HookReader(string text, Action hook) : base(text) { hook_ = hook; }
+
+		public override string ReadLine()
+		{
+			if (lines_++ == NEW_GAME.Length) {
+				hook_();
+			}
+			return base.ReadLine();
+		}
+	}
+
 	// What the last command's frames printed.
 	public static string Last(string output)
 	{
