@@ -116,6 +116,15 @@ public static class Program
 		if (type == typeof(game.Human)) {
 			return apdat.GetHuman(int.Parse(text));
 		}
+		if (type == typeof(game.ItemKouka)) {
+			// item[,human,param,value ...]: the item used and one record per human it acted on.
+			int[] v = Array.ConvertAll(text.Split(','), int.Parse);
+			game.ItemKouka kouka = new game.ItemKouka(apdat.itemData_[v[0]]);
+			for (int i = 1; i + 2 < v.Length; i += 3) {
+				kouka.AddRecord(v[i], v[i + 1], v[i + 2]);
+			}
+			return kouka;
+		}
 		foreach (FieldInfo table in typeof(AppData).GetFields(ALL)) {
 			if (table.FieldType.IsArray && table.FieldType.GetElementType() == type) {
 				return ((Array)table.GetValue(apdat)).GetValue(int.Parse(text));

@@ -270,7 +270,12 @@ namespace form {
 				if( page_==0 ){
 					D3Text(g, LT("アイテムの効果がありました!!"), 12, D3_TOP+10);
 				}else{
-					D3Rows(g, D3_TOP, 310, ary1_.Size(), i => ((game.Human)ary1_.ElementAt(i)).GetName(), -1, null, false);
+					// One row per record: who, which param and by how much.
+					D3Rows(g, D3_TOP, 310, itemKouka_.records_.Size(), i => {
+						game.ItemKouka.ItemKoukaRecord r = (game.ItemKouka.ItemKoukaRecord)itemKouka_.records_.ElementAt(i);
+						game.Human h = apdat_.GetHuman(r.humanId_);
+						return (h!=null ? h.GetName() : "")+" "+data.Character.PARAM_NAME[r.paramIndex_]+" +"+r.value_;
+					}, -1, null, false);
 				}
 				surface.GameView.AddTouch(2);
 			}else if( type_==TYPE_ITEM_KOUKA_KODOMO ){
@@ -402,9 +407,25 @@ namespace form {
 					}
 					return s;
 				}, select_, null, true);
-			}else if( type_==TYPE_AISYOU_LIST || type_==TYPE_AISYOU_DETAIL_LIST ){
+			}else if( type_==TYPE_AISYOU_LIST ){
 				D3Window(g, LT("スポット辞典"));
-				D3Rows(g, D3_TOP, 310, ary1_.Size(), i => ((data.CombinationData)ary1_.ElementAt(i)).name_, type_==TYPE_AISYOU_LIST ? select_ : value1_, null, type_==TYPE_AISYOU_LIST);
+				D3Rows(g, D3_TOP, 310, ary1_.Size(), i => ((data.CombinationData)ary1_.ElementAt(i)).name_, select_, null, true);
+			}else if( type_==TYPE_AISYOU_DETAIL_LIST ){
+				// One 92-px card per found combination; Init scrolls the chosen one (value1_) to the top.
+				D3Window(g, LT("スポット辞典"));
+				g.ClipRect(0, D3_TOP, VIEW_W, 310, true);
+				for( int i=0; i<ary1_.Size(); i++ ){
+					int y = D3_TOP+i*92+touchScroll_;
+					if( y+92<D3_TOP || y>D3_TOP+310 ){
+						continue;
+					}
+					data.CombinationData c = (data.CombinationData)ary1_.ElementAt(i);
+					DrawListRow(g, 8, y, 224, AISYOU_DETAIL_LIST_H);
+					D3Text(g, (c.new_ ? LT("NEW")+" " : "")+c.name_, 12, y+14);
+					D3Text(g, data.HatakeData.TYPE_NAME[c.hatakeType_]+" × "+apdat_.chipModels_[c.chip_].name_, 12, y+40);
+					D3Text(g, data.HatakeData.PARAM_NAME[c.hatakeParamType_]+" +"+c.hatakeValue_, 12, y+66);
+				}
+				g.PopClip();
 			}else if( type_==TYPE_NEW_SOUBI ){
 				D3Window(g, LT("新しい装備"));
 				if( value2_>=0 && value2_<apdat_.equipData_.Length && apdat_.equipData_[value2_]!=null ){

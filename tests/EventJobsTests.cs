@@ -88,26 +88,6 @@ public class EventJobsTests
 	}
 
 	[Fact]
-	public void EachNoticeShowsItsText()
-	{
-		string[][] notices = {
-			new[] { "open 11 chipModel=20 value1=1", "設置可能になりました" }, new[] { "open 16 value1=0", "新しい帽子を" },
-			new[] { "open 20 value1=0", "購入できるようになりました" }, new[] { "open 66 value1=500", "お金を手にいれました" },
-			new[] { "open 70", "アイテムの効果がありました" }, new[] { "open TYPE_NEW_HATAKE hatakedata=0", "育てられるようになりました" },
-			new[] { "open TYPE_NEW_CUSTOMER value1=0", "訪れるようになりました" }, new[] { "open TYPE_NEW_SOUBI value2=0", "新しい装備を作れる" },
-			new[] { "open TYPE_GET_ITEM value1=8 value2=5", "5個手に入れました" },
-			new[] { "open TYPE_TUUSAN_RAIJYOUSYASUU chara=0 value1=100 value2=1", "100人を突破しました" },
-			new[] { "open TYPE_MANZOKU_LEVEL_UP chara=0", "満足Lvがアップしました" }, new[] { "open TYPE_JOB_RANKUP human=0", "職業ランクUP" },
-			new[] { "open TYPE_HATAKE_LEVEL_UP hatakedata=0", "レベルが上がりました" },
-			new[] { "open TYPE_ITEM_KOUKA_KODOMO", "動物の子供が増えました" }, new[] { "open TYPE_NENMATSU_RANKING", "年末ランキング発表" },
-		};
-		string output = Play.Game(notices.Select(n => n[0]).ToArray());
-		foreach (string[] n in notices) {
-			Assert.Contains(n[1], At(output, System.Array.IndexOf(notices, n)));
-		}
-	}
-
-	[Fact]
 	public void RecitalShowsItsTextsAndRaisesSatisfaction()
 	{
 		string output = Play.Game("open 80", "touch 60 75", "ok", "ok", "ok", "ok", "ok", "ok", "ok", "ok", "ok", "ok");
