@@ -201,11 +201,6 @@ public partial class SubForm : MyFormBase
 		id_ = 3;
 	}
 
-	public int GetSubFormType()
-	{
-		return type_;
-	}
-
 	// One frame: touch decoding (base), ticks, the menu cursor, then the type's handler.
 	// Handlers that keep frame_ themselves change it; for the others frame_ advances here.
 	public override bool Update()

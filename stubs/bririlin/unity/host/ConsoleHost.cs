@@ -21,11 +21,6 @@ namespace bririlin.unity.host
 			asked_.Add(what);
 		}
 
-		public static string[] GetAsked()
-		{
-			return asked_.ToArray();
-		}
-
 		public static void Run(TextReader input, TextWriter output, Action<Graphics> frame, Func<string[], bool> gameCommand, Func<string> describeForms)
 		{
 			Canvas canvas = Canvas.GetInstance();

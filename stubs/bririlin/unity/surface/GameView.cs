@@ -20,7 +20,6 @@ namespace bririlin.unity.surface
 		private Area pressed_;
 		private Area touching_;
 		private int touchDown_ = -1;
-		private int touchUp_ = -1;
 		private int phase_;
 		private bool cancelled_;
 
@@ -110,11 +109,6 @@ namespace bririlin.unity.surface
 			return touchDown_;
 		}
 
-		public int GetTouchUp()
-		{
-			return touchUp_;
-		}
-
 		public int GetTouchExtend()
 		{
 			return touching_ != null ? touching_.extend_ : -1;
@@ -140,14 +134,12 @@ namespace bririlin.unity.surface
 		public int Latch()
 		{
 			touchDown_ = -1;
-			touchUp_ = -1;
 			int keys = 0;
 			if (phase_ == 1)
 			{
 				phase_ = 2;
 				if (!cancelled_)
 				{
-					touchUp_ = touching_.value_;
 					keys = GetReleaseKeys(touching_);
 				}
 			}
@@ -183,7 +175,6 @@ namespace bririlin.unity.surface
 			pressed_ = null;
 			touching_ = null;
 			touchDown_ = -1;
-			touchUp_ = -1;
 			phase_ = 0;
 			cancelled_ = false;
 		}
