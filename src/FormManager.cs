@@ -25,15 +25,11 @@ public class FormManager
 	public bool Push(bririlin.unity.form.FormBase f)
 	{
 		forms_.AddElement(f);
-		f.Init();
-		return true;
+		return f.Init();
 	}
 
 	public bool Pop()
 	{
-		if (forms_.Size() == 0) {
-			return false;
-		}
 		return Remove(GetTopForm());
 	}
 
@@ -78,11 +74,6 @@ public class FormManager
 	public bririlin.unity.form.FormBase GetTopForm()
 	{
 		return forms_.Size() > 0 ? forms_.ElementAt(forms_.Size() - 1) : null;
-	}
-
-	public bririlin.unity.form.FormBase GetCurrentForm()
-	{
-		return forms_.Size() > 0 ? forms_.ElementAt(0) : null;
 	}
 
 	public void Update()

@@ -27,8 +27,6 @@ public class GameForm : MyFormBase
 	int cornerSeason_;
 	int cornerId_;
 	game.MapChip viewChip_;
-	game.Human catchHuman_;
-	bool catchFollow_;
 	int scale_ = 1;
 	string[] offscreen_;
 
@@ -110,28 +108,17 @@ public class GameForm : MyFormBase
 		cornerId_ = cornerId;
 	}
 
-	// Follows a resident: the view centres on the building the resident is at.
+	// Shows a resident: the view centres on the building the resident is at.
 	public void StartCatch(game.Human human, bool follow)
 	{
-		catchHuman_ = human;
-		catchFollow_ = follow;
-		CatchHuman();
-	}
-
-	void CatchHuman()
-	{
-		game.Building b = catchHuman_.visit_ != null ? catchHuman_.visit_ : catchHuman_.home_;
-		if (b != null) {
-			viewChip_ = b.GetMapChip();
-			ResetOffscreen();
-		}
+		viewChip_ = (human.visit_ != null ? human.visit_ : human.home_).GetMapChip();
+		ResetOffscreen();
 	}
 
 	// Brings the chip into view, then opens the sub form on it or shows the town item in use.
 	public void StartCatch3(game.MapChip chip, int zoom, int speed, SubForm subForm, data.ItemData item)
 	{
 		apdat_.RemoveAllSubForms();
-		catchHuman_ = null;
 		viewChip_ = chip;
 		ResetOffscreen();
 		if (subForm != null) {
@@ -283,9 +270,6 @@ public class GameForm : MyFormBase
 		if (buildEffectWait_ > 0) {
 			buildEffectWait_--;
 		}
-		if (catchHuman_ != null && catchFollow_) {
-			CatchHuman();
-		}
 		SetSoftLabel(-1, mode_ != MODE_NONE ? 3 : -1);
 		if (mode_ != MODE_NONE && apdat_.IsPushSoftLabel(3)) {
 			SetMode(MODE_NONE);
@@ -310,9 +294,6 @@ public class GameForm : MyFormBase
 	// The map cells around the view centre, one text row each: '#' a building, '*' the picked one, '.' empty.
 	string[] MakeOffscreen()
 	{
-		if (apdat_.scene_ == null) {
-			return new string[0];
-		}
 		game.Map town = apdat_.scene_.GetTownMap();
 		int w = 16 / scale_;
 		int h = 12 / scale_;

@@ -31,9 +31,6 @@ public class MyFormBase : bririlin.unity.form.FormBase
 	{
 		int cmd = value >> 16;
 		int n = value & 0xFFFF;
-		if (value < 65536) {
-			return;
-		}
 		if (cmd == TOUCH_SELECT_DECIDE) {
 			select_ = n;
 			if (n >= 100) {

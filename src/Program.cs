@@ -90,9 +90,6 @@ public static class Program
 		if (type == typeof(int)) {
 			return int.Parse(text);
 		}
-		if (type == typeof(bool)) {
-			return text == "1" || text == "true";
-		}
 		if (type == typeof(string)) {
 			return text.Replace('_', ' ');
 		}

@@ -216,7 +216,7 @@ namespace form {
 				D3Window(g, LT("装備完成"));
 				D3Text(g, apdat_.equipData_[value1_].name_, 12, D3_TOP+10);
 				int[] vals = data.EquipData.sKanseiValue;
-				for( int i=0; vals!=null && i<vals.Length; i++ ){
+				for( int i=0; i<vals.Length; i++ ){
 					D3Text(g, LT("能力")+(i+1)+" "+vals[i], 12, D3_TOP+30+i*20);
 				}
 				surface.GameView.AddTouch(2);
@@ -273,8 +273,7 @@ namespace form {
 					// One row per record: who, which param and by how much.
 					D3Rows(g, D3_TOP, 310, itemKouka_.records_.Size(), i => {
 						game.ItemKouka.ItemKoukaRecord r = (game.ItemKouka.ItemKoukaRecord)itemKouka_.records_.ElementAt(i);
-						game.Human h = apdat_.GetHuman(r.humanId_);
-						return (h!=null ? h.GetName() : "")+" "+data.Character.PARAM_NAME[r.paramIndex_]+" +"+r.value_;
+						return apdat_.GetHuman(r.humanId_).GetName()+" "+data.Character.PARAM_NAME[r.paramIndex_]+" +"+r.value_;
 					}, -1, null, false);
 				}
 				surface.GameView.AddTouch(2);
@@ -313,7 +312,9 @@ namespace form {
 			}else if( type_==76 ){
 				D3Window(g, LT("大会に出場する"));
 				// page_ stays -1 until a key picks a tournament when the list's OK had no row.
-				if( page_>=0 ) D3Text(g, ((data.TaikaiData)ary1_.ElementAt(page_)).name_, 12, D3_TOP+10);
+				if( page_>=0 ){
+					D3Text(g, ((data.TaikaiData)ary1_.ElementAt(page_)).name_, 12, D3_TOP+10);
+				}
 				D3Text(g, (page_+1)+"/"+ary1_.Size(), 200, D3_TOP+10);
 				D3Button(g, 8, 318, 110, 28, LT("前へ"), 16);
 				D3Button(g, 122, 318, 110, 28, LT("次へ"), 18);
@@ -428,9 +429,7 @@ namespace form {
 				g.PopClip();
 			}else if( type_==TYPE_NEW_SOUBI ){
 				D3Window(g, LT("新しい装備"));
-				if( value2_>=0 && value2_<apdat_.equipData_.Length && apdat_.equipData_[value2_]!=null ){
-					D3Text(g, apdat_.equipData_[value2_].name_, 12, D3_TOP+10);
-				}
+				D3Text(g, apdat_.equipData_[value2_].name_, 12, D3_TOP+10);
 				D3Text(g, LT("新しい装備を作れるようになりました!!"), 12, D3_TOP+30);
 				surface.GameView.AddTouch(2);
 			}else{
@@ -497,11 +496,7 @@ namespace form {
 		// After a tab change the list starts again at its top.
 		private void D3ResetList() {
 			select_ = -1;
-			scrollValue_ = 0;
 			touchScroll_ = 0;
-			touchScrollSpeed_ = 0f;
-			touchScrollDecimal_ = 0f;
-			touchDragDistance_ = 0f;
 		}
 
 		private void D3Window(Graphics g, string title) {
@@ -542,9 +537,6 @@ namespace form {
 			listBoxHeight_ = 24;
 			space_ = 0;
 			ScrollList(24, 0, false, false);
-			int minScroll = Math.Min(0, viewH-count*24);
-			if( touchScroll_<minScroll ){ touchScroll_ = minScroll; }
-			if( touchScroll_>0 ){ touchScroll_ = 0; }
 			g.ClipRect(0, top, VIEW_W, viewH, true);
 			if( count*24>viewH ){
 				if( view_.CheckFirstTouch(TYPE_SHOP_MENU) ){

@@ -83,7 +83,6 @@ public partial class SubForm : MyFormBase
 
 	// Touch commands of the sub forms (value >> 16).
 	public const int TOUCH_BUILD_TAB = 5;
-	public const int TOUCH_MENU_COMMAND = 6;
 	public const int TOUCH_SELECT2 = 12;
 
 	public const int CONFIG_QUALITY = 0;
@@ -208,14 +207,6 @@ public partial class SubForm : MyFormBase
 		base.Update();
 		update_ = (update_ + 1) % int.MaxValue;
 		loopCounter_ = (loopCounter_ + 1) % int.MaxValue;
-		if (view_.GetGameWidth() != _oldViewW || view_.GetGameHeight() - VIEW_Y != _oldViewH) {
-			VIEW_W = _oldViewW = view_.GetGameWidth();
-			VIEW_H = _oldViewH = view_.GetGameHeight() - VIEW_Y;
-		}
-		if (wait_ > 0) {
-			wait_--;
-			return true;
-		}
 		FrameMenuCursor();
 		int frame = frame_;
 		bool ret = Update1();
@@ -236,17 +227,12 @@ public partial class SubForm : MyFormBase
 		base.DecodeTouch(value);
 		int cmd = value >> 16;
 		int n = value & 0xFFFF;
-		if (value < 65536) {
-			return;
-		}
 		if (cmd == TOUCH_BUILD_TAB && buildList_ != null && n < buildList_.Length) {
 			buildCategory_ = n;
 			numElements_ = numMaxElements_ = buildList_[n].Length;
 			select_ = 0;
 			touchScroll_ = 0;
 			scrollValue_ = 0;
-		} else if (cmd == TOUCH_MENU_COMMAND) {
-			menuCommand_ = n;
 		} else if (cmd == TOUCH_SELECT2) {
 			select2_ = n;
 		}
@@ -375,12 +361,8 @@ public partial class SubForm : MyFormBase
 		if (resEvents_[id] == null) {
 			resEvents_[id] = new ResourceManager();
 		}
-		if (eventTexts_ == null || eventTexts_.Length < eventIds_.Length) {
-			string[] texts = new string[eventIds_.Length];
-			for (int i = 0; i < texts.Length; i++) {
-				texts[i] = eventTexts_ != null && i < eventTexts_.Length ? eventTexts_[i] : string.Empty;
-			}
-			eventTexts_ = texts;
+		if (eventTexts_ == null) {
+			eventTexts_ = new string[eventIds_.Length];
 		}
 		eventAnim_ = new int[] { 0 };
 		pagesNum_ = eventIds_.Length;

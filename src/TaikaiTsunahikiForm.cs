@@ -1,10 +1,10 @@
 namespace form {
-using System;
 
-// The tug-of-war tournament form: shows the tournament; soft label 3 returns.
+// The tug-of-war tournament form (and, with their titles, the other two): shows the tournament; soft label 3 returns.
 public class TaikaiTsunahikiForm : MyFormBase
 {
 	public data.TaikaiData data_;
+	protected string title_ = LT("綱引き大会");
 
 	public TaikaiTsunahikiForm()
 	{
@@ -28,7 +28,7 @@ public class TaikaiTsunahikiForm : MyFormBase
 
 	public override void Draw(bririlin.unity.ui.Graphics g)
 	{
-		g.DrawString(LT("綱引き大会"), 8f, 40f, bririlin.unity.ui.Graphics.LEFT);
+		g.DrawString(title_, 8f, 40f, bririlin.unity.ui.Graphics.LEFT);
 		g.DrawString(data_.name_, 8f, 60f, bririlin.unity.ui.Graphics.LEFT);
 	}
 }

@@ -1,5 +1,4 @@
 namespace form {
-using System;
 
 // The title: on OK it runs the new-game flow (save choice 63, carry-over, player setup 85), then the game form.
 public class TitleForm : MyFormBase
@@ -22,8 +21,6 @@ public class TitleForm : MyFormBase
 		apdat_ = main.AppData.GetInstance();
 		canvas_ = bririlin.unity.ui.Canvas.GetInstance();
 		SetSoftLabel(-1, -1);
-		child_ = null;
-		carryOver_ = null;
 		return true;
 	}
 
@@ -35,9 +32,6 @@ public class TitleForm : MyFormBase
 
 	public override bool Update()
 	{
-		if (FormManager.GetInstance().GetTopForm() != this) {
-			return true;
-		}
 		if (child_ != null) {
 			SubForm child = child_;
 			child_ = null;

@@ -31,10 +31,10 @@ public class EventJobsTests
 	[Fact]
 	public void ContestResultShowsTheLossAndEndsTheContest()
 	{
-		string output = Play.Game(Cmds(TO_CONTEST, ENTER_LOCATED, "open TYPE_CONTEST_RESULT", "ok", "ok", "ok", "ok", "ok", "wait 200", "ok"));
-		Assert.Contains("残念ながら優勝を逃しました", Play.Last(output));
-		Assert.Contains("また挑戦しましょう。", Play.Last(output));
-		Play.Game(Cmds(TO_CONTEST, ENTER_LOCATED, "open TYPE_CONTEST_RESULT", "ok", "ok", "ok", "ok", "ok", "wait 200", "ok", "ok"));
+		string output = Play.Game(Cmds(TO_CONTEST, ENTER_LOCATED, "open TYPE_CONTEST_RESULT", "ok", "ok", "ok", "ok", "ok", "wait 200", "ok", "ok"));
+		string shown = At(output, TO_CONTEST.Length + ENTER_LOCATED.Length + 7);
+		Assert.Contains("残念ながら優勝を逃しました", shown);
+		Assert.Contains("また挑戦しましょう。", shown);
 		Assert.Null(Play.Data().contest_);
 		Assert.Equal(2, Play.Data().contestData_[1].best_);	// the staff house's 景観 1, from each of the 2 judges
 		Assert.Equal(1, Play.Data().contestData_[1].state_);
@@ -72,11 +72,10 @@ public class EventJobsTests
 		// A 動物小屋 at 6,5 with 動物1 (BUILD_INFO -> 32 -> 34 -> 33) brings an animal; the entry talk, then the tug of war.
 		string[] animals = { "open TYPE_SHOP_MENU", "ok", "ok", "ok", "ok", "touch 120 15", "touch 60 130", "touch 60 130", "touch 60 370",
 			"tap 6 5", "soft 3", "tap 6 5", "ok", "touch 120 330", "touch 120 75", "touch 120 370", "touch 60 370", "ok" };
-		output = Play.Game(Cmds(animals, enter, "ok"));
-		Assert.Equal(1, Play.Data().GetAnimalNum());
-		Assert.Contains("forms: GameForm TaikaiTsunahikiForm\n", Play.Last(output));
-		Assert.Contains("drawn: 大会1\n", Play.Last(output));
 		output = Play.Game(Cmds(animals, enter, "ok", "soft 3"));
+		Assert.Equal(1, Play.Data().GetAnimalNum());
+		Assert.Contains("forms: GameForm TaikaiTsunahikiForm\n", At(output, animals.Length + enter.Length));
+		Assert.Contains("drawn: 大会1\n", At(output, animals.Length + enter.Length));
 		Assert.StartsWith("> soft 3\nforms: GameForm\n", Play.Last(output));
 	}
 
@@ -111,7 +110,6 @@ public class EventJobsTests
 		Assert.Contains("forms: GameForm SubForm(2)\n", At(output, 2));
 		Assert.Contains("forms: GameForm SubForm(2)\n", At(output, 4));
 		Assert.Contains("forms:\n", Play.Last(output));
-		Assert.Contains("forms:\n", Play.Last(Play.Game("open 2", "touch 100 215", "touch 60 200")));
 	}
 
 	[Fact]

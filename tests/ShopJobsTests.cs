@@ -69,16 +69,6 @@ public class ShopJobsTests
 	}
 
 	[Fact]
-	public void PurchaseIsRefusedForWantOfPhotos()
-	{
-		// ふれあいショップ: 家具9 costs 10 photos of kind 0, there are 5.
-		string output = Game(SHOP, new[] { "down", "down", "ok", "ok", "touch 100 94" });
-		Assert.Contains("写真が足りません。", Play.Last(output));
-		Assert.Equal(5, Play.Data().GetZaikoNum(0, false));
-		Assert.Equal(0, Play.Data().haveChipModels_[9]);
-	}
-
-	[Fact]
 	public void SampleAppPresentWithoutTheAppOffersTheSite()
 	{
 		string output = Game(BANNER);

@@ -89,9 +89,8 @@ public class StaffJobsTests
 		Assert.Same(First(), Play.Data().scene_.GetTownMap().GetMapChip(7, 3).GetBuilding().resident_);
 		Assert.Null(Play.Data().scene_.GetTownMap().GetMapChip(5, 3).GetBuilding().resident_);
 		// メニュー -> お別れ: refused, and closing the notice keeps the staff.
-		string output = Run(CARD, new[] { "touch 170 330", "touch 100 200" });
-		Assert.Contains("最初のスタッフとは\\nお別れできません。", Play.Last(output));
-		output = Run(CARD, new[] { "touch 170 330", "touch 100 200", "ok" });
+		string output = Run(CARD, new[] { "touch 170 330", "touch 100 200", "ok" });
+		Assert.Contains("最初のスタッフとは\\nお別れできません。", output.Split("\n> ").First(b => b.StartsWith("touch 100 200")));
 		Assert.Equal(1, Play.Data().humans_.Size());
 		Assert.NotNull(First().home_);
 	}

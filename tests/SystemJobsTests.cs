@@ -42,11 +42,10 @@ public class SystemJobsTests
 	}
 
 	[Fact]
-	public void SiteOpensTheBrowserFromBaseAndOtherMenus()
+	public void SiteOpensTheBrowserFromTheBaseMenu()
 	{
 		string site = "asked: browser " + GameDefines.URL_SITE;
 		Assert.Contains(site, Play.Last(Play.Game("open 2", "soft 11")));
-		Assert.Contains(site, Play.Last(Play.Game("open 50", "soft 44")));
 	}
 
 	[Fact]

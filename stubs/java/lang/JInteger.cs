@@ -19,20 +19,5 @@ namespace java.lang
 		{
 			return int.Parse(s.Trim(), System.Globalization.CultureInfo.InvariantCulture);
 		}
-
-		public override bool Equals(object o)
-		{
-			return o is JInteger && ((JInteger) o).value_ == value_;
-		}
-
-		public override int GetHashCode()
-		{
-			return value_;
-		}
-
-		public override string ToString()
-		{
-			return value_.ToString();
-		}
 	}
 }

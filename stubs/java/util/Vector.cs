@@ -40,7 +40,7 @@ namespace java.util
 		// Same as SetElementAt: element first, index second.
 		public void Set(object o, int index)
 		{
-			items_[index] = o;
+			SetElementAt(o, index);
 		}
 
 		public void RemoveElementAt(int index)

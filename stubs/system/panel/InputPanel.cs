@@ -6,18 +6,14 @@ namespace system.panel
 		private static InputPanel pending_;
 
 		private string title_;
-		private string initial_;
 		private int maxLen_;
-		private int mode_;
 		private string itemName_;
 		private kfw.panel.MainPanel.OnFinishMethod finish_;
 
 		public InputPanel(string title, string initial, int maxLen, int mode)
 		{
 			title_ = title;
-			initial_ = initial;
 			maxLen_ = maxLen;
-			mode_ = mode;
 		}
 
 		public InputPanel(string title, string initial, int maxLen, int mode, object extra) : this(title, initial, maxLen, mode)

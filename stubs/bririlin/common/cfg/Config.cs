@@ -3,9 +3,9 @@ namespace bririlin.common.cfg
 {
 	public static class Config
 	{
-		public static bool PRINT = false;
-		public static bool DEBUG = false;
-		public static bool DEBUG_CMD = false;
-		public static bool TRIAL_VERSION = true;
+		public static readonly bool PRINT = false;
+		public static readonly bool DEBUG = false;
+		public static readonly bool DEBUG_CMD = false;
+		public static readonly bool TRIAL_VERSION = true;
 	}
 }

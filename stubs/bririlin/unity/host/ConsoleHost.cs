@@ -84,7 +84,7 @@ namespace bririlin.unity.host
 				else if (cmd == "wait" && words.Length == 2 && int.TryParse(words[1], out frames))
 				{
 				}
-				else if (gameCommand == null || !gameCommand(words))
+				else if (!gameCommand(words))
 				{
 					output.WriteLine("> " + line);
 					output.WriteLine("unknown command: " + cmd);
@@ -115,7 +115,7 @@ namespace bririlin.unity.host
 		{
 			Canvas canvas = Canvas.GetInstance();
 			output.WriteLine("> " + command);
-			output.WriteLine(describeForms != null ? describeForms() : "forms:");
+			output.WriteLine(describeForms());
 			output.WriteLine("soft: " + canvas.GetSoftLabel(0) + " " + canvas.GetSoftLabel(1));
 			foreach (string s in g.GetDrawn())
 			{

@@ -1,12 +1,10 @@
-// Stands in for the framework's touch-area options: a builder that keeps its values.
+// Stands in for the framework's touch-area options: keeps the margins and the extend value that hit testing uses (no dragging).
 namespace bririlin.unity.surface
 {
 	public class TouchOption
 	{
-		public int flags_;
 		public int extend_ = -1;
 		public int[] margin_ = new int[4];
-		public int[] drag_;
 
 		public static TouchOption Create()
 		{
@@ -15,23 +13,17 @@ namespace bririlin.unity.surface
 
 		public static TouchOption Create(int flags)
 		{
-			TouchOption o = new TouchOption();
-			o.flags_ = flags;
-			return o;
+			return new TouchOption();
 		}
 
 		public static TouchOption Drag(int stepX, int stepY)
 		{
-			TouchOption o = new TouchOption();
-			o.drag_ = new int[] { 0, 0, 0, 0, stepX, stepY };
-			return o;
+			return new TouchOption();
 		}
 
 		public static TouchOption Drag(int x, int y, int w, int h, int stepsX, int stepsY)
 		{
-			TouchOption o = new TouchOption();
-			o.drag_ = new int[] { x, y, w, h, stepsX, stepsY };
-			return o;
+			return new TouchOption();
 		}
 
 		public TouchOption Margin(int l, int t, int r, int b)
@@ -42,7 +34,6 @@ namespace bririlin.unity.surface
 
 		public TouchOption Flag(int flag)
 		{
-			flags_ |= flag;
 			return this;
 		}
 

@@ -15,10 +15,8 @@ namespace bririlin.unity.ui
 		public const int RM_STRETCH_COLOR_MUL = 1;
 
 		private List<string> drawn_ = new List<string>();
-		private int color_;
 		private int originX_;
 		private int originY_;
-		private int clips_;
 		private List<int> fonts_ = new List<int>();
 
 		public static int GetColorOfRGB(int r, int g, int b)
@@ -42,18 +40,15 @@ namespace bririlin.unity.ui
 			drawn_.Clear();
 			originX_ = 0;
 			originY_ = 0;
-			clips_ = 0;
 			fonts_.Clear();
 		}
 
 		public void SetColor(int color)
 		{
-			color_ = color;
 		}
 
 		public void SetColor(int r, int g, int b)
 		{
-			color_ = GetColorOfRGB(r, g, b);
 		}
 
 		public void FillRect(float x, float y, float w, float h)
@@ -124,15 +119,10 @@ namespace bririlin.unity.ui
 
 		public void ClipRect(float x, float y, float w, float h, bool push)
 		{
-			clips_++;
 		}
 
 		public void PopClip()
 		{
-			if (clips_ > 0)
-			{
-				clips_--;
-			}
 		}
 
 		public void SetClip(int x, int y, int w, int h)

@@ -3,8 +3,6 @@ namespace bririlin.unity.ui
 {
 	public class Seb
 	{
-		private int frame_;
-
 		public void DrawFrame(Graphics g, float x, float y, Image[] img, int frame, int part)
 		{
 		}
@@ -15,7 +13,6 @@ namespace bririlin.unity.ui
 
 		public void Frame()
 		{
-			frame_ = (frame_ + 1) % GetMaxFrame();
 		}
 
 		public int GetMaxFrame()

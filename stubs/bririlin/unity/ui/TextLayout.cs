@@ -6,12 +6,6 @@ namespace bririlin.unity.ui
 		private string text_ = "";
 		private int shown_;
 		private int speed_ = 2;
-		private int width_;
-		private int height_;
-		private int lineSpace_;
-		private int color_;
-		private int anchor_;
-		private int checkSize_;
 
 		public static void Draw(Graphics g, string text, float x, float y, float w, float h, int color, int n, int anchor)
 		{
@@ -25,23 +19,18 @@ namespace bririlin.unity.ui
 
 		public void SetSize(int w, int h)
 		{
-			width_ = w;
-			height_ = h;
 		}
 
 		public void SetLineSpace(int space)
 		{
-			lineSpace_ = space;
 		}
 
 		public void SetTextCheckSize(int size)
 		{
-			checkSize_ = size;
 		}
 
 		public void SetColor(int color)
 		{
-			color_ = color;
 		}
 
 		public void SetSpeed(int speed)
@@ -51,7 +40,6 @@ namespace bririlin.unity.ui
 
 		public void SetAnchor(int anchor)
 		{
-			anchor_ = anchor;
 		}
 
 		public void SetText(string text)

@@ -26,7 +26,7 @@ namespace bririlin.unity.util
 
 		public static void WriteString(ByteArrayOutputStream s, string v)
 		{
-			byte[] bytes = System.Text.Encoding.UTF8.GetBytes(v ?? "");
+			byte[] bytes = System.Text.Encoding.UTF8.GetBytes(v);
 			WriteShort(s, (short) bytes.Length);
 			foreach (byte b in bytes)
 			{

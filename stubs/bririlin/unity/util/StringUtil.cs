@@ -6,10 +6,6 @@ namespace bririlin.unity.util
 		// Tab-separated piece i of args replaces every "<i>" in text.
 		public static string Replace(string text, string args)
 		{
-			if (text == null || args == null)
-			{
-				return text;
-			}
 			string[] pieces = args.Split('\t');
 			for (int i = 0; i < pieces.Length; i++)
 			{
@@ -20,11 +16,7 @@ namespace bririlin.unity.util
 
 		public static string Replace(string text, string from, string to)
 		{
-			if (text == null || string.IsNullOrEmpty(from))
-			{
-				return text;
-			}
-			return text.Replace(from, to ?? "");
+			return text.Replace(from, to);
 		}
 
 		public static string[] Split(string text, string sep)
