@@ -76,8 +76,8 @@ public class AppData
 	public long monthSales_, yearSales_;
 	public long monthCustomer_, yearCustomer_, totalCustomer_;
 	public long monthManzoku_, yearManzoku_;
-	public int[] zaiko_ = new int[ZAIKO_KINDS];
-	public int[] zaikoTemp_ = new int[ZAIKO_KINDS];
+	public int[] zaiko_;
+	public int[] zaikoTemp_;
 	public int zaikoLimit_ = 30;
 	public bool[] eventDone_ = new bool[1000];
 	public int[] hikitsugiCustomerFind_ = new int[0];
@@ -93,11 +93,7 @@ public class AppData
 			softLabels_[i] = i;
 		}
 		LoadTables();
-		try {
-			LoadSystem();
-		} catch (IOException e) {
-			bririlin.unity.util.Log.Info(e);
-		}
+		LoadSystem();
 	}
 
 	public static AppData GetInstance()
@@ -167,18 +163,13 @@ public class AppData
 		boushiData_ = LoadTable("BoushiData.tsv", c => new data.BoushiData(c));
 		talks_ = LoadTexts("Talk.tsv");
 		manualTexts_ = LoadTexts("Manual.tsv");
-		zaiko_ = new int[Math.Max(ZAIKO_KINDS, hatakeData_.Length)];
+		zaiko_ = new int[ZAIKO_KINDS];
 		zaikoTemp_ = new int[zaiko_.Length];
 	}
 
-	private static string GetSetting(string[][] rows, string key, int col)
+	private static string GetSetting(string key, int col)
 	{
-		foreach (string[] r in rows) {
-			if (r[0] == key) {
-				return r[col];
-			}
-		}
-		throw new InvalidDataException("NewGame.tsv: " + key);
+		return Array.Find(File.ReadAllLines(ResPath("NewGame.tsv")), l => l.StartsWith(key + "\t")).Split('\t')[col];
 	}
 
 	// ---- new game and carry-over ----
@@ -191,24 +182,14 @@ public class AppData
 	public void NewGame(game.Human first, string farmName)
 	{
 		LoadTables();
-		java.util.Vector<string[]> rows = new java.util.Vector<string[]>();
-		foreach (string line in File.ReadAllLines(ResPath("NewGame.tsv"))) {
-			if (line.Length > 0 && !line.StartsWith("#")) {
-				rows.AddElement(line.Split('\t'));
-			}
-		}
-		string[][] conf = new string[rows.Size()][];
-		for (int i = 0; i < conf.Length; ++i) {
-			conf[i] = rows.ElementAt(i);
-		}
 		save_ = new bririlin.unity.util.Property();
 		save_.strs[0] = farmName;
 		save_.ints[8] = first.characterIndex_;
-		money_ = long.Parse(GetSetting(conf, "money", 1));
+		money_ = long.Parse(GetSetting("money", 1));
 		monthSales_ = yearSales_ = monthCustomer_ = yearCustomer_ = totalCustomer_ = monthManzoku_ = yearManzoku_ = 0;
-		zaikoLimit_ = int.Parse(GetSetting(conf, "zaikoLimit", 1));
+		zaikoLimit_ = int.Parse(GetSetting("zaikoLimit", 1));
 		for (int i = 0; i < ZAIKO_KINDS; ++i) {
-			zaiko_[i] = int.Parse(GetSetting(conf, "zaiko", i + 1));
+			zaiko_[i] = int.Parse(GetSetting("zaiko", i + 1));
 		}
 		eventDone_ = new bool[eventDone_.Length];
 		hikitsugiCustomerFind_ = new int[0];
@@ -217,7 +198,7 @@ public class AppData
 		contest_ = null;
 		rankup_ = null;
 
-		int house = int.Parse(GetSetting(conf, "houseChip", 1));
+		int house = int.Parse(GetSetting("houseChip", 1));
 		string[] lines = File.ReadAllLines(ResPath("TownMap.txt"));
 		string[] size = lines[0].Split(' ');
 		game.Map map = new game.Map(int.Parse(size[0]), int.Parse(size[1]));
@@ -230,14 +211,13 @@ public class AppData
 					hx = x;
 					hy = y;
 				} else if (ch != '.') {
-					map.PutBuilding(int.Parse(GetSetting(conf, "chip" + ch, 1)), x, y);
+					map.PutBuilding(int.Parse(GetSetting("chip" + ch, 1)), x, y);
 				}
 			}
 		}
 		scene_ = new game.Scene(map);
 		game.Building home = map.PutBuilding(house, hx, hy);
 		home.buildWait_ = 0;
-		nextHumanId_ = Math.Max(nextHumanId_, first.id_ + 1);
 		first.home_ = home;
 		first.map_ = map;
 		home.resident_ = first;
@@ -249,7 +229,7 @@ public class AppData
 	public void ApplyCarryOver(int[] chosen)
 	{
 		int[] rowBins = { 0, 1, 2, 3, 4, 5, -1, 6, 7, 8, 9 };
-		for (int row = 0; row < chosen.Length && row < rowBins.Length; ++row) {
+		for (int row = 0; row < chosen.Length; ++row) {
 			if (chosen[row] == 0) {
 				continue;
 			}
@@ -271,7 +251,7 @@ public class AppData
 					h.level_ = ReadShort(d, ref p);
 					h.exp_ = ReadInt(d, ref p);
 					int child = ReadShort(d, ref p);
-					if (child != -1 && h.GetCharacter() != null) {
+					if (child != -1) {
 						h.GetCharacter().childNum_ = child;
 					}
 				} else if (b == 2) {
@@ -312,7 +292,7 @@ public class AppData
 			if (b == 6) {
 				hikitsugiCustomerFind_ = new int[charaCategoryData_.Length];
 				foreach (data.Character c in characters_) {
-					if (c != null && c.state_ >= 1 && c.category_ < hikitsugiCustomerFind_.Length) {
+					if (c != null && c.state_ >= 1) {
 						hikitsugiCustomerFind_[c.category_]++;
 					}
 				}
@@ -323,9 +303,6 @@ public class AppData
 	// The first record goes to the first staff member, the others come back as job applicants.
 	private void ApplyCarryOverResidents(sbyte[] d)
 	{
-		if (d.Length == 0) {
-			return;
-		}
 		int p = 0;
 		int num = ReadShort(d, ref p);
 		for (int i = 0; i < num; ++i) {
@@ -431,7 +408,7 @@ public class AppData
 		}
 		bririlin.unity.util.StreamUtil.WriteInt(s, pr.strs.Length);
 		foreach (string v in pr.strs) {
-			bririlin.unity.util.StreamUtil.WriteString(s, v ?? string.Empty);
+			bririlin.unity.util.StreamUtil.WriteString(s, v);
 		}
 		bririlin.unity.util.StreamUtil.WriteInt(s, pr.lngs.Length);
 		foreach (long v in pr.lngs) {
@@ -517,24 +494,21 @@ public class AppData
 	}
 
 	// The row state the jobs change, table by table, in a fixed order (save and load share it).
-	private int[][] GetRowState(object row)
+	private int[] GetRowState(object row)
 	{
-		if (row is data.ChipModel cm) return new int[][] { new int[] { cm.state_, cm.new_ ? 1 : 0 } };
-		if (row is data.Character ch) return new int[][] { new int[] { ch.state_, ch.new_ ? 1 : 0, ch.childNum_ } };
-		if (row is data.CharaCategoryData cc) return new int[][] { new int[] { cc.level_, cc.exp_, cc.customer_param0_, cc.customer_param1_, cc.customer_param2_, cc.customer_param3_, cc.customer_param4_ } };
-		if (row is data.HatakeData hd) return new int[][] { new int[] { hd.state_, hd.new_ ? 1 : 0, hd.level_, hd.exp_ } };
-		if (row is data.ItemData it) return new int[][] { new int[] { it.state_, it.new_ ? 1 : 0, it.purchaseNew_ ? 1 : 0, it.GetStock() } };
-		if (row is data.EquipData eq) return new int[][] { new int[] { eq.state_, eq.new_ ? 1 : 0, eq.level_, eq.num_ } };
-		if (row is data.ContestData co) return new int[][] { new int[] { co.state_, co.new_ ? 1 : 0, co.best_, co.bestNum_, co.bestSyuruiNum_, co.bestPara0_, co.bestPara1_, co.bestPara2_, co.bestPara3_ } };
-		if (row is data.TaikaiData ta) return new int[][] { new int[] { ta.state_, ta.new_ ? 1 : 0 } };
-		if (row is data.ZissekiData zi) return new int[][] { new int[] { zi.state_ } };
-		if (row is data.ZissekiShopData zs) return new int[][] { new int[] { zs.state_, zs.new_ ? 1 : 0 } };
-		if (row is data.SyouhinData sy) return new int[][] { new int[] { sy.state_, sy.new_ ? 1 : 0 } };
-		if (row is data.CombinationData cb) return new int[][] { new int[] { cb.state_, cb.new_ ? 1 : 0 } };
-		if (row is data.RankingData rk) return new int[][] { new int[] { rk.best_ } };
-		if (row is data.YuudouTextData yu) return new int[][] { new int[] { yu.state_ } };
-		if (row is data.BoushiData bo) return new int[][] { new int[] { bo.state_ } };
-		return new int[][] { new int[0] };
+		if (row is data.ChipModel cm) return new int[] { cm.state_, cm.new_ ? 1 : 0 };
+		if (row is data.Character ch) return new int[] { ch.state_, ch.new_ ? 1 : 0, ch.childNum_ };
+		if (row is data.CharaCategoryData cc) return new int[] { cc.level_, cc.exp_, cc.customer_param0_, cc.customer_param1_, cc.customer_param2_, cc.customer_param3_, cc.customer_param4_ };
+		if (row is data.HatakeData hd) return new int[] { hd.state_, hd.new_ ? 1 : 0, hd.level_, hd.exp_ };
+		if (row is data.ItemData it) return new int[] { it.state_, it.new_ ? 1 : 0, it.purchaseNew_ ? 1 : 0, it.GetStock() };
+		if (row is data.EquipData eq) return new int[] { eq.state_, eq.new_ ? 1 : 0, eq.level_, eq.num_ };
+		if (row is data.ContestData co) return new int[] { co.state_, co.new_ ? 1 : 0, co.best_, co.bestNum_, co.bestSyuruiNum_, co.bestPara0_, co.bestPara1_, co.bestPara2_, co.bestPara3_ };
+		if (row is data.TaikaiData ta) return new int[] { ta.state_, ta.new_ ? 1 : 0 };
+		if (row is data.ZissekiData zi) return new int[] { zi.state_ };
+		if (row is data.ZissekiShopData zs) return new int[] { zs.state_, zs.new_ ? 1 : 0 };
+		if (row is data.SyouhinData sy) return new int[] { sy.state_, sy.new_ ? 1 : 0 };
+		if (row is data.CombinationData cb) return new int[] { cb.state_, cb.new_ ? 1 : 0 };
+		return new int[] { ((data.RankingData)row).best_ };
 	}
 
 	private void SetRowState(object row, int[] v)
@@ -543,7 +517,7 @@ public class AppData
 		else if (row is data.Character ch) { ch.state_ = v[0]; ch.new_ = v[1] != 0; ch.childNum_ = v[2]; }
 		else if (row is data.CharaCategoryData cc) { cc.level_ = v[0]; cc.exp_ = v[1]; cc.customer_param0_ = v[2]; cc.customer_param1_ = v[3]; cc.customer_param2_ = v[4]; cc.customer_param3_ = v[5]; cc.customer_param4_ = v[6]; }
 		else if (row is data.HatakeData hd) { hd.state_ = v[0]; hd.new_ = v[1] != 0; hd.level_ = v[2]; hd.exp_ = v[3]; }
-		else if (row is data.ItemData it) { it.state_ = v[0]; it.new_ = v[1] != 0; it.purchaseNew_ = v[2] != 0; it.AddStock(v[3] - it.GetStock()); }
+		else if (row is data.ItemData it) { it.state_ = v[0]; it.new_ = v[1] != 0; it.purchaseNew_ = v[2] != 0; it.stock_ = v[3]; }
 		else if (row is data.EquipData eq) { eq.state_ = v[0]; eq.new_ = v[1] != 0; eq.level_ = v[2]; eq.num_ = v[3]; }
 		else if (row is data.ContestData co) { co.state_ = v[0]; co.new_ = v[1] != 0; co.best_ = v[2]; co.bestNum_ = v[3]; co.bestSyuruiNum_ = v[4]; co.bestPara0_ = v[5]; co.bestPara1_ = v[6]; co.bestPara2_ = v[7]; co.bestPara3_ = v[8]; }
 		else if (row is data.TaikaiData ta) { ta.state_ = v[0]; ta.new_ = v[1] != 0; }
@@ -552,14 +526,12 @@ public class AppData
 		else if (row is data.SyouhinData sy) { sy.state_ = v[0]; sy.new_ = v[1] != 0; }
 		else if (row is data.CombinationData cb) { cb.state_ = v[0]; cb.new_ = v[1] != 0; }
 		else if (row is data.RankingData rk) { rk.best_ = v[0]; }
-		else if (row is data.YuudouTextData yu) { yu.state_ = v[0]; }
-		else if (row is data.BoushiData bo) { bo.state_ = v[0]; }
 	}
 
 	private object[][] GetSavedTables()
 	{
 		return new object[][] { chipModels_, characters_, charaCategoryData_, hatakeData_, itemData_, equipData_, contestData_,
-			taikaiData_, zissekiData_, zissekiShopData_, syouhinData_, combinationData_, rankingData_, yuudouTextData_, boushiData_ };
+			taikaiData_, zissekiData_, zissekiShopData_, syouhinData_, combinationData_, rankingData_ };
 	}
 
 	public void SaveGame(bool quiet)
@@ -587,7 +559,7 @@ public class AppData
 		foreach (object[] table in GetSavedTables()) {
 			foreach (object row in table) {
 				if (row != null) {
-					foreach (int v in GetRowState(row)[0]) {
+					foreach (int v in GetRowState(row)) {
 						bririlin.unity.util.StreamUtil.WriteInt(s, v);
 					}
 				}
@@ -604,7 +576,7 @@ public class AppData
 			bririlin.unity.util.StreamUtil.WriteInt(s, b.xi_);
 			bririlin.unity.util.StreamUtil.WriteInt(s, b.yi_);
 			bririlin.unity.util.StreamUtil.WriteInt(s, b.buildWait_);
-			bririlin.unity.util.StreamUtil.WriteInt(s, b.hatake_ != null && b.hatake_.data_ != null ? b.hatake_.data_.id_ : -1);
+			bririlin.unity.util.StreamUtil.WriteInt(s, b.GetHatakeData() != null ? b.GetHatakeData().id_ : -1);
 		}
 		saveLine_ = "humans";
 		java.util.Vector<game.Human> residents = GetResidentList();
@@ -614,9 +586,9 @@ public class AppData
 			game.Human h = residents.ElementAt(i);
 			bririlin.unity.util.StreamUtil.WriteInt(s, h.id_);
 			bririlin.unity.util.StreamUtil.WriteShort(s, (short)h.characterIndex_);
-			bririlin.unity.util.StreamUtil.WriteString(s, h.name_ ?? string.Empty);
+			bririlin.unity.util.StreamUtil.WriteString(s, h.name_);
 			bririlin.unity.util.StreamUtil.WriteInt(s, h.flag_);
-			bririlin.unity.util.StreamUtil.WriteInt(s, h.home_ == null ? -1 : map.buildings_.IndexOf(h.home_));
+			bririlin.unity.util.StreamUtil.WriteInt(s, map.buildings_.IndexOf(h.home_));
 			WriteHumanBody(s, h);
 		}
 		saveLine_ = "write";
@@ -653,7 +625,7 @@ public class AppData
 		foreach (object[] table in GetSavedTables()) {
 			foreach (object row in table) {
 				if (row != null) {
-					int[] v = new int[GetRowState(row)[0].Length];
+					int[] v = new int[GetRowState(row).Length];
 					for (int i = 0; i < v.Length; ++i) {
 						v[i] = ReadInt(d, ref p);
 					}
@@ -670,7 +642,7 @@ public class AppData
 			game.Building b = map.PutBuilding(model, xi, yi);
 			b.buildWait_ = ReadInt(d, ref p);
 			int hd = ReadInt(d, ref p);
-			if (hd != -1 && b.hatake_ != null && b.hatake_.data_ == null) {
+			if (hd != -1 && b.hatake_.data_ == null) {
 				b.hatake_.SetHatakeData(hatakeData_[hd], false);
 			}
 		}
@@ -717,41 +689,25 @@ public class AppData
 	{
 		eventDone_[id] = true;
 		int talk = id < talks_.Length && talks_[id] != null ? id : TALK_DEFAULT;
-		return PushTalk(talk, arg, ids != null && ids.Length > 0 ? ids[0] : -1);
-	}
-
-	private form.SubForm PushTalk(int talk, string arg, int humanId)
-	{
-		form.SubForm f = form.SubForm.MakeTalkForm(talk, arg, humanId);
+		form.SubForm f = form.SubForm.MakeTalkForm(talk, arg, ids != null ? ids[0] : -1);
 		form.FormManager.GetInstance().Push(f);
 		return f;
 	}
 
-	private static string[] SplitScript(string script)
-	{
-		return script == null ? new string[0] : script.Split(';', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
-	}
-
-	// Term grammar: see /work/requests.md "SCRIPT GRAMMAR". All terms must hold.
+	// Terms (all must hold): money N, level HATAKEID N, building CHIPID N, residents N, customers N.
 	public bool CheckTermScript(string script, object option)
 	{
-		foreach (string cmd in SplitScript(script)) {
+		foreach (string cmd in script.Split(';', StringSplitOptions.RemoveEmptyEntries)) {
 			string[] a = cmd.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			int v1 = a.Length > 1 ? int.Parse(a[1]) : 0;
+			int v1 = int.Parse(a[1]);
 			int v2 = a.Length > 2 ? int.Parse(a[2]) : 0;
-			bool ok;
+			bool ok = false;
 			switch (a[0]) {
 			case "money": ok = GetMoney() >= v1; break;
-			case "event": ok = CheckAlreadyEvent(v1); break;
 			case "level": ok = hatakeData_[v1].level_ >= v2; break;
-			case "hatake": ok = hatakeData_[v1].state_ >= 1; break;
-			case "chara": ok = characters_[v1].state_ >= 1; break;
 			case "building": ok = GetBuildingNum(v1) >= v2; break;
 			case "residents": ok = GetResidentNum() >= v1; break;
 			case "customers": ok = GetFindCustomerNum() >= v1; break;
-			case "contest": ok = contestData_[v1].state_ >= 2; break;
-			case "zaiko": ok = GetZaikoNum(v1, false) >= v2; break;
-			default: throw new InvalidDataException("term script: " + cmd);
 			}
 			if (!ok) {
 				return false;
@@ -760,20 +716,13 @@ public class AppData
 		return true;
 	}
 
+	// Effects: money N.
 	public void ExecuteScript(string script, bool wait, string args, object option, int humanId)
 	{
-		foreach (string cmd in SplitScript(script)) {
+		foreach (string cmd in script.Split(';', StringSplitOptions.RemoveEmptyEntries)) {
 			string[] a = cmd.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			int v1 = a.Length > 1 ? int.Parse(a[1]) : 0;
-			int v2 = a.Length > 2 ? int.Parse(a[2]) : 0;
-			switch (a[0]) {
-			case "talk": PushTalk(v1, args, humanId == 0 ? -1 : humanId); break;
-			case "event": if (!CheckAlreadyEvent(v1)) ExecEvent(v1, args, null); break;
-			case "money": AddMoney(v1, 2); break;
-			case "zaiko": AddZaiko(v1, v2); break;
-			case "item": itemData_[v1].AddStock(v2); break;
-			case "chip": if (chipModels_[v1].state_ == 0) chipModels_[v1].ChangeState(1); break;
-			default: throw new InvalidDataException("script: " + cmd);
+			if (a[0] == "money") {
+				AddMoney(int.Parse(a[1]), 2);
 			}
 		}
 	}
@@ -926,7 +875,7 @@ public class AppData
 			lists[i] = new java.util.Vector<data.Character>();
 		}
 		foreach (data.Character c in characters_) {
-			if (c != null && c.Check(8) && c.category_ < lists.Length) lists[c.category_].AddElement(c);
+			if (c != null && c.Check(8)) lists[c.category_].AddElement(c);
 		}
 		return lists;
 	}
@@ -947,7 +896,7 @@ public class AppData
 	{
 		java.util.Vector<data.Character> list = new java.util.Vector<data.Character>();
 		foreach (data.Character c in characters_) {
-			if (c != null && c.GetCharaCategory() != null && c.GetCharaCategory().gender_ < 2) list.AddElement(c);
+			if (c != null && c.GetCharaCategory().gender_ < 2) list.AddElement(c);
 		}
 		return list;
 	}
@@ -1064,7 +1013,7 @@ public class AppData
 		java.util.Vector<game.Building> list = new java.util.Vector<game.Building>();
 		for (int i = 0; i < map.buildings_.Size(); ++i) {
 			game.Building b = (game.Building)map.buildings_.ElementAt(i);
-			if (b.hatake_ != null && b.hatake_.data_ != null && InArea(b, xi, yi, r) && (contest == null || contest.IsTaisyou(b.hatake_.data_))) {
+			if (b.GetHatakeData() != null && InArea(b, xi, yi, r) && contest.IsTaisyou(b.GetHatakeData())) {
 				list.AddElement(b);
 			}
 		}
@@ -1205,7 +1154,7 @@ public class AppData
 	{
 		form.FormManager fm = form.FormManager.GetInstance();
 		for (int i = 0; i < fm.GetFormsNum(); ++i) {
-			if (f != null && fm.GetForm(i) == f) return true;
+			if (fm.GetForm(i) == f) return true;
 		}
 		return false;
 	}
@@ -1422,9 +1371,8 @@ public class AppData
 	public void DrawCharacter(Graphics g, int chara, int x, int y, int anim, int frame, int frame2, int clothBody, int hat, int option, int scale)
 	{
 		Graphics.SetImageExpand(scale / 100f);
-		data.Character c = characters_[chara] ?? characters_[0];
 		if (clothBody != -1) {
-			resBody_.seb[anim].DrawFrame(g, x, y, resBody_.img, c.id_ + frame, -1);
+			resBody_.seb[anim].DrawFrame(g, x, y, resBody_.img, chara + frame, -1);
 		}
 		if (hat != -1) {
 			resBody_.seb[anim].DrawFrame(g, x, y, resBody_.img, hat, -1);

@@ -1,5 +1,3 @@
-using System;
-
 namespace data
 {
 	/// <summary>A hat (row of res/BoushiData.tsv).</summary>

@@ -52,12 +52,12 @@ namespace game
 
 		public int GetWidth()
 		{
-			return System.Math.Max(1, GetModel().GetWidthNum());
+			return GetModel().GetWidthNum();
 		}
 
 		public int GetHeight()
 		{
-			return System.Math.Max(1, GetModel().GetHeightNum());
+			return GetModel().GetHeightNum();
 		}
 
 		public data.HatakeData GetHatakeData()
@@ -90,9 +90,7 @@ namespace game
 		{
 			resident_ = h;
 			h.home_ = this;
-			if (main.AppData.GetInstance().chipModels_[h.GetJobData().chip_] != null) {
-				SetModelId(h.GetJobData().chip_);
-			}
+			SetModelId(h.GetJobData().chip_);
 		}
 	}
 }

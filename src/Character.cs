@@ -1,5 +1,3 @@
-using System;
-
 namespace data
 {
 	/// <summary>A character: staff look, customer kind or animal (row of res/Character.tsv).</summary>

@@ -1,5 +1,3 @@
-using System;
-
 namespace data
 {
 	/// <summary>A placeable model: facility, house, field or road (row of res/ChipModel.tsv).</summary>
@@ -90,7 +88,7 @@ namespace data
 		/// <summary>Facility param i (0..3, see PARAM_NAME).</summary>
 		public int GetParam(int i)
 		{
-			return i < param_.Length ? param_[i] : 0;
+			return param_[i];
 		}
 
 		public bool IsHanbaiShisetsu()

@@ -1,11 +1,8 @@
-using System;
-
 namespace data
 {
 	/// <summary>A neighbour combination bonus of a field (row of res/CombinationData.tsv).</summary>
 	public class CombinationData
 	{
-		public int id_;
 		public string name_;
 		public int type_;
 		public int state_;
@@ -19,7 +16,6 @@ namespace data
 		// id name type state flag hatakeType chip paramType value
 		public CombinationData(string[] cols)
 		{
-			id_ = StreamingData.Int(cols, 0);
 			name_ = StreamingData.Col(cols, 1);
 			type_ = StreamingData.Int(cols, 2);
 			state_ = StreamingData.Int(cols, 3);

@@ -1,5 +1,3 @@
-using System;
-
 namespace data
 {
 	/// <summary>A contest (exhibition) with its record and scripts (row of res/ContestData.tsv).</summary>
@@ -63,7 +61,7 @@ namespace data
 		/// <summary>True when fields of this data take part (target_ -1 = every data type).</summary>
 		public bool IsTaisyou(HatakeData d)
 		{
-			return hatake_ && d != null && (target_ == -1 || d.type_ == target_);
+			return hatake_ && (target_ == -1 || d.type_ == target_);
 		}
 
 		/// <summary>Judging weight of param i; above 0 = judged.</summary>
@@ -119,14 +117,14 @@ namespace data
 			main.AppData apdat = main.AppData.GetInstance();
 			if (hatake_) {
 				foreach (HatakeData d in apdat.hatakeData_) {
-					if (IsTaisyou(d) && bonusHatakeParamType_ < d.param_.Length) {
+					if (IsTaisyou(d)) {
 						d.param_[bonusHatakeParamType_] += bonusValue_;
 					}
 				}
 				return;
 			}
 			foreach (ChipModel m in apdat.chipModels_) {
-				if (m != null && bonusChipParamType_ < m.param_.Length) {
+				if (m != null) {
 					m.param_[bonusChipParamType_] += bonusValue_;
 				}
 			}

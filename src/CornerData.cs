@@ -1,5 +1,3 @@
-using System;
-
 namespace data
 {
 	/// <summary>An event corner (row of res/CornerData.tsv).</summary>

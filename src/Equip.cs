@@ -34,18 +34,11 @@ namespace game
 
 		public static Equip Deserialize(sbyte[] data, ref int pos)
 		{
-			Equip equip = new Equip(main.AppData.GetInstance().equipData_[ReadShort(data, ref pos)]);
+			Equip equip = new Equip(main.AppData.GetInstance().equipData_[main.AppData.ReadShort(data, ref pos)]);
 			for (int i = 0; i < equip.param_.Length; ++i) {
-				equip.param_[i] = ReadShort(data, ref pos);
+				equip.param_[i] = main.AppData.ReadShort(data, ref pos);
 			}
 			return equip;
-		}
-
-		static int ReadShort(sbyte[] data, ref int pos)
-		{
-			int v = (short)(((data[pos] & 0xff) << 8) | (data[pos + 1] & 0xff));
-			pos += 2;
-			return v;
 		}
 	}
 }

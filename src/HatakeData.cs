@@ -1,5 +1,3 @@
-using System;
-
 namespace data
 {
 	/// <summary>What a field grows or keeps, with its level and experience (row of res/HatakeData.tsv).</summary>
@@ -60,8 +58,7 @@ namespace data
 		/// <summary>Param i (0..4) at a level: each level above 1 adds a fifth of the base.</summary>
 		public int GetParam(int i, int level)
 		{
-			int b = i < param_.Length ? param_[i] : 0;
-			return Math.Max(0, b + b * (level - 1) / 5);
+			return param_[i] + param_[i] * (level - 1) / 5;
 		}
 
 		/// <summary>Experience needed from the current level to the next.</summary>

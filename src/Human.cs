@@ -55,8 +55,7 @@ namespace game
 
 		public data.Character GetCharacter()
 		{
-			data.Character[] table = main.AppData.GetInstance().characters_;
-			return characterIndex_ >= 0 && characterIndex_ < table.Length ? table[characterIndex_] : null;
+			return main.AppData.GetInstance().characters_[characterIndex_];
 		}
 
 		public data.JobData GetJobData()

@@ -1,5 +1,3 @@
-using System;
-
 namespace data
 {
 	/// <summary>A shop item with its owned stock (row of res/ItemData.tsv).</summary>
@@ -60,7 +58,7 @@ namespace data
 		/// <summary>Uses n pieces; <paramref name="seen"/> also clears the new badge.</summary>
 		public void SubStock(int n, bool seen)
 		{
-			stock_ = Math.Max(0, stock_ - n);
+			stock_ -= n;
 			if (seen) {
 				new_ = false;
 			}

@@ -1,5 +1,3 @@
-using System;
-
 namespace data
 {
 	/// <summary>A staff job (row of res/JobData.tsv).</summary>

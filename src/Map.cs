@@ -7,7 +7,6 @@ namespace game
 		public const int TYPE_ROAD = 1;
 		public const int TYPE_IRIGUCHI = 2;
 		public const int TYPE_HATAKE = 4;
-		public const int HISTORY_MAX = 100;
 
 		public MapChip[][] mapchips_;
 		public java.util.Vector buildings_ = new java.util.Vector();
@@ -54,9 +53,6 @@ namespace game
 
 		public Building PutBuilding(int chipModelId, int xi, int yi)
 		{
-			if (main.AppData.GetInstance().chipModels_[chipModelId] == null) {
-				return null;
-			}
 			Building b = new Building(this, chipModelId, xi, yi);
 			if (!IsFree(b, xi, yi)) {
 				return null;
@@ -128,18 +124,15 @@ namespace game
 			return near;
 		}
 
-		// {x, y} cell of a random entrance (or, without iriguchi, any road); the corner when there is none.
+		// {x, y} cell of a random entrance.
 		public int[] GetRandomGate(bool iriguchi)
 		{
 			java.util.Vector gates = new java.util.Vector();
 			for (int i = 0; i < buildings_.Size(); ++i) {
 				Building b = (Building)buildings_.ElementAt(i);
-				if (b.GetModel().type_ == (iriguchi ? TYPE_IRIGUCHI : TYPE_ROAD)) {
+				if (b.GetModel().type_ == TYPE_IRIGUCHI) {
 					gates.AddElement(b);
 				}
-			}
-			if (gates.Size() == 0) {
-				return new int[] { 0, 0 };
 			}
 			Building gate = (Building)gates.ElementAt(main.AppData.Random(gates.Size()));
 			return new int[] { gate.xi_, gate.yi_ };
@@ -148,9 +141,6 @@ namespace game
 		public void AddMapHistory(string text, Human who, int icon, int value)
 		{
 			history_.AddElement(value != 0 ? text + " " + value : text);
-			if (history_.Size() > HISTORY_MAX) {
-				history_.RemoveElementAt(0);
-			}
 		}
 
 		// Each building of an animal field keeps one young animal (the parent's oyako_) on the map.
@@ -160,9 +150,8 @@ namespace game
 			for (int i = 0; i < hatakeList_.Size(); ++i) {
 				Hatake hatake = hatakeList_.ElementAt(i);
 				int chara = -1;
-				if (hatake.data_ != null && hatake.data_.type_ == 2 && hatake.data_.GetCharacter() != null) {
-					data.Character parent = hatake.data_.GetCharacter();
-					chara = parent.oyako_ >= 0 ? parent.oyako_ : parent.id_;
+				if (hatake.data_ != null && hatake.data_.type_ == 2) {
+					chara = hatake.data_.GetCharacter().oyako_;
 				}
 				for (int j = hatake.animals_.Size() - 1; j >= 0; --j) {
 					Human animal = hatake.animals_.ElementAt(j);

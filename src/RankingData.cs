@@ -1,5 +1,3 @@
-using System;
-
 namespace data
 {
 	/// <summary>A year-end ranking category (row of res/RankingData.tsv).</summary>
@@ -10,7 +8,6 @@ namespace data
 		public static int[] sRankingStartFrame = new int[0];
 		public static int[] sRankingEffectFrame = new int[0];
 
-		public int id_;
 		public string name_;
 		public int type_;
 		public int best_;
@@ -20,7 +17,6 @@ namespace data
 		// id name type(0 sales,1 customers,2 facilities,3 staff) best borders(1st,2nd,...) bonuses
 		public RankingData(string[] cols)
 		{
-			id_ = StreamingData.Int(cols, 0);
 			name_ = StreamingData.Col(cols, 1);
 			type_ = StreamingData.Int(cols, 2);
 			best_ = StreamingData.Int(cols, 3);

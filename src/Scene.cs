@@ -3,12 +3,10 @@ namespace game
 	public class Scene
 	{
 		Map town_;
-		Map current_;
 
 		public Scene(Map town)
 		{
 			town_ = town;
-			current_ = town;
 		}
 
 		public Map GetTownMap()
@@ -18,7 +16,7 @@ namespace game
 
 		public Map GetCurrentMap()
 		{
-			return current_;
+			return town_;
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 
 namespace data
@@ -19,19 +18,14 @@ namespace data
 
 		private StreamingData()
 		{
-			string path = AppContext.BaseDirectory + "/res/BanWord.txt";
-			banWords_ = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
+			banWords_ = File.ReadAllLines(main.AppData.ResPath("BanWord.txt"));
 		}
 
 		public bool CheckIfHaveBanWord(string s)
 		{
-			if (s == null) {
-				return false;
-			}
 			string low = s.ToLowerInvariant();
 			foreach (string w in banWords_) {
-				string t = w.Trim().ToLowerInvariant();
-				if (t.Length > 0 && low.Contains(t)) {
+				if (low.Contains(w.ToLowerInvariant())) {
 					return true;
 				}
 			}

@@ -1,11 +1,8 @@
-using System;
-
 namespace data
 {
 	/// <summary>A tournament (row of res/TaikaiData.tsv).</summary>
 	public class TaikaiData
 	{
-		public int id_;
 		public string name_;
 		public int type_;
 		public int state_;
@@ -16,7 +13,6 @@ namespace data
 		// id name type state flag taisyou(kind,index,0,0)
 		public TaikaiData(string[] cols)
 		{
-			id_ = StreamingData.Int(cols, 0);
 			name_ = StreamingData.Col(cols, 1);
 			type_ = StreamingData.Int(cols, 2);
 			state_ = StreamingData.Int(cols, 3);

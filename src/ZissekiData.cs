@@ -1,5 +1,3 @@
-using System;
-
 namespace data
 {
 	/// <summary>An achievement with its find and clear conditions (row of res/ZissekiData.tsv).</summary>
@@ -7,7 +5,6 @@ namespace data
 	{
 		public static string[] CATEGORY_NAME = { "すべて", "畑", "施設", "お客さん" };
 
-		public int id_;
 		public string name_;
 		public int category_;
 		public int state_;
@@ -19,7 +16,6 @@ namespace data
 		// id name category state pointType point findTerm clearTerm
 		public ZissekiData(string[] cols)
 		{
-			id_ = StreamingData.Int(cols, 0);
 			name_ = StreamingData.Col(cols, 1);
 			category_ = StreamingData.Int(cols, 2);
 			state_ = StreamingData.Int(cols, 3);

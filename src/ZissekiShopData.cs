@@ -1,11 +1,8 @@
-using System;
-
 namespace data
 {
 	/// <summary>An item of the achievement shop (row of res/ZissekiShopData.tsv).</summary>
 	public class ZissekiShopData
 	{
-		public int id_;
 		public string name_;
 		public int state_;
 		public bool new_;
@@ -21,7 +18,6 @@ namespace data
 		// id name state level flag kind(0 chip model, 1 item) target num price(kind:amount,...) term
 		public ZissekiShopData(string[] cols)
 		{
-			id_ = StreamingData.Int(cols, 0);
 			name_ = StreamingData.Col(cols, 1);
 			state_ = StreamingData.Int(cols, 2);
 			new_ = state_ == 1;
