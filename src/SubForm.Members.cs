@@ -381,6 +381,7 @@ public partial class SubForm : MyFormBase
 	}
 
 	// Type 2's menu: UP/DOWN move, SELECT returns the chosen {menuId, flag}.
+	// A confirm that came from the extra row (select2_, the photo row) is not a menu entry.
 	public int[] FrameMenu()
 	{
 		int n = menus_.Length;
@@ -388,6 +389,8 @@ public partial class SubForm : MyFormBase
 			select_ = (select_ - 1 + n) % n;
 		} else if (canvas_.CheckKeyRepeat(524288)) {
 			select_ = (select_ + 1) % n;
+		} else if (canvas_.CheckKeyPulse(1048576) && select2_ != 0) {
+			select2_ = 0;
 		} else if (canvas_.CheckKeyPulse(1048576) && select_ >= 0 && select_ < n) {
 			return menus_[select_];
 		}
