@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 public class BaseMenuTests
@@ -6,9 +5,16 @@ public class BaseMenuTests
 	[Fact]
 	public void SaveFromTheBaseMenuWritesTheGame()
 	{
-		string folder = Play.NewFolder();
-		string output = Play.RunIn(folder, Play.NEW_GAME.Concat(new[] { "open 2", "ok" }).ToArray());
+		string output = Play.Game("open 2", "ok");
 		Assert.Contains("ゲームセーブ完了", Play.Last(output));
 		Assert.True(Play.Data().ExistSaveData());
+	}
+
+	[Fact]
+	public void ATapOnThePhotoRowIsNotTakenAsTheHighlightedEntry()
+	{
+		string output = Play.Game("open 2", "touch 120 100");
+		Assert.Contains("forms: GameForm SubForm(2)\n", Play.Last(output));
+		Assert.False(Play.Data().ExistSaveData());
 	}
 }
