@@ -24,6 +24,10 @@ public static class Program
 		bririlin.unity.host.ConsoleHost.Run(input, output, (bririlin.unity.ui.Graphics g) => {
 			formMan.Update();
 			formMan.Draw(g);
+			// The app ends when its last form is gone.
+			if (formMan.GetFormsNum() == 0) {
+				bririlin.unity.host.ConsoleHost.quit_ = true;
+			}
 		}, (string[] cmd) => GameCommand(cmd, output), DescribeForms);
 	}
 
@@ -47,6 +51,11 @@ public static class Program
 						continue;
 					}
 					f.SetValue(sub, ParseValue(f.FieldType, cmd[i].Substring(eq + 1)));
+				}
+				// The rank-up result ends the challenge of its staff member, as the simulation would.
+				AppData apdat = AppData.GetInstance();
+				if (sub.type_ == form.SubForm.TYPE_JOB_RANKUP && apdat.rankup_ != null && apdat.rankup_.human_ == sub.human_) {
+					apdat.rankup_ = null;
 				}
 				form.FormManager.GetInstance().Push(sub);
 				return true;

@@ -1,6 +1,6 @@
 namespace form {
 
-// The puzzle tournament form: the tug-of-war form with its own title.
+// Stands in for the puzzle mini-game, which these files lack: the tug-of-war stand-in with its own title.
 public class TaikaiPazzleForm : TaikaiTsunahikiForm
 {
 	public TaikaiPazzleForm()

@@ -1,6 +1,6 @@
 namespace form {
 
-// The ball-rolling tournament form: the tug-of-war form with its own title.
+// Stands in for the ball-rolling mini-game, which these files lack: the tug-of-war stand-in with its own title.
 public class TaikaiTamakorogashiForm : TaikaiTsunahikiForm
 {
 	public TaikaiTamakorogashiForm()

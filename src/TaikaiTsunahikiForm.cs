@@ -1,6 +1,7 @@
 namespace form {
 
-// The tug-of-war tournament form (and, with their titles, the other two): shows the tournament; soft label 3 returns.
+// Stands in for the tug-of-war mini-game, which these files lack (and, with their titles, for the other two):
+// it shows the tournament; ok plays it out as won (state 2) and returns to the game, soft label 3 leaves without playing.
 public class TaikaiTsunahikiForm : MyFormBase
 {
 	public data.TaikaiData data_;
@@ -21,6 +22,10 @@ public class TaikaiTsunahikiForm : MyFormBase
 	public override bool Update()
 	{
 		if (main.AppData.GetInstance().IsPushSoftLabel(3)) {
+			return Pop();
+		}
+		if (bririlin.unity.ui.Canvas.GetInstance().CheckKeyPulse(1048576)) {
+			data_.state_ = 2;
 			return Pop();
 		}
 		return true;

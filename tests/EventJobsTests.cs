@@ -72,11 +72,19 @@ public class EventJobsTests
 		// A 動物小屋 at 6,5 with 動物1 (BUILD_INFO -> 32 -> 34 -> 33) brings an animal; the entry talk, then the tug of war.
 		string[] animals = { "open TYPE_SHOP_MENU", "ok", "ok", "ok", "ok", "touch 120 15", "touch 60 130", "touch 60 130", "touch 60 370",
 			"tap 6 5", "soft 3", "tap 6 5", "ok", "touch 120 330", "touch 120 75", "touch 120 370", "touch 60 370", "ok" };
-		output = Play.Game(Cmds(animals, enter, "ok", "soft 3"));
+		// soft 3 leaves it unplayed (still listed); ok plays it out as won: off the list, counted in 51 and the clear points.
+		string[] again = { "open 50", "down", "down", "ok", "touch 60 50", "touch 60 370", "ok", "ok" };
+		output = Play.Game(Cmds(animals, enter, "ok", "soft 3", again, "open 50", "down", "down", "ok", "open 51", "right", "right", "open TYPE_CLEARPOINT"));
+		int n = animals.Length + enter.Length;
 		Assert.Equal(1, Play.Data().GetAnimalNum());
-		Assert.Contains("forms: GameForm TaikaiTsunahikiForm\n", At(output, animals.Length + enter.Length));
-		Assert.Contains("drawn: 大会1\n", At(output, animals.Length + enter.Length));
-		Assert.StartsWith("> soft 3\nforms: GameForm\n", Play.Last(output));
+		Assert.Contains("forms: GameForm TaikaiTsunahikiForm\n", At(output, n));
+		Assert.Contains("drawn: 大会1\n", At(output, n));
+		Assert.StartsWith("soft 3\nforms: GameForm\n", At(output, n + 1));
+		Assert.Contains("drawn: 大会1\n", At(output, n + 5));
+		Assert.StartsWith("ok\nforms: GameForm\n", At(output, n + 9));
+		Assert.DoesNotContain("drawn: 大会1\n", At(output, n + 13));
+		Assert.Contains("drawn: 大会優勝\ndrawn: 1回\n", At(output, n + 16));
+		Assert.Contains("drawn: 大会 1/3 7pt\n", Play.Last(output));
 	}
 
 	[Fact]

@@ -25,10 +25,23 @@ public static class Play
 
 	public static string RunIn(string folder, params string[] commands)
 	{
+		return NoFault(Output(folder, new StringReader(string.Join("\n", commands))));
+	}
+
+	// What the host printed for the input; a frame's exception is printed, and play goes on.
+	public static string Output(string folder, TextReader input)
+	{
 		main.AppData.saveFolder_ = folder;
 		StringWriter output = new StringWriter();
-		main.Program.Run(new StringReader(string.Join("\n", commands)), output);
+		main.Program.Run(input, output);
 		return output.ToString();
+	}
+
+	// In the jobs' tests an exception in a frame is a fault.
+	static string NoFault(string output)
+	{
+		Xunit.Assert.DoesNotContain("\nexception: ", output);
+		return output;
 	}
 
 	// A new game, then the commands.
@@ -40,10 +53,7 @@ public static class Play
 	// A new game, then setup on its AppData (standing in for the simulation), then the commands.
 	public static string Game(Action<main.AppData> setup, params string[] commands)
 	{
-		main.AppData.saveFolder_ = NewFolder();
-		StringWriter output = new StringWriter();
-		main.Program.Run(new HookReader(string.Join("\n", NEW_GAME.Concat(commands)), () => setup(Data())), output);
-		return output.ToString();
+		return NoFault(Output(NewFolder(), new HookReader(string.Join("\n", NEW_GAME.Concat(commands)), () => setup(Data()))));
 	}
 
 	// Runs the hook before the first line after the new game's.

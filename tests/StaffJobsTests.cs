@@ -98,14 +98,17 @@ public class StaffJobsTests
 	[Fact]
 	public void JobRankUpChallengeThenRankUp()
 	{
-		Run(CARD, new[] { "touch 170 370", "touch 60 370" });
-		Assert.Equal(1500, Play.Data().GetMoney());
-		Assert.Same(First(), Play.Data().rankup_.human_);
-		int id = First().id_;
-		Run(new[] { "open TYPE_JOB_RANKUP human=" + id, "ok", "ok" });
-		game.Human h = Play.Data().GetHuman(id);
+		// 挑戦する pays 1500 (rank 1) and starts the challenge; the result's two pages end it: 装備 opens, and so
+		// does the next challenge (3000 for rank 2).
+		string[] challenge = { "touch 170 370", "touch 60 370", "ok", "ok" };
+		string[] rankup = { "open TYPE_JOB_RANKUP human=0", "ok", "ok", "ok", "touch 60 370", "soft 3" };
+		string output = Play.Game(d => d.AddMoney(3000, 0), CARD.Concat(challenge).Concat(rankup).Concat(challenge).ToArray());
+		Assert.Contains("装備変更", output);
+		game.Human h = First();
 		Assert.Equal(2, h.jobRank_);
 		Assert.Equal(new[] { 3, 3, 3 }, new[] { h.paramSub0_, h.paramSub1_, h.paramSub2_ });
+		Assert.Same(h, Play.Data().rankup_.human_);
+		Assert.Equal(6000 - 1500 - 3000, Play.Data().GetMoney());
 	}
 
 	[Fact]

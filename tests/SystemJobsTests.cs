@@ -13,11 +13,25 @@ public class SystemJobsTests
 	}
 
 	[Fact]
-	public void QuitFromTheBaseMenuClosesAllForms()
+	public void QuitFromTheBaseMenuEndsTheProgram()
 	{
-		string output = Play.Game("open 2", "touch 100 220", "touch 50 200");
+		// ゲーム終了: いいえ keeps playing; はい closes all forms and the program ends before the next command.
+		string output = Play.Game("open 2", "touch 100 220", "touch 160 200", "touch 100 220", "touch 50 200", "open 2");
 		Assert.Contains("ゲームを終了します", output);
 		Assert.Equal(0, form.FormManager.GetInstance().GetFormsNum());
+		Assert.StartsWith("> touch 50 200\nforms:\n", Play.Last(output));
+		Assert.EndsWith("\nend: the program ended\n", output);
+	}
+
+	[Fact]
+	public void AnExceptionInAFrameIsPrintedAndPlayGoesOn()
+	{
+		// 育てるモノ一覧 (53): ok before a row is touched reads row -1; the next touch opens the row.
+		string[] cmds = { "open TYPE_INFO_MENU", "touch 50 170", "ok", "touch 100 77" };
+		string output = Play.Output(Play.NewFolder(), new System.IO.StringReader(string.Join("\n", Play.NEW_GAME.Concat(cmds))));
+		Assert.Contains("forms: GameForm SubForm(53)\n", output.Split("\n> ")[^2]);
+		Assert.Contains("\nexception: ArgumentOutOfRangeException: ", output.Split("\n> ")[^2]);
+		Assert.Contains("forms: GameForm SubForm(53) SubForm(35)\n", Play.Last(output));
 	}
 
 	[Fact]

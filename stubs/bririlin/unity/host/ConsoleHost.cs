@@ -14,6 +14,7 @@ namespace bririlin.unity.host
 		public static bool quit_;
 
 		private static List<string> asked_ = new List<string>();
+		private static List<string> exceptions_ = new List<string>();
 
 		// Records what a stand-in was asked to do (browser, ranking, SDK quit).
 		public static void Ask(string what)
@@ -30,6 +31,7 @@ namespace bririlin.unity.host
 			view.Reset();
 			InputPanel.ClearPending();
 			asked_.Clear();
+			exceptions_.Clear();
 			quit_ = false;
 			RunFrames(g, frame, framesPerCommand_, 0, -1, null);
 			Print(output, "(start)", g, describeForms, null);
@@ -93,6 +95,10 @@ namespace bririlin.unity.host
 				RunFrames(g, frame, frames, keys, soft, text);
 				Print(output, line, g, describeForms, note);
 			}
+			if (quit_)
+			{
+				output.WriteLine("end: the program ended");
+			}
 		}
 
 		// The first frame carries the command's key, soft label and text; later frames have no input.
@@ -107,7 +113,16 @@ namespace bririlin.unity.host
 				int touchKeys = GameView.GetInstance().Latch();
 				Canvas.GetInstance().Latch((i == 0 ? keys : 0) | touchKeys, i == 0 ? soft : -1);
 				g.Clear();
-				frame(g);
+				// Like the engine, an exception thrown in a frame is logged and the next frame runs.
+				try
+				{
+					frame(g);
+				}
+				catch (Exception e)
+				{
+					string[] stack = (e.StackTrace ?? "").Split('\n');
+					exceptions_.Add(e.GetType().Name + ": " + e.Message + " " + stack[0].Trim());
+				}
 			}
 		}
 
@@ -134,6 +149,11 @@ namespace bririlin.unity.host
 				output.WriteLine("asked: " + s);
 			}
 			asked_.Clear();
+			foreach (string s in exceptions_)
+			{
+				output.WriteLine("exception: " + s);
+			}
+			exceptions_.Clear();
 			if (note != null)
 			{
 				output.WriteLine("note: " + note);
