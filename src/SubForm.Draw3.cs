@@ -72,15 +72,27 @@ namespace form {
 				D3Window(g, LT("スタッフ一覧"));
 				D3Rows(g, D3_TOP, 310, ary1_.Size(), i => {
 					game.Human h = (game.Human)ary1_.ElementAt(i);
+					// View 0 the job, views 1-4 the four params.
+					if( page_>0 ){
+						return h.GetName()+" "+data.Character.PARAM_NAME[page_-1]+" "+h.GetParam(page_-1, true);
+					}
 					return h.GetName()+" "+h.GetJobData().name_+" "+LT("ランク")+h.jobRank_;
 				}, select_, null, true);
 			}else if( type_==24 ){
 				data.CharaCategoryData cat = (data.CharaCategoryData)ary1_.ElementAt(page_);
 				D3Window(g, cat.name_);
-				D3Rows(g, D3_TOP, 270, ary2_.Size(), i => {
-					data.Character c = (data.Character)ary2_.ElementAt(i);
-					return c.state_==1 ? c.name_ : LT("？？？");
-				}, -1, null, false);
+				// View 0 the category's satisfaction, view 1 its customers (chara_ marked).
+				if( value0_==0 ){
+					D3Text(g, LT("満足Lv")+" "+cat.level_, 12, D3_TOP+10);
+					for( int i=0; i<data.CharaCategoryData.CUSTOMER_PARAM_NAME.Length; i++ ){
+						D3Text(g, data.CharaCategoryData.CUSTOMER_PARAM_NAME[i]+" "+cat.GetCustomerParam(i), 12, D3_TOP+30+i*20);
+					}
+				}else{
+					D3Rows(g, D3_TOP, 270, ary2_.Size(), i => {
+						data.Character c = (data.Character)ary2_.ElementAt(i);
+						return c.state_==1 ? c.name_ : LT("？？？");
+					}, chara_!=null ? ary2_.IndexOf(chara_) : -1, null, false);
+				}
 				D3Button(g, 8, 318, 72, 28, LT("前へ"), 16);
 				D3Button(g, 84, 318, 72, 28, LT("表示切替"), 19);
 				D3Button(g, 160, 318, 72, 28, LT("次へ"), 18);
@@ -283,7 +295,10 @@ namespace form {
 				surface.GameView.AddTouch(2);
 			}else if( type_==TYPE_CORNER_LIST_SEASON ){
 				D3Window(g, LT("イベントコーナー"));
-				D3Rows(g, D3_TOP, 310, ary1_.Size(), i => LT("コーナー")+(i+1), select_, null, true);
+				D3Rows(g, D3_TOP, 310, ary1_.Size(), i => {
+					data.CornerData c = (data.CornerData)ary1_.ElementAt(i);
+					return LT("コーナー")+(i+1)+" "+(c!=null ? c.name_ : LT("空き"));
+				}, select_, null, true);
 			}else if( type_==TYPE_CORNER_LIST ){
 				D3Window(g, LT("イベント"));
 				int[] ids = new int[ary1_.Size()];
@@ -296,14 +311,13 @@ namespace form {
 				D3Rows(g, D3_TOP+24, 286, ids.Length, i => apdat_.cornerData_[ids[i]].name_+" "+apdat_.cornerData_[ids[i]].price_, select_, ids, true);
 			}else if( type_==74 ){
 				D3Window(g, LT("合唱発表会"));
-				string[] lines = new string[]{
-					LT("動物の子供たち")+value3_+LT("匹による合唱発表会"),
-					value4_+LT("人の")+apdat_.charaCategoryData_[value0_].name_+LT("が来場されました!!"),
-					LT("記念写真を")+value2_+LT("枚撮影されて"),
-					LT("ご満足いただけたようです!!"),
-				};
-				for( int i=0; i<lines.Length; i++ ){
-					D3Text(g, lines[i], 12, D3_TOP+10+i*20);
+				// The line of the step Update2 is on (none before the first); ▼ once the line is out
+				// (frame3_ 20), when OK goes on to the next.
+				if( !string.IsNullOrEmpty(text_) ){
+					TextLayout.Draw(g, text_, 12, D3_TOP+10, main.AppData.COLOR_BLACK, Graphics.LEFT);
+				}
+				if( frame3_>=20 ){
+					D3Text(g, "▼", 220, D3_TOP+50);
 				}
 				surface.GameView.AddTouch(2);
 			}else if( type_==TYPE_TAIKAI_LIST ){
@@ -351,8 +365,13 @@ namespace form {
 				D3Rows(g, D3_TOP+26, 284, list.Size(), i => {
 					game.Hatake h = (game.Hatake)list.ElementAt(i);
 					string s = h.data_!=null ? h.data_.name_ : LT("空き");
+					// View 0 the four params the list is ranked by, view 1 the level and the place OK jumps to.
+					if( value0_==1 ){
+						game.Building b = h.buildings_.FirstElement();
+						return s+(h.data_!=null ? " Lv"+h.data_.level_ : "")+" ("+b.xi_+","+b.yi_+")";
+					}
 					for( int j=0; j<4; j++ ){
-						s += " "+h.GetParam(j, true);
+						s += " "+data.HatakeData.PARAM_NAME[j]+h.GetParam(j, true);
 					}
 					return s;
 				}, select_, null, true);
@@ -360,6 +379,10 @@ namespace form {
 				D3Window(g, chipModel_.name_);
 				D3Rows(g, D3_TOP, 310, ary1_.Size(), i => {
 					game.Building b = (game.Building)ary1_.ElementAt(i);
+					// View 0 the place OK jumps to, view 1 the combinations found there.
+					if( page_==1 ){
+						return b.GetModel().name_+" "+LT("組み合わせ")+" "+b.combinations_.Size();
+					}
 					return b.GetModel().name_+" ("+b.xi_+","+b.yi_+")";
 				}, select_, null, true);
 			}else if( type_==85 ){
@@ -457,7 +480,10 @@ namespace form {
 				return;
 			}
 			if( type_==TYPE_BUILD_INFO && b!=null ){
-				if( page_==0 ){
+				if( page_==0 && b.IsHatake() ){
+					data.HatakeData hd = b.GetHatakeData();
+					D3Text(g, LT("育てるモノ")+" "+(hd!=null ? hd.name_+" Lv"+hd.level_ : LT("まだ何も育てていません")), 12, D3_TOP+50);
+				}else if( page_==0 ){
 					D3Text(g, LT("商品"), 12, D3_TOP+50);
 					D3Rows(g, D3_TOP+64, 180, b.syouhin_.Size(), i => apdat_.syouhinData_[b.syouhin_.ElementAt(i)[0]].name_, -1, null, false);
 				}else{
@@ -563,7 +589,9 @@ namespace form {
 		private int D3HumanInfo(Graphics g, game.Human h, int y) {
 			D3Text(g, h.GetName(), 12, y+8);
 			D3Text(g, h.GetJobData().name_+" "+LT("ランク")+h.jobRank_, 12, y+28);
-			return y+48;
+			D3Text(g, LT("見た目")+" "+h.GetCharacter().name_, 12, y+48);
+			D3Text(g, LT("帽子")+" "+apdat_.boushiData_[h.accessory_].name_, 12, y+68);
+			return y+88;
 		}
 
 		private string D3EquipName(game.Equip e) {

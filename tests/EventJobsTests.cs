@@ -90,7 +90,10 @@ public class EventJobsTests
 	public void RecitalShowsItsTextsAndRaisesSatisfaction()
 	{
 		string output = Play.Game("open 80", "touch 60 75", "ok", "ok", "ok", "ok", "ok", "ok", "ok", "ok", "ok", "ok");
-		Assert.Contains("ご満足いただけたようです!!", At(output, 1));
+		// Each line waits for an OK once it is out (▼): one a step of Update2.
+		Assert.Contains("合唱発表会を開いたところ", At(output, 1));
+		Assert.Contains("が来場されました!!", At(output, 3));
+		Assert.Contains("ご満足いただけたようです!!\ndrawn: ▼\n", At(output, 8));
 		data.CharaCategoryData c = Play.Data().charaCategoryData_[1];
 		Assert.True(c.exp_ > 0 || c.level_ > 1);
 	}

@@ -29,9 +29,14 @@ public class FieldJobsTests
 	[Fact]
 	public void PlantingAFieldPaysThePriceAndSetsItsData()
 	{
-		Play.Game(PLANT);
+		// Then its details, and the facility list's fields (畑・牧場 tab, 畑) in both views.
+		string[] steps = Play.Game(PLANT.Concat(new[] { "tap 6 5", "soft 3", "open TYPE_INFO_MENU", "touch 170 180", "touch 120 15", "touch 60 60", "soft 22" }).ToArray()).Split("\n> ");
 		Assert.Equal(3000 - 100 - 100, Play.Data().GetMoney());
 		Assert.Same(Play.Data().hatakeData_[0], Field().data_);
+		Assert.Contains("育てるモノ まだ何も育てていません", steps[^16]);
+		Assert.Contains("育てるモノ 野菜1 Lv1", steps[^7]);
+		Assert.Contains("▶野菜1 味10 量8 色6 香り4", steps[^2]);
+		Assert.Contains("▶野菜1 Lv1 (6,5)", steps[^1]);
 	}
 
 	[Fact]
@@ -64,9 +69,13 @@ public class FieldJobsTests
 	[Fact]
 	public void CustomersListShowsTheCategoryAndClearsNew()
 	{
-		string output = Play.Game("open TYPE_INFO_MENU", "touch 180 130", "ok", "soft 3");
-		Assert.Contains("キャラ10", output);
+		// The category's satisfaction, then its customers (the down key toggles).
+		string[] steps = Play.Game("open TYPE_INFO_MENU", "touch 180 130", "ok", "down", "soft 3").Split("\n> ");
+		Assert.Contains("満足Lv 1", steps[^3]);
+		Assert.Contains("キャラ10", steps[^2]);
 		Assert.False(Play.Data().characters_[10].new_);
+		// The new-customer notice opens the list with the new customer marked.
+		Assert.Contains("drawn: ▶キャラ10\n", Play.Last(Play.Game("open TYPE_NEW_CUSTOMER value1=10", "wait 100", "ok")));
 	}
 
 	[Fact]

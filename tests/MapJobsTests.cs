@@ -73,8 +73,12 @@ public class MapJobsTests
 	public void FacilityListJumpsToTheBuildingDetails()
 	{
 		string output = Game(BUILD_LIST, new[] { "ok", BUILD, "tap 3 5", "soft 3",
-			"open TYPE_INFO_MENU", "touch 170 180", "touch 60 60", "touch 60 60", "touch 60 60", "ok" });
+			"open TYPE_INFO_MENU", "touch 170 180", "touch 60 60", "touch 60 60", "soft 22", "touch 60 60", "ok" });
 		Assert.Contains("forms: GameForm SubForm(13)\n", Play.Last(output));
+		// Its two views: the place, the combinations there.
+		string[] steps = output.Split("\n> ");
+		Assert.Contains("drawn: ▶売店 (3,5)\n", steps[^4]);
+		Assert.Contains("drawn: ▶売店 組み合わせ 0\n", steps[^3]);
 		// The details carry the chip: the building's own products are listed.
 		Assert.Contains("drawn: 商品\n", Play.Last(output));
 	}
@@ -82,8 +86,10 @@ public class MapJobsTests
 	[Fact]
 	public void EventCornerIsHeldAtTheTappedCornerAndPaid()
 	{
-		Game(BUILD_LIST, new[] { CORNER, CORNER, BUILD, "tap 3 5", "soft 3",
-			"tap 3 5", "ok", "ok", "ok", "ok", "tap 3 5" });
+		// Then the corner's details list the slot with the event held there.
+		string output = Game(BUILD_LIST, new[] { CORNER, CORNER, BUILD, "tap 3 5", "soft 3",
+			"tap 3 5", "ok", "ok", "ok", "ok", "tap 3 5", "tap 3 5" });
+		Assert.Contains("コーナー1 コーナー1\ndrawn: コーナー2 空き\n", Play.Last(output));
 		Assert.Equal(3000 - 500 - 1000, Play.Data().GetMoney());
 		Assert.Same(Play.Data().cornerData_[0], Play.Data().scene_.GetTownMap().cornerList_[0]);
 	}

@@ -53,6 +53,9 @@ public class StaffJobsTests
 		string output = Run(CARD);
 		Assert.Contains("スタッフ詳細", Play.Last(output));
 		Assert.Contains("Hanako", Play.Last(output));
+		// The list's second view shows each staff's 体力.
+		output = Play.Game("open TYPE_INFO_MENU", "touch 50 120", "soft 22");
+		Assert.Contains("drawn: ▶Hanako 体力 " + First().GetParam(0, true) + "\n", Play.Last(output));
 		output = Run(CARD, new[] { "soft 25" });
 		Assert.StartsWith("> soft 25\nforms: GameForm\n", Play.Last(output));
 	}
@@ -64,9 +67,10 @@ public class StaffJobsTests
 		Assert.Equal("Taro", First().name_);
 		Assert.Contains("Taro", Play.Last(output));
 		// 見た目を変更する -> スタッフ -> the third look -> 決定; 帽子を変更する -> the second hat -> 決定.
-		Run(CARD, new[] { "touch 60 330", "touch 100 180", "ok", "touch 100 90", "touch 120 370", "touch 60 330", "touch 100 230", "touch 100 65", "touch 120 370" });
+		output = Run(CARD, new[] { "touch 60 330", "touch 100 180", "ok", "touch 100 90", "touch 120 370", "touch 60 330", "touch 100 230", "touch 100 65", "touch 120 370" });
 		Assert.Equal(2, First().characterIndex_);
 		Assert.Equal(1, First().accessory_);
+		Assert.Contains("drawn: 見た目 スタッフ3\ndrawn: 帽子 帽子2\n", Play.Last(output));
 	}
 
 	[Theory]
