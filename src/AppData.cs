@@ -716,13 +716,15 @@ public class AppData
 		return true;
 	}
 
-	// Effects: money N.
+	// Effects: money N; event N (the event's talk, its <0>.. filled from the tab-separated args).
 	public void ExecuteScript(string script, bool wait, string args, object option, int humanId)
 	{
 		foreach (string cmd in script.Split(';', StringSplitOptions.RemoveEmptyEntries)) {
 			string[] a = cmd.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (a[0] == "money") {
 				AddMoney(int.Parse(a[1]), 2);
+			} else if (a[0] == "event") {
+				ExecEvent(int.Parse(a[1]), args, null);
 			}
 		}
 	}
@@ -1127,11 +1129,13 @@ public class AppData
 		return IsPushSoftLabel(label) || Canvas.GetInstance().CheckKeyPulse(keyMask);
 	}
 
+	// A talk window (type 0) on top stays: the farewell runs event 58 and then clears the sub forms.
 	public bool RemoveAllSubForms()
 	{
 		form.FormManager fm = form.FormManager.GetInstance();
+		bririlin.unity.form.FormBase top = fm.GetTopForm();
 		for (int i = fm.GetFormsNum() - 1; i >= 0; --i) {
-			if (fm.GetForm(i) is form.SubForm) fm.Remove(fm.GetForm(i));
+			if (fm.GetForm(i) is form.SubForm sf && !(sf == top && sf.type_ == 0)) fm.Remove(sf);
 		}
 		return true;
 	}

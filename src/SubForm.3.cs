@@ -579,7 +579,7 @@ namespace form {
 						txt = StringUtil.Replace(LT("通算来場者数が\n<0>人を突破しました!!"), ""+value1_);
 					}
 				}else if( page_==1 ){
-					txt = StringUtil.Replace(LT("<0>人目になった\n<1>\n記念にレベルアップ!!"), ""+value1_);
+					txt = StringUtil.Replace(LT("<0>人目になった\n<1>\n記念にレベルアップ!!"), ""+value1_+"\t"+human_.GetName());
 				}
 				TextLayout.Draw(g, txt,
 					gr[0], gr[1],gr[2],gr[3],

@@ -24,6 +24,7 @@ public class EventJobsTests
 	{
 		string output = Play.Game(Cmds(TO_CONTEST, "touch 50 340", "ok", ENTER_LOCATED, "open 50"));
 		Assert.Contains("育ちきった畑や動物がありません。", output);
+		Assert.Contains("コンテストに参加しました！", output);
 		Assert.Equal("展示会2", Play.Data().contest_.data_.name_);
 		Assert.Contains("参加中", Play.Last(output));
 	}
@@ -49,8 +50,12 @@ public class EventJobsTests
 			"tap 8 5", "touch 120 330", "touch 120 75", "touch 120 370", "touch 60 370" };
 		string[] result = { "open TYPE_CONTEST_RESULT", "ok", "ok", "ok", "ok", "ok", "wait 200", "ok" };
 		// The first contest (whole town): 参加する on the details and on 67.
-		string output = Play.Game(d => d.hatakeData_[0].level_ = 5, Cmds(fields, TO_CONTEST, "touch 50 340", "touch 50 340", "ok", result, "ok"));
+		string output = Play.Game(d => d.hatakeData_[0].level_ = 5, Cmds(fields, TO_CONTEST, "touch 50 340", "touch 50 340", "ok", result, "ok", "ok"));
 		Assert.Contains("優勝おめでとうございます！！", At(output, fields.Length + TO_CONTEST.Length + 3 + result.Length - 1));
+		// The win script: the prize money, then the talk with the judging name, the bonus param and its value.
+		Assert.Contains("野菜のコンテストで優勝しました！", At(output, fields.Length + TO_CONTEST.Length + 3 + result.Length));
+		Assert.Contains("勝利ボーナス：野菜の味が2上がりました。", Play.Last(output));
+		Assert.Equal(2600 + 1000, Play.Data().GetMoney());
 		Assert.Null(Play.Data().contest_);
 		data.ContestData contest = Play.Data().contestData_[0];
 		Assert.Equal(64, contest.best_);
@@ -80,10 +85,13 @@ public class EventJobsTests
 	}
 
 	[Fact]
-	public void MoneyNoticesAddTheirMoneyOnClose()
+	public void NoticesAddTheirMoneyOnCloseAndNameTheMilestoneVisitor()
 	{
-		Play.Game("open 66 value1=500", "wait 100", "ok", "open TYPE_NENMATSU_RANKING", "wait 200", "ok", "wait 200", "ok");
+		string output = Play.Game("open 66 value1=500", "wait 100", "ok", "open TYPE_NENMATSU_RANKING", "wait 200", "ok", "wait 200", "ok",
+			"ok", "open TYPE_TUUSAN_RAIJYOUSYASUU chara=10 value1=100 value2=1", "wait 100", "ok");
 		Assert.Equal(3000 + 500 + 5000 + 5000 + 3000 + 3000, Play.Data().GetMoney());
+		Assert.Contains("ランキングの賞金を受け取りました。", At(output, 7));
+		Assert.Contains("100人目になった\\nキャラ10\\n記念にレベルアップ!!", Play.Last(output));
 	}
 
 	[Fact]

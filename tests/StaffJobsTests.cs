@@ -34,7 +34,10 @@ public class StaffJobsTests
 		// A rank-4 applicant's fee (4000 and up) is more than the 2500 left.
 		Assert.Contains("お金が足りません。", Play.Last(Hire(4)));
 		Assert.Equal(1, Play.Data().humans_.Size());
-		Hire(1);
+		// The first hire's talk, then the new staff's.
+		string output = Hire(1, "ok");
+		Assert.Contains("スタッフを雇いました。", output.Split("\n> ")[^2]);
+		Assert.Contains("よろしくお願いします！", Play.Last(output));
 		game.Map town = Play.Data().scene_.GetTownMap();
 		Assert.Equal("スタッフ4さんを雇用しました!", town.history_.ElementAt(town.history_.Size() - 1));
 		Assert.Equal(2, Play.Data().humans_.Size());
@@ -42,7 +45,9 @@ public class StaffJobsTests
 		Assert.Equal(0, Play.Data().employHuman_.Size());
 		Assert.Equal(2500, Play.Data().GetMoney());	// 14 only checks the fee
 		// Close the two talks, スタッフ一覧 -> the new staff's card -> メニュー -> お別れ -> talk -> はい.
-		Hire(1, "ok", "ok", "open TYPE_INFO_MENU", "touch 50 120", "touch 50 70", "touch 170 330", "touch 100 200", "ok", "touch 70 200");
+		output = Hire(1, "ok", "ok", "open TYPE_INFO_MENU", "touch 50 120", "touch 50 70", "touch 170 330", "touch 100 200", "ok", "touch 70 200");
+		Assert.Contains("お別れするのですか…？", output.Split("\n> ")[^3]);
+		Assert.Contains("今までありがとうございました。", Play.Last(output));
 		Assert.Equal(1, Play.Data().humans_.Size());
 		Assert.Null(Play.Data().scene_.GetTownMap().GetMapChip(7, 3).GetBuilding().resident_);
 	}
