@@ -167,9 +167,14 @@ public class AppData
 		zaikoTemp_ = new int[zaiko_.Length];
 	}
 
+	private static string[] GetSettings(string key)
+	{
+		return Array.Find(File.ReadAllLines(ResPath("NewGame.tsv")), l => l.StartsWith(key + "\t")).Split('\t');
+	}
+
 	private static string GetSetting(string key, int col)
 	{
-		return Array.Find(File.ReadAllLines(ResPath("NewGame.tsv")), l => l.StartsWith(key + "\t")).Split('\t')[col];
+		return GetSettings(key)[col];
 	}
 
 	// ---- new game and carry-over ----
@@ -198,7 +203,6 @@ public class AppData
 		contest_ = null;
 		rankup_ = null;
 
-		int house = int.Parse(GetSetting("houseChip", 1));
 		string[] lines = File.ReadAllLines(ResPath("TownMap.txt"));
 		string[] size = lines[0].Split(' ');
 		game.Map map = new game.Map(int.Parse(size[0]), int.Parse(size[1]));
@@ -216,12 +220,17 @@ public class AppData
 			}
 		}
 		scene_ = new game.Scene(map);
-		game.Building home = map.PutBuilding(house, hx, hy);
+		game.Building home = map.PutBuilding(first.GetJobData().chip_, hx, hy);
 		home.buildWait_ = 0;
 		first.home_ = home;
 		first.map_ = map;
 		home.resident_ = first;
 		humans_.AddElement(first);
+		// The job applicants listed in the new-game settings.
+		string[] applicants = GetSettings("applicants");
+		for (int i = 1; i < applicants.Length; ++i) {
+			employHuman_.AddElement(new game.Human(0, int.Parse(applicants[i])));
+		}
 	}
 
 	// Applies the carry-over blobs of sysSave_ chosen on the TYPE_HIKITSUGI screen (its list2_: one

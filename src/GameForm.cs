@@ -13,6 +13,8 @@ public class GameForm : MyFormBase
 	const int MODE_CORNER = 6;
 	// Flag of the event-corner facility models.
 	const int FLAG_CORNER = 134217728;
+	// The newest map history entries drawn under the map rows.
+	const int HISTORY_LINES = 3;
 
 	public int buildRotate_;
 	public int buildEffectWait_;
@@ -162,6 +164,10 @@ public class GameForm : MyFormBase
 				Push(LT("スタッフが住んでいるので\n撤去できません。"));
 				return true;
 			}
+			if (b.GetModel().type_ == game.Map.TYPE_IRIGUCHI) {
+				Push(LT("入口は撤去できません。"));
+				return true;
+			}
 			if (b.GetModel().Check(64)) {
 				apdat_.haveChipModels_[b.GetModelId()]++;
 			}
@@ -201,6 +207,12 @@ public class GameForm : MyFormBase
 			Push(sub);
 		} else if (mode_ == MODE_CORNER) {
 			TapCorner(town, b);
+		} else if (b != null && b.GetHatakeData() != null) {
+			// A planted field opens its detail, as the facility list does.
+			SubForm sub = new SubForm(35);
+			sub.mapchip_ = chip;
+			sub.hatakedata_ = b.GetHatakeData();
+			Push(sub);
 		} else if (b != null) {
 			SubForm sub = new SubForm(SubForm.TYPE_BUILD_INFO);
 			sub.chipModel_ = b.GetModel();
@@ -270,6 +282,14 @@ public class GameForm : MyFormBase
 		if (buildEffectWait_ > 0) {
 			buildEffectWait_--;
 		}
+		// Construction goes on a frame at a time.
+		game.Map town = apdat_.scene_.GetTownMap();
+		for (int i = 0; i < town.buildings_.Size(); i++) {
+			game.Building b = (game.Building)town.buildings_.ElementAt(i);
+			if (b.buildWait_ > 0) {
+				b.buildWait_--;
+			}
+		}
 		SetSoftLabel(-1, mode_ != MODE_NONE ? 3 : -1);
 		if (mode_ != MODE_NONE && apdat_.IsPushSoftLabel(3)) {
 			SetMode(MODE_NONE);
@@ -288,6 +308,11 @@ public class GameForm : MyFormBase
 		}
 		for (int i = 0; i < offscreen_.Length; i++) {
 			g.DrawString(offscreen_[i], 4f, 40f + i * 14, anchor);
+		}
+		java.util.Vector history = apdat_.scene_.GetTownMap().history_;
+		int first = Math.Max(0, history.Size() - HISTORY_LINES);
+		for (int i = first; i < history.Size(); i++) {
+			g.DrawString((string)history.ElementAt(i), 4f, 40f + (offscreen_.Length + 1 + i - first) * 14, anchor);
 		}
 	}
 

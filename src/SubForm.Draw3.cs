@@ -440,6 +440,11 @@ namespace form {
 
 		// The building screens: model, price and, for a placed building, products or combinations.
 		private void D3BuildInfo(Graphics g) {
+			// 閉じる (D3_CMD|3) closes the window as soft label 3 does; an OK here may mean recruit.
+			if( D3Command()==3 && Active() ){
+				Pop();
+				return;
+			}
 			game.Building b = mapchip_!=null ? mapchip_.GetBuilding() : null;
 			D3Window(g, type_==TYPE_BUILD_CONFIRM ? LT("建築確認") : LT("施設情報"));
 			D3Text(g, chipModel_.name_, 12, D3_TOP+10);
@@ -480,7 +485,7 @@ namespace form {
 				D3Button(g, 8, 318, 224, 28, LT("商品一覧"), 131072|1000);
 			}
 			if( !(type_==TYPE_BUILD_INFO && b!=null && b.IsHatake()) ){
-				D3Button(g, 8, D3_BTN_Y, 224, 28, LT("閉じる"), 131072|1001);
+				D3Button(g, 8, D3_BTN_Y, 224, 28, LT("閉じる"), D3_CMD|3);
 			}
 		}
 

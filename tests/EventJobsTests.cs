@@ -36,7 +36,7 @@ public class EventJobsTests
 		Assert.Contains("残念ながら優勝を逃しました", shown);
 		Assert.Contains("また挑戦しましょう。", shown);
 		Assert.Null(Play.Data().contest_);
-		Assert.Equal(2, Play.Data().contestData_[1].best_);	// the staff house's 景観 1, from each of the 2 judges
+		Assert.Equal(4, Play.Data().contestData_[1].best_);	// the first house's (仕事2: chip 79) 景観 2, from each of the 2 judges
 		Assert.Equal(1, Play.Data().contestData_[1].state_);
 	}
 

@@ -29,9 +29,10 @@ public class FieldJobsTests
 	[Fact]
 	public void PlantingAFieldPaysThePriceAndSetsItsData()
 	{
-		Play.Game(PLANT);
-		Assert.Equal(3000 - 100 - 100, Play.Data().GetMoney());
-		Assert.Same(Play.Data().hatakeData_[0], Field().data_);
+		// Then a map tap on the planted field -> 35 -> 作り直す -> 33 選び直す -> ページ2 -> 果物1 -> これにする -> 決定.
+		Play.Game(PLANT.Concat(new[] { "tap 6 5", "touch 60 370", "touch 120 330", "touch 118 50", "touch 120 75", "touch 120 370", "touch 60 370" }).ToArray());
+		Assert.Equal(3000 - 100 - 100 - 150, Play.Data().GetMoney());
+		Assert.Same(Play.Data().hatakeData_[1], Field().data_);
 	}
 
 	[Fact]

@@ -29,9 +29,10 @@ public class MapJobsTests
 		Assert.Contains("ここには建てられません。", Play.Last(output));
 		Assert.Equal(3000 - 800, Play.Data().GetMoney());
 		Assert.Equal(20, At(3, 5).GetModelId());
-		// With no mode a tap on the building opens its details.
+		// With no mode a tap on the building opens its details; built by then, they have the 商品 / 組み合わせ pages.
 		output = Game(BUILD_LIST, new[] { "ok", BUILD, "tap 3 5", "soft 3", "tap 3 5" });
 		Assert.Contains("SubForm(13)", Play.Last(output));
+		Assert.Contains("drawn: 商品\ndrawn: 組み合わせ\n", Play.Last(output));
 	}
 
 	[Fact]
@@ -52,7 +53,8 @@ public class MapJobsTests
 	{
 		Game(BUILD_LIST, new[] { "ok", BUILD, "tap 3 5", "tap 10 5", "soft 3",
 			"open TYPE_SHOP_MENU", "ok", MOVE, MOVE, "tap 3 5", "tap 8 6", "soft 3",
-			"open TYPE_SHOP_MENU", "ok", REMOVE, REMOVE, "tap 10 5" });
+			"open TYPE_SHOP_MENU", "ok", REMOVE, REMOVE, "tap 10 5", "tap 0 4" });
+		Assert.NotNull(At(0, 4));	// the entrance stays
 		Assert.Null(At(3, 5));
 		Assert.Null(At(10, 5));
 		Assert.Equal(20, At(8, 6).GetModelId());

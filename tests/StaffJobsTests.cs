@@ -18,31 +18,33 @@ public class StaffJobsTests
 		return Play.Data().GetFirstResident();
 	}
 
-	// The map tap on the new house -> BUILD_INFO -> 14 (its first-time talk closed) -> 雇う (sel 100).
+	// The map tap on the new house -> BUILD_INFO -> 14 (its first-time talk closed) -> 雇う (sel 100): the new game's first applicant.
 	static readonly string[] HIRE = { "tap 7 3", "ok", "ok", "touch 60 370" };
 
-	// An applicant, as the simulation adds them each week.
-	static string Hire(int jobRank, params string[] more)
+	// A new game, the setup on its AppData (standing in for what the player or the simulation did), the house, the commands.
+	static string Run(System.Action<main.AppData> setup, params string[] commands)
 	{
-		return Play.Game(d => d.employHuman_.AddElement(new game.Human(0, 3) { jobRank_ = jobRank }), BUILD_HOUSE.Concat(HIRE).Concat(more).ToArray());
+		return Play.Game(setup, BUILD_HOUSE.Concat(commands).ToArray());
 	}
 
 	[Fact]
 	public void HiringAtANewHouseThenDismissingTheNewStaff()
 	{
-		Assert.Contains("応募がありませんでした。", Play.Last(Run(BUILD_HOUSE, new[] { "tap 7 3", "ok" })));
-		// A rank-4 applicant's fee (4000 and up) is more than the 2500 left.
-		Assert.Contains("お金が足りません。", Play.Last(Hire(4)));
+		// 閉じる on the empty house's details closes them; with no applicant left 14 says so.
+		Assert.StartsWith("> touch 120 370\nforms: GameForm\n", Play.Last(Run(BUILD_HOUSE, new[] { "tap 7 3", "touch 120 370" })));
+		Assert.Contains("応募がありませんでした。", Play.Last(Run(d => d.employHuman_.RemoveAllElements(), "tap 7 3", "ok")));
+		// The fee (680 and up) is more than the 500 left.
+		Assert.Contains("お金が足りません。", Play.Last(Run(d => d.SubMoney(2000, 0), HIRE)));
 		Assert.Equal(1, Play.Data().humans_.Size());
-		Hire(1);
-		game.Map town = Play.Data().scene_.GetTownMap();
-		Assert.Equal("スタッフ4さんを雇用しました!", town.history_.ElementAt(town.history_.Size() - 1));
-		Assert.Equal(2, Play.Data().humans_.Size());
-		Assert.NotNull(town.GetMapChip(7, 3).GetBuilding().resident_);
-		Assert.Equal(0, Play.Data().employHuman_.Size());
+		// Hired, the two talks closed: the map shows the history line, the staff list two rows.
+		string output = Run(BUILD_HOUSE, HIRE, new[] { "ok", "ok", "open TYPE_INFO_MENU", "touch 50 120" });
+		Assert.Contains("drawn: スタッフ4さんを雇用しました!\n", Play.Last(output));
+		Assert.Contains("drawn: ▶Hanako 仕事2 ランク1\ndrawn: スタッフ4 仕事1 ランク1\n", Play.Last(output));
+		Assert.NotNull(Play.Data().scene_.GetTownMap().GetMapChip(7, 3).GetBuilding().resident_);
+		Assert.Equal(1, Play.Data().employHuman_.Size());
 		Assert.Equal(2500, Play.Data().GetMoney());	// 14 only checks the fee
-		// Close the two talks, スタッフ一覧 -> the new staff's card -> メニュー -> お別れ -> talk -> はい.
-		Hire(1, "ok", "ok", "open TYPE_INFO_MENU", "touch 50 120", "touch 50 70", "touch 170 330", "touch 100 200", "ok", "touch 70 200");
+		// The new staff's card -> メニュー -> お別れ -> talk -> はい.
+		Run(BUILD_HOUSE, HIRE, new[] { "ok", "ok", "open TYPE_INFO_MENU", "touch 50 120", "touch 50 70", "touch 170 330", "touch 100 200", "ok", "touch 70 200" });
 		Assert.Equal(1, Play.Data().humans_.Size());
 		Assert.Null(Play.Data().scene_.GetTownMap().GetMapChip(7, 3).GetBuilding().resident_);
 	}

@@ -85,12 +85,14 @@ public class SystemJobsTests
 	{
 		string folder = Play.NewFolder();
 		Play.RunIn(folder, NewGame(BUILD_AND_SAVE));
-		// はじめから -> yes -> 85 with new names.
-		Play.RunIn(folder, "ok", "touch 300 340", "touch 50 220", "ok", "text Ranch", "touch 120 100", "text Taro", "touch 120 370");
+		// はじめから -> yes -> 85 with new names and 仕事3.
+		Play.RunIn(folder, "ok", "touch 300 340", "touch 50 220", "ok", "text Ranch", "touch 120 100", "text Taro", "touch 120 145", "right", "touch 120 370");
 		main.AppData data = Play.Data();
 		Assert.Equal("Ranch", data.save_.strs[0]);
 		Assert.Equal("Taro", data.GetFirstResident().name_);
 		Assert.Equal(3000, data.GetMoney());
+		Assert.Equal(80, data.GetFirstResident().home_.GetModelId());	// 仕事3's house
+		Assert.Equal(2, data.employHuman_.Size());	// the applicants of the new-game settings
 	}
 
 	[Fact]
