@@ -29,14 +29,18 @@ public class FieldJobsTests
 	[Fact]
 	public void PlantingAFieldPaysThePriceAndSetsItsData()
 	{
-		// Then its details, and the facility list's fields (畑・牧場 tab, 畑) in both views.
-		string[] steps = Play.Game(PLANT.Concat(new[] { "tap 6 5", "soft 3", "open TYPE_INFO_MENU", "touch 170 180", "touch 120 15", "touch 60 60", "soft 22" }).ToArray()).Split("\n> ");
+		// Then its details (as the map opened them before it was planted), and the facility list's fields (畑・牧場 tab, 畑) in both views.
+		string[] steps = Play.Game(PLANT.Concat(new[] { "open TYPE_BUILD_INFO chipModel=19 mapchip=6,5", "soft 3", "open TYPE_INFO_MENU", "touch 170 180", "touch 120 15", "touch 60 60", "soft 22" }).ToArray()).Split("\n> ");
 		Assert.Equal(3000 - 100 - 100, Play.Data().GetMoney());
 		Assert.Same(Play.Data().hatakeData_[0], Field().data_);
 		Assert.Contains("育てるモノ まだ何も育てていません", steps[^16]);
 		Assert.Contains("育てるモノ 野菜1 Lv1", steps[^7]);
 		Assert.Contains("▶野菜1 味10 量8 色6 香り4", steps[^2]);
 		Assert.Contains("▶野菜1 Lv1 (6,5)", steps[^1]);
+		// A map tap on the planted field -> 35 -> 作り直す -> 33 選び直す -> ページ2 -> 果物1 -> これにする -> 決定.
+		Play.Game(PLANT.Concat(new[] { "tap 6 5", "touch 60 370", "touch 120 330", "touch 118 50", "touch 120 75", "touch 120 370", "touch 60 370" }).ToArray());
+		Assert.Equal(3000 - 100 - 100 - 150, Play.Data().GetMoney());
+		Assert.Same(Play.Data().hatakeData_[1], Field().data_);
 	}
 
 	[Fact]
