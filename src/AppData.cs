@@ -300,20 +300,27 @@ public class AppData
 		}
 	}
 
-	// The first record goes to the first staff member, the others come back as job applicants.
+	// The first record's abilities go to the first staff member, the others come back as job applicants.
 	private void ApplyCarryOverResidents(sbyte[] d)
 	{
 		int p = 0;
 		int num = ReadShort(d, ref p);
 		for (int i = 0; i < num; ++i) {
 			int chara = ReadShort(d, ref p);
-			game.Human h = i == 0 ? GetFirstResident() : new game.Human(0, chara);
-			h.characterIndex_ = chara;
-			h.name_ = ReadString(d, ref p);
-			ReadHumanBody(h, d, ref p);
-			if (i > 0) {
-				employHuman_.AddElement(h);
+			string name = ReadString(d, ref p);
+			if (i == 0) {
+				// The first staff member keeps the looks, hat and job chosen at 85.
+				game.Human first = GetFirstResident();
+				int[] kept = { first.accessory_, first.job_ };
+				ReadHumanBody(first, d, ref p);
+				first.accessory_ = kept[0];
+				first.job_ = kept[1];
+				continue;
 			}
+			game.Human h = new game.Human(0, chara);
+			h.name_ = name;
+			ReadHumanBody(h, d, ref p);
+			employHuman_.AddElement(h);
 		}
 	}
 
@@ -478,6 +485,11 @@ public class AppData
 		return File.Exists(Path.Combine(saveFolder_, SaveName(sysSave_.ints[10])));
 	}
 
+	public void DeleteSaveData()
+	{
+		File.Delete(Path.Combine(saveFolder_, SaveName(sysSave_.ints[10])));
+	}
+
 	public void SaveSystem()
 	{
 		java.io.ByteArrayOutputStream s = new java.io.ByteArrayOutputStream();
@@ -578,22 +590,88 @@ public class AppData
 			bririlin.unity.util.StreamUtil.WriteInt(s, b.buildWait_);
 			bririlin.unity.util.StreamUtil.WriteInt(s, b.GetHatakeData() != null ? b.GetHatakeData().id_ : -1);
 		}
+		// Each field: one of its buildings, its growth state, health and bonus params.
+		bririlin.unity.util.StreamUtil.WriteInt(s, map.hatakeList_.Size());
+		for (int i = 0; i < map.hatakeList_.Size(); ++i) {
+			game.Hatake h = map.hatakeList_.ElementAt(i);
+			bririlin.unity.util.StreamUtil.WriteInt(s, map.buildings_.IndexOf(h.buildings_.ElementAt(0)));
+			bririlin.unity.util.StreamUtil.WriteInt(s, h.state_);
+			bririlin.unity.util.StreamUtil.WriteInt(s, h.kenkou_);
+			for (int j = 0; j < 9; ++j) {
+				bririlin.unity.util.StreamUtil.WriteInt(s, h.GetParam(j, true) - h.GetParam(j, false));
+			}
+		}
+		for (int i = 0; i < map.uniqueItem_.Length; ++i) {
+			bririlin.unity.util.StreamUtil.WriteInt(s, map.uniqueItem_[i] != null ? map.uniqueItem_[i].id_ : -1);
+			bririlin.unity.util.StreamUtil.WriteInt(s, map.uniqueItemFrame_[i]);
+		}
+		foreach (data.CornerData c in map.cornerList_) {
+			bririlin.unity.util.StreamUtil.WriteInt(s, c != null ? c.id_ : -1);
+		}
 		saveLine_ = "humans";
 		java.util.Vector<game.Human> residents = GetResidentList();
 		bririlin.unity.util.StreamUtil.WriteInt(s, nextHumanId_);
 		bririlin.unity.util.StreamUtil.WriteInt(s, residents.Size());
 		for (int i = 0; i < residents.Size(); ++i) {
-			game.Human h = residents.ElementAt(i);
-			bririlin.unity.util.StreamUtil.WriteInt(s, h.id_);
-			bririlin.unity.util.StreamUtil.WriteShort(s, (short)h.characterIndex_);
-			bririlin.unity.util.StreamUtil.WriteString(s, h.name_);
-			bririlin.unity.util.StreamUtil.WriteInt(s, h.flag_);
-			bririlin.unity.util.StreamUtil.WriteInt(s, map.buildings_.IndexOf(h.home_));
-			WriteHumanBody(s, h);
+			WriteHuman(s, residents.ElementAt(i), map);
 		}
+		bririlin.unity.util.StreamUtil.WriteInt(s, employHuman_.Size());
+		for (int i = 0; i < employHuman_.Size(); ++i) {
+			WriteHuman(s, (game.Human)employHuman_.ElementAt(i), map);
+		}
+		// The running contest (row, cell and the votes it was entered with) and rank-up challenge.
+		bririlin.unity.util.StreamUtil.WriteInt(s, contest_ != null ? contest_.data_.id_ : -1);
+		if (contest_ != null) {
+			int[] c = { contest_.xi_, contest_.yi_, contest_.point_, contest_.shinsaTensuu_[0], contest_.shinsaTensuu_[1], contest_.shinsaTensuu_[2], contest_.shinsaTensuu_[3] };
+			foreach (int v in c) {
+				bririlin.unity.util.StreamUtil.WriteInt(s, v);
+			}
+		}
+		bririlin.unity.util.StreamUtil.WriteInt(s, rankup_ != null ? rankup_.human_.id_ : -1);
 		saveLine_ = "write";
 		WriteFile(SaveName(sysSave_.ints[10]), s);
+		SaveSystem();
 		saveLine_ = "done";
+	}
+
+	// A resident or applicant: id, looks, name, flags, home (index of the map's buildings, -1 none),
+	// the body and the equipment under development with its extra materials.
+	private void WriteHuman(java.io.ByteArrayOutputStream s, game.Human h, game.Map map)
+	{
+		bririlin.unity.util.StreamUtil.WriteInt(s, h.id_);
+		bririlin.unity.util.StreamUtil.WriteShort(s, (short)h.characterIndex_);
+		bririlin.unity.util.StreamUtil.WriteString(s, h.name_);
+		bririlin.unity.util.StreamUtil.WriteInt(s, h.flag_);
+		bririlin.unity.util.StreamUtil.WriteInt(s, map.buildings_.IndexOf(h.home_));
+		WriteHumanBody(s, h);
+		bririlin.unity.util.StreamUtil.WriteShort(s, (short)h.soubi_kaihtasu_id_);
+		bririlin.unity.util.StreamUtil.WriteShort(s, (short)h.soubi_zairyou_.Length);
+		foreach (int[] z in h.soubi_zairyou_) {
+			bririlin.unity.util.StreamUtil.WriteShort(s, (short)z[0]);
+			bririlin.unity.util.StreamUtil.WriteShort(s, (short)z[1]);
+		}
+	}
+
+	private game.Human ReadHuman(sbyte[] d, ref int p, game.Map map)
+	{
+		int id = ReadInt(d, ref p);
+		game.Human h = new game.Human(0, ReadShort(d, ref p));
+		h.id_ = id;
+		h.name_ = ReadString(d, ref p);
+		h.flag_ = ReadInt(d, ref p);
+		int home = ReadInt(d, ref p);
+		ReadHumanBody(h, d, ref p);
+		h.soubi_kaihtasu_id_ = ReadShort(d, ref p);
+		h.soubi_zairyou_ = new int[ReadShort(d, ref p)][];
+		for (int i = 0; i < h.soubi_zairyou_.Length; ++i) {
+			h.soubi_zairyou_[i] = new int[] { ReadShort(d, ref p), ReadShort(d, ref p) };
+		}
+		h.map_ = map;
+		if (home != -1) {
+			h.home_ = (game.Building)map.buildings_.ElementAt(home);
+			h.home_.resident_ = h;
+		}
+		return h;
 	}
 
 	public void LoadGame(int slot)
@@ -646,6 +724,24 @@ public class AppData
 				b.hatake_.SetHatakeData(hatakeData_[hd], false);
 			}
 		}
+		n = ReadInt(d, ref p);
+		for (int i = 0; i < n; ++i) {
+			game.Hatake h = ((game.Building)map.buildings_.ElementAt(ReadInt(d, ref p))).hatake_;
+			h.state_ = ReadInt(d, ref p);
+			h.kenkou_ = ReadInt(d, ref p);
+			for (int j = 0; j < 9; ++j) {
+				h.SetBonusParam(j, ReadInt(d, ref p));
+			}
+		}
+		for (int i = 0; i < map.uniqueItem_.Length; ++i) {
+			int item = ReadInt(d, ref p);
+			map.uniqueItem_[i] = item != -1 ? itemData_[item] : null;
+			map.uniqueItemFrame_[i] = ReadInt(d, ref p);
+		}
+		for (int i = 0; i < map.cornerList_.Length; ++i) {
+			int corner = ReadInt(d, ref p);
+			map.cornerList_[i] = corner != -1 ? cornerData_[corner] : null;
+		}
 		scene_ = new game.Scene(map);
 		humans_ = new java.util.Vector<game.Human>();
 		employHuman_ = new java.util.Vector();
@@ -654,21 +750,25 @@ public class AppData
 		int next = ReadInt(d, ref p);
 		n = ReadInt(d, ref p);
 		for (int i = 0; i < n; ++i) {
-			int id = ReadInt(d, ref p);
-			game.Human h = new game.Human(0, ReadShort(d, ref p));
-			h.id_ = id;
-			h.name_ = ReadString(d, ref p);
-			h.flag_ = ReadInt(d, ref p);
-			int home = ReadInt(d, ref p);
-			ReadHumanBody(h, d, ref p);
-			h.map_ = map;
-			if (home != -1) {
-				h.home_ = (game.Building)map.buildings_.ElementAt(home);
-				h.home_.resident_ = h;
-			}
-			humans_.AddElement(h);
+			humans_.AddElement(ReadHuman(d, ref p, map));
+		}
+		n = ReadInt(d, ref p);
+		for (int i = 0; i < n; ++i) {
+			employHuman_.AddElement(ReadHuman(d, ref p, map));
 		}
 		nextHumanId_ = next;
+		int contest = ReadInt(d, ref p);
+		if (contest != -1) {
+			contest_ = new game.Contest(contestData_[contest], ReadInt(d, ref p), ReadInt(d, ref p));
+			contest_.point_ = ReadInt(d, ref p);
+			for (int i = 0; i < contest_.shinsaTensuu_.Length; ++i) {
+				contest_.shinsaTensuu_[i] = ReadInt(d, ref p);
+			}
+		}
+		int rankup = ReadInt(d, ref p);
+		if (rankup != -1) {
+			GetHuman(rankup).ToRankup();
+		}
 	}
 
 	// ---- events and scripts ----

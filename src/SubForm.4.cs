@@ -355,6 +355,7 @@ namespace form {
 					} else {
 						dialog_ = null;
 						selectMenu_ = -1;
+						result_ = -1;
 						frame_ = 0;
 						frame2_ = 0;
 					}

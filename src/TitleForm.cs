@@ -64,6 +64,10 @@ public class TitleForm : MyFormBase
 				return FormManager.GetInstance().ChangeCurrentForm(apdat_.frmGame_, false);
 			}
 			if (child.result_ == 1 || child.result_ == 2) {
+				// 2 (データを消してはじめから) deletes the save first; 1 leaves it to be overwritten.
+				if (child.result_ == 2) {
+					apdat_.DeleteSaveData();
+				}
 				return StartNewGame();
 			}
 		} else if (child.type_ == SubForm.TYPE_HIKITSUGI) {

@@ -61,36 +61,74 @@ public class SystemJobsTests
 		Assert.True(Play.Data().ExistSaveData());
 	}
 
-	[Fact]
-	public void SaveThenContinueRestoresTheGame()
+	// What the simulation and the jobs leave running: a grown field, an entered contest, a rank-up challenge,
+	// a second staff member's development, a town item, a held corner and an applicant.
+	static void Running(main.AppData d)
 	{
-		string folder = Play.NewFolder();
-		Play.RunIn(folder, NewGame(BUILD_AND_SAVE));
-		main.AppData saved = Play.Data();
-		long money = saved.GetMoney();
-		int buildings = saved.scene_.GetTownMap().buildings_.Size();
-		Assert.Equal(2200, money);
-		// A restart, then つづきから on the save choice.
-		string output = Play.RunIn(folder, "ok", "ok");
-		Assert.Contains("GameForm", Play.Last(output));
-		main.AppData data = Play.Data();
-		Assert.NotSame(saved, data);
-		Assert.Equal(money, data.GetMoney());
-		Assert.Equal(buildings, data.scene_.GetTownMap().buildings_.Size());
-		Assert.Equal("Hanako", data.GetFirstResident().name_);
+		game.Map map = d.scene_.GetTownMap();
+		game.Hatake field = map.PutBuilding(19, 6, 5).hatake_;
+		field.SetHatakeData(d.hatakeData_[0], true);
+		field.state_ = 5;
+		field.SetBonusParam(0, 7);
+		d.contest_ = new game.Contest(d.contestData_[1], 6, 5);
+		d.GetFirstResident().ToRankup();
+		game.Human second = new game.Human(0, 3) { map_ = map };
+		map.PutBuilding(78, 7, 3).SetResident(second);
+		d.humans_.AddElement(second);
+		second.ToSoubiKaihtasu(0, new[] { new[] { 0, 1 } });
+		map.uniqueItem_[1] = d.itemData_[8];
+		map.uniqueItemFrame_[1] = 900;
+		map.cornerList_[2] = d.cornerData_[1];
+		d.employHuman_.AddElement(new game.Human(0, 3) { name_ = "Jiro" });
 	}
 
 	[Fact]
-	public void NewGameOverASaveStartsFreshWithTheNewNames()
+	public void SaveThenContinueRestoresTheGame()
+	{
+		Play.Game(Running, BUILD_AND_SAVE);
+		main.AppData saved = Play.Data();
+		int buildings = saved.scene_.GetTownMap().buildings_.Size();
+		int votes = saved.contest_.point_;
+		Assert.Equal(2200, saved.GetMoney());
+		// A restart, then つづきから on the save choice.
+		string output = Play.RunIn(main.AppData.saveFolder_, "ok", "ok");
+		Assert.Contains("GameForm", Play.Last(output));
+		main.AppData d = Play.Data();
+		Assert.NotSame(saved, d);
+		Assert.Equal(2200, d.GetMoney());
+		game.Map map = d.scene_.GetTownMap();
+		Assert.Equal(buildings, map.buildings_.Size());
+		game.Human first = d.GetFirstResident();
+		Assert.Equal("Hanako", first.name_);
+		game.Hatake field = map.GetMapChip(6, 5).GetBuilding().hatake_;
+		Assert.Equal((5, 10 + 7), (field.state_, field.GetParam(0, true)));
+		Assert.Same(d.contestData_[1], d.contest_.data_);
+		Assert.Equal((6, 5, votes), (d.contest_.xi_, d.contest_.yi_, d.contest_.point_));
+		Assert.Same(first, d.rankup_.human_);
+		game.Human second = d.GetResidentList().ElementAt(1);
+		Assert.Same(second, map.GetMapChip(7, 3).GetBuilding().resident_);
+		Assert.Equal(0, second.soubi_kaihtasu_id_);
+		Assert.Equal(new[] { 0, 1 }, second.soubi_zairyou_.Single());
+		Assert.Same(d.itemData_[8], map.uniqueItem_[1]);
+		Assert.Equal(900, map.uniqueItemFrame_[1]);
+		Assert.Same(d.cornerData_[1], map.cornerList_[2]);
+		Assert.Equal((1, "Jiro"), (d.employHuman_.Size(), ((game.Human)d.employHuman_.ElementAt(0)).name_));
+	}
+
+	[Fact]
+	public void NewGameOverASaveDeletesItOrGoesBack()
 	{
 		string folder = Play.NewFolder();
 		Play.RunIn(folder, NewGame(BUILD_AND_SAVE));
-		// はじめから -> yes -> 85 with new names.
-		Play.RunIn(folder, "ok", "touch 300 340", "touch 50 220", "ok", "text Ranch", "touch 120 100", "text Taro", "touch 120 370");
+		// はじめから -> いいえ -> back: the title, no new game.
+		Assert.StartsWith("> soft 3\nforms: TitleForm\n", Play.Last(Play.RunIn(folder, "ok", "touch 300 340", "touch 150 220", "soft 3")));
+		// データを消してはじめから -> yes -> 85 with new names; the save is gone.
+		Play.RunIn(folder, "ok", "touch 300 365", "touch 50 220", "ok", "text Ranch", "touch 120 100", "text Taro", "touch 120 370");
 		main.AppData data = Play.Data();
 		Assert.Equal("Ranch", data.save_.strs[0]);
 		Assert.Equal("Taro", data.GetFirstResident().name_);
 		Assert.Equal(3000, data.GetMoney());
+		Assert.False(data.ExistSaveData());
 	}
 
 	[Fact]
@@ -109,12 +147,27 @@ public class SystemJobsTests
 		Assert.Contains("合計 " + score + "pt", output);
 		Assert.Equal(2200, Play.Data().sysSave_.lngs[4]);
 		Assert.NotEmpty(Play.Data().sysSave_.bins[4]);
-		// Enough clear points for the money row (150).
-		Play.Data().SetHighScore(200);
+		game.Human carried = Play.Data().GetFirstResident();
+		// Enough clear points for the staff (300) and money (150) rows.
+		Play.Data().SetHighScore(450);
 		Play.Data().SaveSystem();
-		// New game over the save: carry-over screen, take お金 (row 6), 決定, then 85.
-		Play.RunIn(folder, "ok", "touch 300 340", "touch 50 220", "ok", "touch 100 215", "touch 100 365",
-			"ok", "text Farm", "touch 120 100", "text Hanako", "touch 120 370");
+		// New game over the save: carry-over screen, take スタッフの能力 (row 1) and お金 (row 6), 決定, then 85.
+		Play.RunIn(folder, "ok", "touch 300 340", "touch 50 220", "ok", "touch 100 95", "touch 100 215", "touch 100 365",
+			"ok", "text Farm", "touch 120 100", "text Taro", "touch 120 370");
 		Assert.Equal(3000 + 2200, Play.Data().GetMoney());
+		game.Human first = Play.Data().GetFirstResident();
+		Assert.Equal("Taro", first.name_);
+		Assert.Equal((carried.param0_, carried.param1_, carried.param2_, carried.param3_), (first.param0_, first.param1_, first.param2_, first.param3_));
+	}
+
+	[Fact]
+	public void HighScoreOfAClearIsKeptWhenTheCarryOverIsNotUpdated()
+	{
+		// Carry-over data from an earlier clear; いいえ to updating it, はい to the high score (it saves).
+		Play.Game(d => d.sysSave_.bins[4] = new sbyte[] { 0 }, "open 87", "wait 400", "ok", "touch 150 200", "ok");
+		long score = Play.Data().GetHighScore();
+		Assert.True(score >= 3);
+		Play.RunIn(main.AppData.saveFolder_, "quit");
+		Assert.Equal(score, Play.Data().GetHighScore());
 	}
 }
