@@ -1153,7 +1153,7 @@ namespace form
 						apdat_.resCom_.seb[118]
 							.DrawFrame(g, x + TYPE_SOUBI_HENKOU, y + boxH - 16,
 							           apdat_.resCom_.img,
-							           loopCounter_ % apdat_.resCom_.seb[TAIKAI_LIST_W].GetMaxFrame(),
+							           loopCounter_ % apdat_.resCom_.seb[118].GetMaxFrame(),
 							           - 1);
 					}
 					else if (c.talk_ != -1)
@@ -1246,7 +1246,7 @@ namespace form
 					for (int i = 0; i < eventAnim_.Length; i++)
 					{
 						int px0 = xTbl[0];
-						int py0 = xTbl[0];
+						int py0 = yTbl[0];
 						if (eventAnim_[i] >= 0)
 						{
 							// Each table entry is held for two steps, since the counter is halved

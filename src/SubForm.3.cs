@@ -793,7 +793,7 @@ namespace form {
 				}
 				// DrawNumImage returns the x just after the number, and the level tag attaches
 				// there; isSC() adds one more pixel.
-				int nx1 = apdat_.DrawNumImage(g, 7, string.Empty, hatakedata_.level_, string.Empty, VIEW_W/2,vdy+30+4+ramex, 0, 1);
+				int nx1 = apdat_.DrawNumImage(g, 7, string.Empty, levelx, string.Empty, VIEW_W/2,vdy+30+4+ramex, 0, 1);
 				int corx = 1;
 				if( apdat_.isSC() ){
 					corx++;
@@ -1060,9 +1060,9 @@ namespace form {
 					}
 					g.PopClip();
 					apdat_.resCom_.seb[102].DrawFrame(g, nz[0]+1,bw-11, apdat_.resCom_.img,0, -1);
+				}else{
+					g.PopClip();
 				}
-				
-				g.PopClip();
 
 				if( frame_>=x0+TYPE_SOUBI_KAIHATSU_CONFIRM ){
 					apdat_.resCom_.seb[8].Draw(g, nz[0]+nz[2]-4, nz[1]+nz[3]-5, apdat_.resCom_.img, -1);
@@ -1489,7 +1489,7 @@ namespace form {
 										if( apdat_.characters_[j].state_!=1 ){ continue; }
 										if( !apdat_.characters_[j].Check(8) ){ continue; }
 										data.Character c0 = apdat_.characters_[j];
-										customerIndex++;
+										customerIndex = j+1;
 										int frame0 = TYPE_BUILD_GROUP_LIST;
 										int frame1 = 0;
 										int gx0 = z1[0]+z1[2]/2;
@@ -2248,7 +2248,7 @@ namespace form {
 						int dataPara = apdat_.GetAroundHatakeParam(hatakeType,map, xi, yi, radius, contestInfo);
 						if( contestInfo.GetShinsaParam(hatakeType)<=0 ){
 							apdat_.resNum_.seb[20].DrawFrame(g, dx+2+TYPE_TAIKAI_LIST,bd[1]+(bd[3]-10)/2, apdat_.resNum_.img,TYPE_BUILD_INFO, -1);
-							apdat_.resNum_.seb[20].DrawFrame(g, dx+2+TYPE_TAIKAI_LIST+8,bd[1]+(bd[3]-10)/2, apdat_.resNum_.img,TYPE_BUILD_INFO, -1);
+							apdat_.resNum_.seb[20].DrawFrame(g, dx+2+TYPE_TAIKAI_LIST-8,bd[1]+(bd[3]-10)/2, apdat_.resNum_.img,TYPE_BUILD_INFO, -1);
 						}else{
 							apdat_.DrawNumImage(g, 6, string.Empty, dataPara, string.Empty, dx+2+TYPE_RESIDENT_MENU+10, dy+2+3,0, 2);
 							g.SetColor(AppData.COLOR_BLACK);

@@ -278,7 +278,7 @@ namespace form {
 							return true;
 						} else if(select_ == 1) {
 							dialog_ = new SubForm(TYPE_HUKUSOU_SENTAKU1);
-							dialog_.value0_ = human_.accessory_;
+							dialog_.value0_ = human_.characterIndex_;
 							return Push(dialog_);
 						} else if(select_ == 2) {
 							dialog_ = new SubForm(TYPE_BOUSHI_SENTAKU);
@@ -299,8 +299,8 @@ namespace form {
 							if(GameDefines.isOpenSite) {
 								Canvas.OpenBrowser(GameDefines.URL_SITE);
 							}
-						} else if(dialog_.dialogId_ == 100) { // save
-							apdat_.SaveGame(false);
+						} else if(dialog_.dialogId_ == 100) { // return to title without saving the game
+							apdat_.SaveSystem();
 							if(Config.DEBUG) {
 								apdat_.LoadGame(apdat_.sysSave_.ints[10]);
 							}

@@ -1898,7 +1898,7 @@ namespace form
                         {
                             int[] combination = combinations.ElementAt(i);
                             data.CombinationData combinationData = apdat_.combinationData_[combination[0]];
-                            if (combinationData.hatakeParamType_ > 9)
+                            if (combinationData.hatakeParamType_ > 8)
                             {
                                 continue;
                             }

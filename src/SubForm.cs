@@ -951,7 +951,7 @@ public partial class SubForm : MyFormBase
 				if (mapchip_.GetModel().id_ == TYPE_SHOP_MENU)
 					page_ = 1;
 				if (mapchip_.GetModel().id_ == TYPE_BUILD_GROUP_LIST)
-					page_ = 2;
+					page_ = 3;
 			}
 
 			if (type_ == 53) {

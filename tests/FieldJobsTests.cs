@@ -10,6 +10,9 @@ public class FieldJobsTests
 	static readonly string[] PLANT = { "open TYPE_SHOP_MENU", "ok", "ok", "ok", "ok", "touch 120 15", "ok", "touch 60 370",
 		"tap 6 5", "soft 3", "tap 6 5", "ok", "touch 120 330", "ok", "touch 120 75", "touch 120 370", "ok", "touch 60 370", "ok" };
 
+	// A 売店 at 7,5, next to the field.
+	static readonly string[] SHOP = { "open TYPE_SHOP_MENU", "ok", "ok", "touch 60 370", "tap 7 5", "soft 3" };
+
 	static game.Hatake Field()
 	{
 		return Play.Data().scene_.GetTownMap().GetMapChip(6, 5).GetBuilding().hatake_;
@@ -50,6 +53,9 @@ public class FieldJobsTests
 		Assert.Contains("NEW 野菜1", output);
 		Assert.Contains("野菜1 Lv1", output);
 		Assert.DoesNotContain(Play.Data().hatakeData_, h => h != null && h.new_);
+		// Opened on an animal house (動物小屋), the list shows the animals' page.
+		output = Play.Game(d => d.scene_.GetTownMap().PutBuilding(18, 6, 5), "open 53 mapchip=6,5");
+		Assert.Contains("動物1", Play.Last(output));
 	}
 
 	[Fact]
@@ -60,6 +66,9 @@ public class FieldJobsTests
 		Assert.True(taste >= 12);	// 10 + 2 for the road next to the field
 		Assert.Contains("味 " + taste + "\n", output);
 		Assert.Equal(taste, Play.Data().save_.ints[30]);
+		// A combination on a parameter past the nine field parameters adds nothing.
+		output = Play.Game(d => d.combinationData_[1].hatakeParamType_ = 9, PLANT.Concat(SHOP).Concat(Harvests(1).Skip(PLANT.Length)).ToArray());
+		Assert.Contains("味 " + taste + "\n", output);
 	}
 
 	[Fact]
@@ -86,9 +95,8 @@ public class FieldJobsTests
 	public void SpotDictionaryShowsAFoundCombinationAndClearsNew()
 	{
 		// A 売店 next to the vegetable field finds 組合せ2.
-		string[] shop = { "open TYPE_SHOP_MENU", "ok", "ok", "touch 60 370", "tap 7 5", "soft 3" };
 		string[] look = { "open TYPE_INFO_MENU", "touch 60 230", "touch 120 70", "soft 3", "soft 3" };
-		string output = Play.Game(PLANT.Concat(shop).Concat(look).ToArray());
+		string output = Play.Game(PLANT.Concat(SHOP).Concat(look).ToArray());
 		Assert.Contains("組合せ2", output);
 		Assert.Equal(1, Play.Data().combinationData_[1].state_);
 		Assert.False(Play.Data().combinationData_[1].new_);
