@@ -44,7 +44,7 @@ namespace form
 				int msgH = spRect[5];
 				
 				apdat_.DrawBox2UVWH(g, msgX, msgY, msgW, msgH, 0);
-				TextLayout.Draw(g, text_, (float) msgX, (float) msgY, (float) msgW, (float) msgH, Graphics.GetColorOfRGB(37, 35, TYPE_NENMATSU_RANKING), 6, 34);
+				TextLayout.Draw(g, text_, msgX, msgY, msgW, msgH, Graphics.GetColorOfRGB(37, 35, TYPE_NENMATSU_RANKING), 6, 34);
 				
 				// In type 6, buttons are drawn and touchable only once saveState_ is 2.
 				if (type_ != 6 || saveState_ == 2)
@@ -59,7 +59,7 @@ namespace form
 					for (int bi = 0; bi < selectButtons_.Length; bi++)
 					{
 						apdat_.resInterface_.seb[TYPE_SHOP_MENU].DrawFrame(g, btX + btPitch * bi, btY, apdat_.resInterface_.img, 0, - 1);
-						TextLayout.Draw(g, selectButtons_[bi], (float) (btX + btPitch * bi), (float) btY, (float) btW, (float) (btH - 3), Graphics.GetColorOfRGB(0, 0, 0), 1, 34);
+						TextLayout.Draw(g, selectButtons_[bi], btX + btPitch * bi, btY, btW, btH - 3, Graphics.GetColorOfRGB(0, 0, 0), 1, 34);
 						// The button index is ORed into the low bits of the touch id so the
 						// handler can tell which button was hit. This only works while the index
 						// stays below 131072; the same pattern is used for every menu below.
@@ -74,7 +74,7 @@ namespace form
 				
 				string text = LT("撮影");
 				g.SetColor(src.COLOR_BLACK);
-				TextLayout.Draw(g, text, (float) rc[0], (float) (rc[1] - 3), (float) rc[2], (float) rc[3], src.COLOR_BLACK, 0, 34);
+				TextLayout.Draw(g, text, rc[0], rc[1] - 3, rc[2], rc[3], src.COLOR_BLACK, 0, 34);
 				surface.GameView.AddTouch(g, 36, rc[0], rc[1], rc[2], rc[3], 786534, TouchOption.Create(4).Margin(0, 0, 0, 0));
 				
 				Image img = apdat_.resCom_.img[236];
@@ -82,12 +82,12 @@ namespace form
 				Image imgr = apdat_.resCom_.img[237];
 				if (GameDefines.isshowbutton)
 				{
-					g.DrawImage(img, (float) x, 50f);
+					g.DrawImage(img, x, 50f);
 					surface.GameView.AddTouch(g, 4, x, 50, TYPE_NEW_HATAKE, TYPE_NEW_HATAKE, 1179648);
 				}
 				if (GameDefines.siteArr[1] == "1")
 				{
-					g.DrawImage(imgr, (float) x, 100f);
+					g.DrawImage(imgr, x, 100f);
 					surface.GameView.AddTouch(g, 4, x, 100, TYPE_NEW_HATAKE, TYPE_NEW_HATAKE, 1245184);
 				}
 			}
@@ -143,16 +143,16 @@ namespace form
 					int[] bouds = main.AppData.FillRect3(g, menuX, menuY2, mw, mh2, Graphics.GetColorOfRGB(186, 109, 8), Graphics.GetColorOfRGB(255, 236, 211), Graphics.GetColorOfRGB(255, 225, 174));
 					
 					g.SetColor(237, 154, TYPE_JOB_RANKUP);
-					g.FillRect((float) (bouds[0] + 1), (float) (bouds[1] + bouds[3] - 2), (float) (bouds[2] - 2), 1);
-					g.FillRect((float) (bouds[0] + bouds[2] - 2), (float) (bouds[1] + 1), 1, (float) (bouds[3] - 2));
+					g.FillRect(bouds[0] + 1, bouds[1] + bouds[3] - 2, bouds[2] - 2, 1);
+					g.FillRect(bouds[0] + bouds[2] - 2, bouds[1] + 1, 1, bouds[3] - 2);
 					
 					g.SetColor(TYPE_HUKUSOU_SENTAKU1, 58, TYPE_BUILD_INFO2);
-					g.FillRect((float) (bouds[0] + bouds[2]), (float) (bouds[1] + 1), 1, bouds[3]);
-					g.FillRect((float) (bouds[0] + 1), (float) (bouds[1] + bouds[3]), bouds[2], 1);
+					g.FillRect(bouds[0] + bouds[2], bouds[1] + 1, 1, bouds[3]);
+					g.FillRect(bouds[0] + 1, bouds[1] + bouds[3], bouds[2], 1);
 					
 					string text = MENU_STR[menus_[mh][0]];
 					
-					g.ClipRect((float) bouds[0], (float) bouds[1], (float) bouds[2], (float) bouds[3], true);
+					g.ClipRect(bouds[0], bouds[1], bouds[2], bouds[3], true);
 					{
 						int d = 0;
 						int d2 = src.COLOR_BLACK;
@@ -164,7 +164,7 @@ namespace form
 						{
 							d2 = src.COLOR_DARK_GRAY;
 						}
-						src.DrawStringShadow(g, text, (float) (menuX + menuW0 / 2), (float) (menuY2 + menuH0 / 2 + d), d2, src.COLOR_WHITE, 34);
+						src.DrawStringShadow(g, text, menuX + menuW0 / 2, menuY2 + menuH0 / 2 + d, d2, src.COLOR_WHITE, 34);
 					}
 					g.PopClip();
 					
@@ -174,7 +174,7 @@ namespace form
 					{
 						if (mh == select_)
 						{
-							apdat_.resCom_.seb[1].Draw(g, (float) menuX, (float) (menuY2 + menuH0 / 2), apdat_.resCom_.img, - 1);
+							apdat_.resCom_.seb[1].Draw(g, menuX, menuY2 + menuH0 / 2, apdat_.resCom_.img, - 1);
 						}
 						// Touches are only added while nothing has been chosen, so a second tap
 						// cannot select another entry during the closing animation.
@@ -351,7 +351,7 @@ namespace form
 						}
 					}
 					
-					g.ClipRect((float) mbox[0], (float) mbox[1], (float) mbox[2], (float) mbox[3], true);
+					g.ClipRect(mbox[0], mbox[1], mbox[2], mbox[3], true);
 					// A hidden entry shows question marks, loses its marker and pointer, and gets
 					// no touch area.
 					if (!a)
@@ -362,19 +362,19 @@ namespace form
 						apdat_.resCom_.seb[99].DrawFrame(g, menuX + 36, menuY + 12, apdat_.resCom_.img, 0, - 1);
 						if (Language.Japanese())
 						{
-							TextLayout.Draw(g, text, (float) (menuX + 36 + 20), (float) (menuY + 2), (float) (menuW0 - 36 - 20), (float) (menuH0 - 4), src.COLOR_BLACK, 0, 33);
+							TextLayout.Draw(g, text, menuX + 36 + 20, menuY + 2, menuW0 - 36 - 20, menuH0 - 4, src.COLOR_BLACK, 0, 33);
 						}
 						else
 						{
-							TextLayout.Draw(g, text, (float) menuX, (float) (menuY + 2), (float) menuW0, (float) (menuH0 - 4), src.COLOR_BLACK, 0, 34);
+							TextLayout.Draw(g, text, menuX, menuY + 2, menuW0, menuH0 - 4, src.COLOR_BLACK, 0, 34);
 						}
 					}
 					else
 					{
-						TextLayout.Draw(g, text, (float) (menuX + 2), (float) (menuY + 2), (float) (menuW0 - 4), (float) (menuH0 - 4), src.COLOR_BLACK, 0, 34);
+						TextLayout.Draw(g, text, menuX + 2, menuY + 2, menuW0 - 4, menuH0 - 4, src.COLOR_BLACK, 0, 34);
 						if (mh == 0)
 						{
-							apdat_.GetFirstResident().Draw(g, (float) (menuX + 16), (float) (menuY + menuH0 - 12),
+							apdat_.GetFirstResident().Draw(g, menuX + 16, menuY + menuH0 - 12,
 							105, 0, (int[]) null);
 						}
 						else if (mh == 1)
@@ -396,7 +396,7 @@ namespace form
 					
 					if (frame_ >= 5 && pointer)
 					{
-						apdat_.resCom_.seb[0].Draw(g, (float) (mbox[0] + mbox[2]), (float) (mbox[1] + mbox[3] / 2), apdat_.resCom_.img, - 1);
+						apdat_.resCom_.seb[0].Draw(g, mbox[0] + mbox[2], mbox[1] + mbox[3] / 2, apdat_.resCom_.img, - 1);
 					}
 					
 					if (frame_ >= 5 && a)
@@ -424,7 +424,7 @@ namespace form
 					
 					int[] bounds = src.FillRect2(g, (VIEW_W - oyw) / 2 + 1, oyy, oyw, oy1, src.COLOR_BLACK, Graphics.GetColorOfRGB(100, 188, 255));
 					
-					g.PushImageClip((float) (bounds[0] + 1), (float) (bounds[1] + 1), (float) (bounds[2] - 2), (float) (bounds[3] - 2));
+					g.PushImageClip(bounds[0] + 1, bounds[1] + 1, bounds[2] - 2, bounds[3] - 2);
 					apdat_.DrawChipModel(g, apdat_.chipModels_[TYPE_AISYOU_LIST], bounds[0] - 4, bounds[1] + bounds[3] - 20, false, 3);
 					for (int mj = 0; mj < 3; mj++)
 					{
@@ -443,7 +443,7 @@ namespace form
 					apdat_.resVehicle_.seb[ml.seb_ + 2].DrawFrame(g, bounds[0] + bounds[2] - 24 + 12, bounds[1] + bounds[3], apdat_.resVehicle_.img, 0, 1);
 					
 					string text = LT("ｻﾝﾌﾟﾙｱﾌﾟﾘをｲﾝｽﾄｰﾙして\nﾌﾟﾚｾﾞﾝﾄGET!!");
-					src.DrawTextLayoutShadow(g, text, (float) (bounds[0] + 1), (float) (bounds[1] + 1), (float) (bounds[2] - 2), (float) (bounds[3] - 2), src.COLOR_BLACK, src.COLOR_WHITE, 1, 34, 9);
+					src.DrawTextLayoutShadow(g, text, bounds[0] + 1, bounds[1] + 1, bounds[2] - 2, bounds[3] - 2, src.COLOR_BLACK, src.COLOR_WHITE, 1, 34, 9);
 					surface.GameView.AddTouch(g, 32, bounds[0], bounds[1], bounds[2], bounds[3], 786433);
 					g.PopImageClip();
 				}
@@ -614,8 +614,8 @@ namespace form
 					// Two clips are pushed here. The inner one trims the box edges for the sprites
 					// and is popped after them, and the outer one is popped after the text. Adding
 					// or removing a clip needs a matching PopClip.
-					g.ClipRect((float) mbox[0], (float) mbox[1], (float) mbox[2], (float) mbox[3], true);
-					g.ClipRect((float) (mbox[0] + 1), (float) mbox[1], (float) (mbox[2] - 3), (float) (mbox[3] - 2), true);
+					g.ClipRect(mbox[0], mbox[1], mbox[2], mbox[3], true);
+					g.ClipRect(mbox[0] + 1, mbox[1], mbox[2] - 3, mbox[3] - 2, true);
 					if (mh == 0)
 					{
 						for (int mq = 0; mq < ary1_.Size() && mq < 3; mq++)
@@ -623,7 +623,7 @@ namespace form
 							Human h = (Human) ary1_.ElementAt(mq);
 							int mqx = menuX + 10 + mq * 14;
 							int mqy = menuY + menuH0 + 5;
-							h.Draw(g, (float) mqx, (float) mqy, 9, 0, (int[]) null);
+							h.Draw(g, mqx, mqy, 9, 0, (int[]) null);
 						}
 					}
 					else if (mh == 1)
@@ -692,21 +692,21 @@ namespace form
 						if (num > 0)
 						{
 							apdat_.resInterface_.seb[4].DrawFrame(g, menuX + menuW0 - 12, menuY + menuH0 / 2, apdat_.resInterface_.img, 0, - 1);
-							apdat_.DrawNumImage(g, TYPE_ITEM_SHOP, string.Empty, (long) num, string.Empty, menuX + menuW0 - 12, menuY + menuH0 / 2, 0, 34);
+							apdat_.DrawNumImage(g, TYPE_ITEM_SHOP, string.Empty, num, string.Empty, menuX + menuW0 - 12, menuY + menuH0 / 2, 0, 34);
 						}
 						
-						src.DrawStringShadow(g, text, (float) (menuX + (menuW0 - (Language.Japanese() ? (TYPE_AISYOU_LIST) : 0)) / 2), (float) (menuY + menuH0 / 2), src.COLOR_BLACK, src.COLOR_WHITE, 34);
+						src.DrawStringShadow(g, text, menuX + (menuW0 - (Language.Japanese() ? (TYPE_AISYOU_LIST) : 0)) / 2, menuY + menuH0 / 2, src.COLOR_BLACK, src.COLOR_WHITE, 34);
 					}
 					else
 					{
-						src.DrawStringShadow(g, text, (float) (menuX + menuW0 / 2), (float) (menuY + menuH0 / 2), src.COLOR_BLACK, src.COLOR_WHITE, 34);
+						src.DrawStringShadow(g, text, menuX + menuW0 / 2, menuY + menuH0 / 2, src.COLOR_BLACK, src.COLOR_WHITE, 34);
 					}
 					
 					g.PopClip();
 					
 					if (frame_ >= 5 && pointer)
 					{
-						apdat_.resCom_.seb[0].Draw(g, (float) (mbox[0] + mbox[2]), (float) (mbox[1] + mbox[3] / 2), apdat_.resCom_.img, - 1);
+						apdat_.resCom_.seb[0].Draw(g, mbox[0] + mbox[2], mbox[1] + mbox[3] / 2, apdat_.resCom_.img, - 1);
 					}
 					
 					if (frame_ >= 5)
@@ -893,7 +893,7 @@ namespace form
 						}
 					}
 					
-					g.ClipRect((float) mbox[0], (float) mbox[1], (float) mbox[2], (float) mbox[3], true);
+					g.ClipRect(mbox[0], mbox[1], mbox[2], mbox[3], true);
 					
 					if (!bVisible)
 					{
@@ -905,11 +905,11 @@ namespace form
 						apdat_.resCom_.seb[99].DrawFrame(g, menuX + 6 + 10, menuY + 12, apdat_.resCom_.img, 0, - 1);
 						if (Language.Japanese())
 						{
-							TextLayout.Draw(g, text, (float) (menuX + 6 + 10 + 20), (float) (menuY + 2), (float) (menuW1 - 6 - 10 - 20), (float) (menuH0 - 4), src.COLOR_BLACK, 0, 33);
+							TextLayout.Draw(g, text, menuX + 6 + 10 + 20, menuY + 2, menuW1 - 6 - 10 - 20, menuH0 - 4, src.COLOR_BLACK, 0, 33);
 						}
 						else
 						{
-							TextLayout.Draw(g, text, (float) menuX, (float) (menuY + 2), (float) menuW1, (float) (menuH0 - 4), src.COLOR_BLACK, 0, 34);
+							TextLayout.Draw(g, text, menuX, menuY + 2, menuW1, menuH0 - 4, src.COLOR_BLACK, 0, 34);
 						}
 					}
 					else
@@ -925,18 +925,18 @@ namespace form
 						
 						if (Language.Japanese())
 						{
-							TextLayout.Draw(g, text, (float) (menuX + 2), (float) (menuY + 2), (float) (menuW1 - 4), (float) (menuH0 - 4), src.COLOR_BLACK, 0, 34);
+							TextLayout.Draw(g, text, menuX + 2, menuY + 2, menuW1 - 4, menuH0 - 4, src.COLOR_BLACK, 0, 34);
 						}
 						else
 						{
 							g.SetColor(src.COLOR_BLACK);
-							g.DrawStringBold(text, (float) (menuX + menuW1 / 2), (float) (menuY + menuH0 / 2), src.COLOR_WHITE, 34);
+							g.DrawStringBold(text, menuX + menuW1 / 2, menuY + menuH0 / 2, src.COLOR_WHITE, 34);
 						}
 					}
 					if (num > 0)
 					{
 						apdat_.resInterface_.seb[4].DrawFrame(g, menuX + menuW0 - 12, menuY + menuH0 / 2, apdat_.resInterface_.img, 0, - 1);
-						apdat_.DrawNumImage(g, TYPE_ITEM_SHOP, string.Empty, (long) num, string.Empty, menuX + menuW0 - 12, menuY + menuH0 / 2, 0, 34);
+						apdat_.DrawNumImage(g, TYPE_ITEM_SHOP, string.Empty, num, string.Empty, menuX + menuW0 - 12, menuY + menuH0 / 2, 0, 34);
 					}
 					
 					if (bNew)
@@ -947,7 +947,7 @@ namespace form
 					
 					if (frame_ >= 5 && pointer)
 					{
-						apdat_.resCom_.seb[0].Draw(g, (float) (mbox[0] + mbox[2]), (float) (mbox[1] + mbox[3] / 2), apdat_.resCom_.img, - 1);
+						apdat_.resCom_.seb[0].Draw(g, mbox[0] + mbox[2], mbox[1] + mbox[3] / 2, apdat_.resCom_.img, - 1);
 					}
 					
 					if (frame_ >= 5 && bVisible)
@@ -972,7 +972,7 @@ namespace form
 					{
 						int[] bounds = main.AppData.FillRect3(g, x2, y2, w2, h2, Graphics.GetColorOfRGB(128, 69, 0), Graphics.GetColorOfRGB(229, 136, 26), Graphics.GetColorOfRGB(255, 252, 174));
 						g.SetColor(src.COLOR_WHITE);
-						g.DrawStringBold(LT("ハイスコア"), (float) (bounds[0] + 10), (float) (bounds[1] + bounds[3] / 2), src.COLOR_BLACK, 32);
+						g.DrawStringBold(LT("ハイスコア"), bounds[0] + 10, bounds[1] + bounds[3] / 2, src.COLOR_BLACK, 32);
 
 						apdat_.DrawNumImage(g, 0, string.Empty, apdat_.GetHighScore(), string.Empty, bounds[0] + bounds[2] - 16, bounds[1] + bounds[3] / 2, 0, 36);
 						surface.GameView.AddTouch(g, 32, bounds[0], bounds[1], bounds[2], bounds[3], 786433);
@@ -1025,8 +1025,8 @@ namespace form
 					int[] mbox = DrawMenuBox(g, menuX, menuY, mw, mh2);
 					string text = menuStrs[mh];
 					
-					g.ClipRect((float) mbox[0], (float) mbox[1], (float) mbox[2], (float) mbox[3], true);
-					TextLayout.Draw(g, text, (float) (menuX + 2), (float) (menuY + 2), (float) (menuW0 - 4), (float) (menuH0 - 4), src.COLOR_BLACK, 0, 34);
+					g.ClipRect(mbox[0], mbox[1], mbox[2], mbox[3], true);
+					TextLayout.Draw(g, text, menuX + 2, menuY + 2, menuW0 - 4, menuH0 - 4, src.COLOR_BLACK, 0, 34);
 					g.PopClip();
 					
 					// Unlike the other menus, these touches are added whether or not an entry has
@@ -1084,8 +1084,8 @@ namespace form
 					int[] mbox = DrawMenuBox(g, menuX, menuY, mw, mh2);
 					string text = menuStrs[mh];
 					
-					g.ClipRect((float) mbox[0], (float) mbox[1], (float) mbox[2], (float) mbox[3], true);
-					TextLayout.Draw(g, text, (float) (menuX + 2), (float) (menuY + 2), (float) (menuW0 - 4), (float) (menuH0 - 4), src.COLOR_BLACK, 0, 34);
+					g.ClipRect(mbox[0], mbox[1], mbox[2], mbox[3], true);
+					TextLayout.Draw(g, text, menuX + 2, menuY + 2, menuW0 - 4, menuH0 - 4, src.COLOR_BLACK, 0, 34);
 					g.PopClip();
 					
 					if (frame_ >= 5)
@@ -1107,20 +1107,20 @@ namespace form
 				int y = (VIEW_H - boxH) / 2 + sprites[7];
 				
 				sprites = apdat_.resInterface_.seb[TYPE_SOUBI_KAIHATSU_CONFIRM].GetSprite(0, 1);
-				textLay_.Draw(g, (float) (VIEW_W / 2 + sprites[6]), (float) ((VIEW_H - boxH) / 2 + sprites[7]));
+				textLay_.Draw(g, VIEW_W / 2 + sprites[6], (VIEW_H - boxH) / 2 + sprites[7]);
 				
 				// The continue arrow appears only once the text layout has finished.
 				if (textLay_.IsEnd())
 				{
-					apdat_.resCom_.seb[8].Draw(g, (float) (VIEW_W / 2 + sprites[6] + sprites[4]), (float) ((VIEW_H - boxH) / 2 + sprites[7] + sprites[5]), apdat_.resCom_.img, - 1);
+					apdat_.resCom_.seb[8].Draw(g, VIEW_W / 2 + sprites[6] + sprites[4], (VIEW_H - boxH) / 2 + sprites[7] + sprites[5], apdat_.resCom_.img, - 1);
 				}
 				
 				g.SetColor(Graphics.GetColorOfRGB(TYPE_NEW_CUSTOMER, 61, TYPE_BUILD_INFO2));
 				if (human_ != null)
 				{
 					int di = 1;
-					g.DrawString(human_.GetName(), (float) (x + 134), (float) (y + boxH - 16 - 4), 66);
-					human_.Draw(g, (float) (x + TYPE_SOUBI_HENKOU), (float) (y + boxH - 16), di, 0, (int[]) null);
+					g.DrawString(human_.GetName(), x + 134, y + boxH - 16 - 4, 66);
+					human_.Draw(g, x + TYPE_SOUBI_HENKOU, y + boxH - 16, di, 0, (int[]) null);
 				}
 				else
 				{
@@ -1128,7 +1128,7 @@ namespace form
 					{
 						c = apdat_.characters_[0];
 					}
-					g.DrawString(LF("11,,"), c.GetName(), (float) (x + 134), (float) (y + boxH - 16 - 4), 66);
+					g.DrawString(LF("11,,"), c.GetName(), x + 134, y + boxH - 16 - 4, 66);
 					// talk_ values -2, -3 and -4 play a looping animation, -1 draws the character
 					// itself, and any other value is used as a frame of the common character
 					// sprite.
@@ -1193,7 +1193,7 @@ namespace form
 					
 					// Animated layers 1 to 3 are clipped 1 pixel inside the picture frame. Layers
 					// 4 and 5 are drawn after the clip is popped and can overlap the frame.
-					g.ClipRect((float) ex + 1, (float) ey + 1, (float) ew - 2, (float) eh - 2, true);
+					g.ClipRect(ex + 1, ey + 1, ew - 2, eh - 2, true);
 					resEvents_[eid].seb[0].DrawFrame(g, ex, ey, resEvents_[eid].img, anm, 1);
 					resEvents_[eid].seb[0].DrawFrame(g, ex, ey, resEvents_[eid].img, anm, 2);
 					resEvents_[eid].seb[0].DrawFrame(g, ex, ey, resEvents_[eid].img, anm, 3);
@@ -1213,18 +1213,18 @@ namespace form
 					{
 						th = TYPE_RESIDENT_MENU;
 					}
-					g.ClipRect((float) window[WNDRET_BOX_LEFT] + 2, (float) window[WNDRET_BOX_TOP] + 2, 220, th, true);
+					g.ClipRect(window[WNDRET_BOX_LEFT] + 2, window[WNDRET_BOX_TOP] + 2, 220, th, true);
 					TextLayout.Draw(g, eventTexts_[page_],
-                        (float) window[WNDRET_BOX_LEFT] + 2,
-                        (float) window[WNDRET_BOX_TOP] + 2,
-                        (float) window[WNDRET_BOX_WIDTH] - 4,
-                        (float) window[WNDRET_BOX_HEIGHT] - 4,
+                        window[WNDRET_BOX_LEFT] + 2,
+                        window[WNDRET_BOX_TOP] + 2,
+                        window[WNDRET_BOX_WIDTH] - 4,
+                        window[WNDRET_BOX_HEIGHT] - 4,
                         src.COLOR_BLACK, 4, 34);
 					g.PopClip();
 					
 					if (frame_ >= 70)
 					{
-						apdat_.resCom_.seb[8].Draw(g, (float) (window[WNDRET_BOX_LEFT] + window[WNDRET_BOX_WIDTH] - 8), (float) (window[WNDRET_BOX_TOP] + window[WNDRET_BOX_HEIGHT] - 5), apdat_.resCom_.img, - 1);
+						apdat_.resCom_.seb[8].Draw(g, window[WNDRET_BOX_LEFT] + window[WNDRET_BOX_WIDTH] - 8, window[WNDRET_BOX_TOP] + window[WNDRET_BOX_HEIGHT] - 5, apdat_.resCom_.img, - 1);
 					}
 					
 					int[] xTbl, yTbl;
@@ -1305,7 +1305,7 @@ namespace form
 					px = x + 120;
 					py = ey - 66;
 					eframe = 0;
-					h.DrawHuman(g, (float) px, (float) py, 9, eframe2, eframe);
+					h.DrawHuman(g, px, py, 9, eframe2, eframe);
 					
 					int[][] points = new int[][]
 					{
@@ -1347,12 +1347,12 @@ namespace form
 					int tdw = sprites[4];
 					int tdh = sprites[5];
 					g.ClipRect(tdx, tdy, tdw, ig, true);
-					TextLayout.Draw(g, eventTexts_[page_], (float) tdx, (float) tdy, (float) tdw, (float) tdh, src.COLOR_BLACK, 4, 34);
+					TextLayout.Draw(g, eventTexts_[page_], tdx, tdy, tdw, tdh, src.COLOR_BLACK, 4, 34);
 					g.PopClip();
 					
 					if (frame_ >= 70)
 					{
-						apdat_.resCom_.seb[8].Draw(g, (float) (tdx + tdw - 3), (float) (tdy + tdh - 1), apdat_.resCom_.img, - 1);
+						apdat_.resCom_.seb[8].Draw(g, tdx + tdw - 3, tdy + tdh - 1, apdat_.resCom_.img, - 1);
 					}
 				}
 				
@@ -1393,11 +1393,11 @@ namespace form
 						// languages use a fixed 56.
 						if (Jp())
 						{
-							g.FillRect((float) x - 1, (float) cy - 1, (float) cw + 2, 14);
+							g.FillRect(x - 1, cy - 1, cw + 2, 14);
 						}
 						else
 						{
-							g.FillRect((float) x - 1, (float) cy - 1, 56, 14);
+							g.FillRect(x - 1, cy - 1, 56, 14);
 						}
 					}
 					
@@ -1408,7 +1408,7 @@ namespace form
 					// on the label select the row.
 					surface.GameView.AddTouch(g, 6, -120, cy - 6, 120 + dx, sh, 131072 | ck);
 					g.SetColor(30, 30, 30);
-					g.DrawString(CONFIG_NAMES[ck], (float) x, (float) cy);
+					g.DrawString(CONFIG_NAMES[ck], x, cy);
 					{
 						//値の表示,タッチ
 						int tv = GetTouchValue(CONFIG_VALUES[ck], 0);
@@ -1423,7 +1423,7 @@ namespace form
 						if (ck == CONFIG_BGM || ck == CONFIG_SE)
 						{
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString((long) tv, (float) (b2x - 12), (float) cy, 4);
+							g.DrawString(tv, b2x - 12, cy, 4);
 							surface.GameView.AddTouch(g, TYPE_ITEM_SHOP, dx, cy - 6, b2x + 20 - dx, sh, 131072 | ck, TouchOption.Create().ExtendValues(65552));
 							surface.GameView.AddTouch(g, 20, b3x - 20, cy - 6, 240, sh, 131072 | ck, TouchOption.Create().ExtendValues(65554));
 							surface.GameView.AddTouch(g, TYPE_GET_ITEM, b2x + TYPE_BUILD_INFO2, cy - 6, b3x - b2x - 50, sh, CONFIG_VALUES[ck], TouchOption.Drag(g.GetOriginX() + b2x + TYPE_BUILD_INFO2, g.GetOriginY(), b3x - b2x - 50, 0, 6, 0).Flag(4).ExtendValues(131072 | ck));
@@ -1467,7 +1467,7 @@ namespace form
 										w = 24;
 									}
 									g.SetColor(159, 189, 255);
-									g.FillRect((float) cr[0] + (cr[1] - cr[0]) / 2 - (w + 4) / 2 - 1, (float) cy - 1, (float) (w + 4) + 2, 14);
+									g.FillRect(cr[0] + (cr[1] - cr[0]) / 2 - (w + 4) / 2 - 1, cy - 1, w + 4 + 2, 14);
 								}
 								
 								//値の文字
@@ -1481,7 +1481,7 @@ namespace form
 								{
 									g.SetColor(128, 128, 128);
 								}
-								g.DrawString(CONFIG_VALUE_NAMES[ck][cl], (float) (cr[0] + (cr[1] - cr[0]) / 2), (float) cy, 2);
+								g.DrawString(CONFIG_VALUE_NAMES[ck][cl], cr[0] + (cr[1] - cr[0]) / 2, cy, 2);
 								
 								// While sysSave_.ints[11] is 0, the first speed option is drawn
 								// grey and gets no touch area. The footer text for this row tells
@@ -1531,8 +1531,8 @@ namespace form
 								}
 							}
 							// The arrows bob outward by 0 to 3 pixels over each 20-tick cycle.
-							apdat_.resCom_.DrawSeb(g, (float) (b2x - 7 - loopCounter_ % 20 / 5), (float) (cy + 4), 9, 3);
-							apdat_.resCom_.DrawSeb(g, (float) (b3x + loopCounter_ % 20 / 5), (float) (cy + 4), 9, 1);
+							apdat_.resCom_.DrawSeb(g, b2x - 7 - loopCounter_ % 20 / 5, cy + 4, 9, 3);
+							apdat_.resCom_.DrawSeb(g, b3x + loopCounter_ % 20 / 5, cy + 4, 9, 1);
 						}
 					}
 					cy += sh;
@@ -1543,35 +1543,35 @@ namespace form
 				if (select_ == CONFIG_QUALITY)
 				{
 					g.SetColor(30, 30, 30);
-					g.DrawString(LT("速度優先にすると一部の演出や"), (float) (window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST), (float) cy, TYPE_SHOP_MENU);
-					g.DrawString(LT("表示が削除されます"), (float) (window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST), (float) (cy + TYPE_BUILD_GROUP_LIST), TYPE_SHOP_MENU);
+					g.DrawString(LT("速度優先にすると一部の演出や"), window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST, cy, TYPE_SHOP_MENU);
+					g.DrawString(LT("表示が削除されます"), window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST, cy + TYPE_BUILD_GROUP_LIST, TYPE_SHOP_MENU);
 				}
 				else if (select_ == CONFIG_SPEED)
 				{
 					g.SetColor(30, 30, 30);
-					g.DrawString(LT("ゲームの動作速度を変更します"), (float) (window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST), (float) cy, TYPE_SHOP_MENU);
+					g.DrawString(LT("ゲームの動作速度を変更します"), window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST, cy, TYPE_SHOP_MENU);
 					g.SetColor(Graphics.GetColorOfRGB(200, 0, 0));
-					g.DrawString(LT("ｹﾞｰﾑをｸﾘｱすると変更できます"), (float) (window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST), (float) (cy + TYPE_BUILD_GROUP_LIST));
+					g.DrawString(LT("ｹﾞｰﾑをｸﾘｱすると変更できます"), window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST, cy + TYPE_BUILD_GROUP_LIST);
 				}
 				else if (select_ == CONFIG_BGM || select_ == CONFIG_SE)
 				{
 					g.SetColor(30, 30, 30);
-					g.DrawString(LT("ゲーム中のボリュームを"), (float) (window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST), (float) cy, TYPE_SHOP_MENU);
-					g.DrawString(LT("設定します"), (float) (window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST), (float) (cy + TYPE_BUILD_GROUP_LIST), TYPE_SHOP_MENU);
+					g.DrawString(LT("ゲーム中のボリュームを"), window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST, cy, TYPE_SHOP_MENU);
+					g.DrawString(LT("設定します"), window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST, cy + TYPE_BUILD_GROUP_LIST, TYPE_SHOP_MENU);
 				}
 				else if (select_ == CONFIG_ORIENTATION)
 				{
 					if (Config.TRIAL_VERSION)
 					{
 						g.SetColor(Graphics.GetColorOfRGB(200, 0, 0));
-						g.DrawString(LT("横画面モードは"), (float) (window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST), (float) cy, TYPE_SHOP_MENU);
-						g.DrawString(LT("正式版でご利用頂けます!!"), (float) (window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST), (float) (cy + TYPE_BUILD_GROUP_LIST), TYPE_SHOP_MENU);
+						g.DrawString(LT("横画面モードは"), window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST, cy, TYPE_SHOP_MENU);
+						g.DrawString(LT("正式版でご利用頂けます!!"), window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST, cy + TYPE_BUILD_GROUP_LIST, TYPE_SHOP_MENU);
 					}
 					else
 					{
 						g.SetColor(30, 30, 30);
-						g.DrawString(LT("本体の向きに合わせて"), (float) (window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST), (float) cy, TYPE_SHOP_MENU);
-						g.DrawString(LT("画面を回転するか設定します"), (float) (window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST), (float) (cy + TYPE_BUILD_GROUP_LIST), TYPE_SHOP_MENU);
+						g.DrawString(LT("本体の向きに合わせて"), window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST, cy, TYPE_SHOP_MENU);
+						g.DrawString(LT("画面を回転するか設定します"), window[WNDRET_BOX_LEFT] + TYPE_RESIDENT_LIST, cy + TYPE_BUILD_GROUP_LIST, TYPE_SHOP_MENU);
 					}
 				}
 			}
@@ -1587,21 +1587,21 @@ namespace form
 				{
 					//このゲームについて
 					g.SetColor(30, 30, 30);
-					g.DrawString(LT("このゲームについて"), (float) (window[WNDRET_BOX_LEFT] + window[WNDRET_BOX_WIDTH] / 2), (float) (window[WNDRET_BOX_TOP] + 8), 2);
+					g.DrawString(LT("このゲームについて"), window[WNDRET_BOX_LEFT] + window[WNDRET_BOX_WIDTH] / 2, window[WNDRET_BOX_TOP] + 8, 2);
 					g.SetColor(src.COLOR_BLACK);
 					g.DrawString(LT("開園ピクセル牧場") + " " + (Config.TRIAL_VERSION ? 
 					                                               LT("Lite版") : string.Empty), 
-					             (float) (window[WNDRET_BOX_LEFT] + window[WNDRET_BOX_WIDTH] / 2), 
-					             (float) (window[WNDRET_BOX_TOP] + 8 + 100), 
+					             window[WNDRET_BOX_LEFT] + window[WNDRET_BOX_WIDTH] / 2, 
+					             window[WNDRET_BOX_TOP] + 8 + 100, 
 					             2);
-					g.DrawString(LT("(C)サンプル工房"), (float) (window[WNDRET_BOX_LEFT] + window[WNDRET_BOX_WIDTH] / 2), (float) (window[WNDRET_BOX_TOP] + 8 + CORNER_LIST_SEASON_W), 2);
+					g.DrawString(LT("(C)サンプル工房"), window[WNDRET_BOX_LEFT] + window[WNDRET_BOX_WIDTH] / 2, window[WNDRET_BOX_TOP] + 8 + CORNER_LIST_SEASON_W, 2);
 					
 					int eid = eventIds_[0];
 					resEvents_[eid].seb[0].DrawFrame(g, window[WNDRET_BOX_LEFT] + window[WNDRET_BOX_WIDTH] / 2, window[WNDRET_BOX_TOP] + TYPE_AISYOU_LIST, resEvents_[eid].img, 0, - 1);
 				}
 				else
 				{
-					textLay_.Draw(g, (float) (window[WNDRET_BOX_LEFT] + 8), (float) (window[WNDRET_BOX_TOP] + 14));
+					textLay_.Draw(g, window[WNDRET_BOX_LEFT] + 8, window[WNDRET_BOX_TOP] + 14);
 				}
 				surface.GameView.AddTouch(2, TouchOption.Create(2));
 			}
@@ -1615,7 +1615,7 @@ namespace form
 				int uc2 = Graphics.GetColorOfRGB(179, 179, 179);
 				int uc1 = Graphics.GetColorOfRGB(0, 162, 24);
 				src.FillRect3(g, winX, winY, winW, winH, uc0, uc2, uc1);
-				src.DrawGradation(g, (float) (winX + 3), (float) (winY + 3), (float) (winW - 6), (float) (winH - 5), Graphics.GetColorOfRGB(0, TYPE_LOBI, TYPE_RESIDENT_LIST), Graphics.GetColorOfRGB(0, 151, TYPE_BUILD_INFO));
+				src.DrawGradation(g, winX + 3, winY + 3, winW - 6, winH - 5, Graphics.GetColorOfRGB(0, TYPE_LOBI, TYPE_RESIDENT_LIST), Graphics.GetColorOfRGB(0, 151, TYPE_BUILD_INFO));
 				int textW = 178;
 				int textH = 164;
 				int textX = 120 - textW / 2;
@@ -1636,14 +1636,14 @@ namespace form
 					surface.GameView.AddTouch(g, 1, 193 + frame_ % 20 / 5, winY + 35, apdat_.resCom_.seb[9], 1, TYPE_BUILD_GROUP_LIST);
 				}
 				g.SetColor(Graphics.GetColorOfRGB(246, 245, 243));
-				g.DrawString(StringUtil.Replace(text_, "<name>", apdat_.save_.strs[0]), 120f, (float) (winY + TYPE_NEW_SOUBI), 2);
+				g.DrawString(StringUtil.Replace(text_, "<name>", apdat_.save_.strs[0]), 120f, winY + TYPE_NEW_SOUBI, 2);
 
 				// The text is offset by a fixed amount per page.
-				textLay_.Draw(g, (float) (textX + 10), (float) (textY + 37), page_ * TYPE_BUILD_GROUP_LIST * 6);
+				textLay_.Draw(g, textX + 10, textY + 37, page_ * TYPE_BUILD_GROUP_LIST * 6);
 
 				g.SetColor(Graphics.GetColorOfRGB(TYPE_SOUBI_LIST, TYPE_CONTEST_CONFIRM, TYPE_HUKUSOU_SENTAKU2));
 				// The page number is shown 1-based.
-				g.DrawString(JString.ValueOf(page_ + 1) + "/" + JString.ValueOf(pagesNum_), 120f, (float) (textBottom - 20), 2);
+				g.DrawString(JString.ValueOf(page_ + 1) + "/" + JString.ValueOf(pagesNum_), 120f, textBottom - 20, 2);
 
 				surface.GameView.AddTouch(2, TouchOption.Create(2));
 			}
@@ -1683,7 +1683,7 @@ namespace form
 						// before the label, or the text would be dimmed too.
 						g.SetRenderMode(0, 128, 127);
 					}
-					int[] bounds = src.DrawGradationBox(g, (float) bx, (float) by, (float) bw, (float) bh, 
+					int[] bounds = src.DrawGradationBox(g, bx, by, bw, bh, 
 					                                    Graphics.GetColorOfRGB(63, TYPE_SOUBI_LIST, 16)
 					                                    , Graphics.GetColorOfRGB(198, 115, 6)
 					                                    , Graphics.GetColorOfRGB(207, 136, TYPE_EVENT_ZENGAMEN)
@@ -1717,7 +1717,7 @@ namespace form
 					{
 						str = LT("？？？");
 					}
-					TextLayout.Draw(g, str, (float) (bounds[0] + 4 + 8), (float) (bounds[1] + 4), (float) (bounds[2] - 8 - 3), (float) (bounds[3] - 8 + 4), cc, 0, 34);
+					TextLayout.Draw(g, str, bounds[0] + 4 + 8, bounds[1] + 4, bounds[2] - 8 - 3, bounds[3] - 8 + 4, cc, 0, 34);
 
 					apdat_.resCom_.seb[130].DrawFrame(g, bounds[0] + 4, bounds[1] + 7, apdat_.resCom_.img, ce, - 1);
 
@@ -1760,7 +1760,7 @@ namespace form
 					
 					if(buildList_[ce].Length > 0)
 					{
-						apdat_.DrawNumImage(g, 8, string.Empty, (long) buildList_[ce].Length
+						apdat_.DrawNumImage(g, 8, string.Empty, buildList_[ce].Length
 							,string.Empty, bounds[0] + bw, bounds[1] + 1
 							,0, 4);
 					}
@@ -1779,7 +1779,7 @@ namespace form
 					apdat_.DrawVerticalScroll00(g, listX + (numMaxViewW_ * 103 - 8) + 3, listY, 8
 						,viewY + listH,- touchScroll_,maxH,viewY);
 				}
-				g.ClipRect((float)0, (float)listY - 5, (float)VIEW_W, (float)listViewH_+5, true);
+				g.ClipRect(0, listY - 5, VIEW_W, listViewH_+5, true);
 				// On the first touch, a drag catcher covering the whole screen (-1000 to 2000) is
 				// registered. After that it is limited to the list area.
 				if(view_.CheckFirstTouch(TYPE_SHOP_MENU))
@@ -2008,7 +2008,7 @@ namespace form
 								}
 								if (ttpx > 1)
 								{
-									apdat_.DrawNumImage(g, TYPE_AISYOU_DETAIL_LIST, string.Empty, (long) ttpx, string.Empty
+									apdat_.DrawNumImage(g, TYPE_AISYOU_DETAIL_LIST, string.Empty, ttpx, string.Empty
 									                    , cx2 + 6 - 6, cy2 + 58 - 3 + 6
 									                    , 0, TYPE_BUILD_CONFIRM);
 									apdat_.resCom_.seb[122].DrawFrame(g, cx2 + 6 + 9 * src.GetFig(ttpx) - 6
@@ -2025,13 +2025,13 @@ namespace form
 								// Weak devices get the shadowed string instead of the bold one.
 								if (src.IsWeakDrawDevice())
 								{
-									src.DrawStringShadow(g, tx1, (float) (cx2 + 95 + 5), (float) (cy2 - 2)
+									src.DrawStringShadow(g, tx1, cx2 + 95 + 5, cy2 - 2
 									               , src.COLOR_BLACK,src.COLOR_WHITE
 										,4,9);
 								}
 								else
 								{
-									src.DrawStringBold(g, tx1, (float) (cx2 + 95 + 5), (float) (cy2 - 2)
+									src.DrawStringBold(g, tx1, cx2 + 95 + 5, cy2 - 2
 									               , src.COLOR_BLACK,src.COLOR_WHITE
 										,4,9);
 								}
@@ -2047,33 +2047,33 @@ namespace form
 						{
 							if (cm != null && cm.id_ == TYPE_GET_ITEM)
 							{
-								apdat_.resCom_.seb[0].Draw(g, (float) (cx2 + 95), (float) (cy2 + TYPE_NEW_SOUBI + 6), apdat_.resCom_.img, - 1);
+								apdat_.resCom_.seb[0].Draw(g, cx2 + 95, cy2 + TYPE_NEW_SOUBI + 6, apdat_.resCom_.img, - 1);
 							}
 						}
 						else if (type_ == 10 && apdat_.yuudouTextData_[3].state_ == 1)
 						{
 							if (cm != null && cm.id_ == TYPE_SHOP_MENU)
 							{
-								apdat_.resCom_.seb[0].Draw(g, (float) (cx2 + 95), (float) (cy2 + TYPE_NEW_SOUBI + 6), apdat_.resCom_.img, - 1);
+								apdat_.resCom_.seb[0].Draw(g, cx2 + 95, cy2 + TYPE_NEW_SOUBI + 6, apdat_.resCom_.img, - 1);
 							}
 						}
 						else if (apdat_.yuudouTextData_[12].state_ == 1)
 						{
 							if (cm != null && cm.id_ == TYPE_BUILD_GROUP_LIST)
 							{
-								apdat_.resCom_.seb[0].Draw(g, (float) (cx2 + 95), (float) (cy2 + TYPE_NEW_SOUBI + 6), apdat_.resCom_.img, - 1);
+								apdat_.resCom_.seb[0].Draw(g, cx2 + 95, cy2 + TYPE_NEW_SOUBI + 6, apdat_.resCom_.img, - 1);
 							}
 						}
 						else if (type_ == 10 && apdat_.yuudouTextData_[5].state_ == 1)
 						{
 							if (cm != null && cm.type_ == 16)
 							{
-								apdat_.resCom_.seb[0].Draw(g, (float) (cx2 + 95), (float) (cy2 + TYPE_NEW_SOUBI + 6), apdat_.resCom_.img, - 1);
+								apdat_.resCom_.seb[0].Draw(g, cx2 + 95, cy2 + TYPE_NEW_SOUBI + 6, apdat_.resCom_.img, - 1);
 							}
 						}
 						else if (index == select_)
 						{
-							apdat_.resCom_.seb[0].Draw(g, (float) (cx2 + 95), (float) (cy2 + TYPE_NEW_SOUBI + 6), apdat_.resCom_.img, - 1);
+							apdat_.resCom_.seb[0].Draw(g, cx2 + 95, cy2 + TYPE_NEW_SOUBI + 6, apdat_.resCom_.img, - 1);
 						}
 					}
 					// A touch cell is added for every visible index up to numElements_, including
@@ -2087,8 +2087,8 @@ namespace form
 				string text2 = "<co=0,0,255>" + text0 + "</co>" + "\n" + text1;
 				int[] bbounds = apdat_.DrawBottomBox(g, (VIEW_W - 240) / 2 + 60, VIEW_H - 42 + 1);
 				g.PushFont(8);
-				TextLayout.Draw(g, text2, (float) (bbounds[0] + 3), (float) (bbounds[1] + 2)
-				                , (float) (bbounds[2] - 6), (float) (bbounds[3] - 4), src.COLOR_BLACK, 1, TYPE_SHOP_MENU);
+				TextLayout.Draw(g, text2, bbounds[0] + 3, bbounds[1] + 2
+				                , bbounds[2] - 6, bbounds[3] - 4, src.COLOR_BLACK, 1, TYPE_SHOP_MENU);
 				g.PopFont();
 			}
 			else
