@@ -5,7 +5,7 @@ using bririlin.unity.util;
 using bririlin.unity.surface;
 using bririlin.unity.graph;
 using bririlin.common.cfg;
-using src = main.AppData;
+using AppData = main.AppData;
 
 namespace form
 {
@@ -73,8 +73,8 @@ namespace form
 				int[] rc = apdat_.DrawListRow(g, 0, 1, 60, false);
 				
 				string text = LT("撮影");
-				g.SetColor(src.COLOR_BLACK);
-				TextLayout.Draw(g, text, rc[0], rc[1] - 3, rc[2], rc[3], src.COLOR_BLACK, 0, 34);
+				g.SetColor(AppData.COLOR_BLACK);
+				TextLayout.Draw(g, text, rc[0], rc[1] - 3, rc[2], rc[3], AppData.COLOR_BLACK, 0, 34);
 				surface.GameView.AddTouch(g, 36, rc[0], rc[1], rc[2], rc[3], 786534, TouchOption.Create(4).Margin(0, 0, 0, 0));
 				
 				Image img = apdat_.resCom_.img[236];
@@ -155,16 +155,16 @@ namespace form
 					g.ClipRect(bouds[0], bouds[1], bouds[2], bouds[3], true);
 					{
 						int d = 0;
-						int d2 = src.COLOR_BLACK;
+						int d2 = AppData.COLOR_BLACK;
 						if (mh == select_)
 						{
 							d = - 1;
 						}
 						if (mh != select_)
 						{
-							d2 = src.COLOR_DARK_GRAY;
+							d2 = AppData.COLOR_DARK_GRAY;
 						}
-						src.DrawStringShadow(g, text, menuX + menuW0 / 2, menuY2 + menuH0 / 2 + d, d2, src.COLOR_WHITE, 34);
+						AppData.DrawStringShadow(g, text, menuX + menuW0 / 2, menuY2 + menuH0 / 2 + d, d2, AppData.COLOR_WHITE, 34);
 					}
 					g.PopClip();
 					
@@ -362,16 +362,16 @@ namespace form
 						apdat_.resCom_.seb[99].DrawFrame(g, menuX + 36, menuY + 12, apdat_.resCom_.img, 0, - 1);
 						if (Language.Japanese())
 						{
-							TextLayout.Draw(g, text, menuX + 36 + 20, menuY + 2, menuW0 - 36 - 20, menuH0 - 4, src.COLOR_BLACK, 0, 33);
+							TextLayout.Draw(g, text, menuX + 36 + 20, menuY + 2, menuW0 - 36 - 20, menuH0 - 4, AppData.COLOR_BLACK, 0, 33);
 						}
 						else
 						{
-							TextLayout.Draw(g, text, menuX, menuY + 2, menuW0, menuH0 - 4, src.COLOR_BLACK, 0, 34);
+							TextLayout.Draw(g, text, menuX, menuY + 2, menuW0, menuH0 - 4, AppData.COLOR_BLACK, 0, 34);
 						}
 					}
 					else
 					{
-						TextLayout.Draw(g, text, menuX + 2, menuY + 2, menuW0 - 4, menuH0 - 4, src.COLOR_BLACK, 0, 34);
+						TextLayout.Draw(g, text, menuX + 2, menuY + 2, menuW0 - 4, menuH0 - 4, AppData.COLOR_BLACK, 0, 34);
 						if (mh == 0)
 						{
 							apdat_.GetFirstResident().Draw(g, menuX + 16, menuY + menuH0 - 12,
@@ -422,7 +422,7 @@ namespace form
 						oyy = VIEW_H - oy1 - 42 + 2;
 					}
 					
-					int[] bounds = src.FillRect2(g, (VIEW_W - oyw) / 2 + 1, oyy, oyw, oy1, src.COLOR_BLACK, Graphics.GetColorOfRGB(100, 188, 255));
+					int[] bounds = AppData.FillRect2(g, (VIEW_W - oyw) / 2 + 1, oyy, oyw, oy1, AppData.COLOR_BLACK, Graphics.GetColorOfRGB(100, 188, 255));
 					
 					g.PushImageClip(bounds[0] + 1, bounds[1] + 1, bounds[2] - 2, bounds[3] - 2);
 					apdat_.DrawChipModel(g, apdat_.chipModels_[TYPE_AISYOU_LIST], bounds[0] - 4, bounds[1] + bounds[3] - 20, false, 3);
@@ -443,7 +443,7 @@ namespace form
 					apdat_.resVehicle_.seb[ml.seb_ + 2].DrawFrame(g, bounds[0] + bounds[2] - 24 + 12, bounds[1] + bounds[3], apdat_.resVehicle_.img, 0, 1);
 					
 					string text = LT("ｻﾝﾌﾟﾙｱﾌﾟﾘをｲﾝｽﾄｰﾙして\nﾌﾟﾚｾﾞﾝﾄGET!!");
-					src.DrawTextLayoutShadow(g, text, bounds[0] + 1, bounds[1] + 1, bounds[2] - 2, bounds[3] - 2, src.COLOR_BLACK, src.COLOR_WHITE, 1, 34, 9);
+					AppData.DrawTextLayoutShadow(g, text, bounds[0] + 1, bounds[1] + 1, bounds[2] - 2, bounds[3] - 2, AppData.COLOR_BLACK, AppData.COLOR_WHITE, 1, 34, 9);
 					surface.GameView.AddTouch(g, 32, bounds[0], bounds[1], bounds[2], bounds[3], 786433);
 					g.PopImageClip();
 				}
@@ -695,11 +695,11 @@ namespace form
 							apdat_.DrawNumImage(g, TYPE_ITEM_SHOP, string.Empty, num, string.Empty, menuX + menuW0 - 12, menuY + menuH0 / 2, 0, 34);
 						}
 						
-						src.DrawStringShadow(g, text, menuX + (menuW0 - (Language.Japanese() ? (TYPE_AISYOU_LIST) : 0)) / 2, menuY + menuH0 / 2, src.COLOR_BLACK, src.COLOR_WHITE, 34);
+						AppData.DrawStringShadow(g, text, menuX + (menuW0 - (Language.Japanese() ? (TYPE_AISYOU_LIST) : 0)) / 2, menuY + menuH0 / 2, AppData.COLOR_BLACK, AppData.COLOR_WHITE, 34);
 					}
 					else
 					{
-						src.DrawStringShadow(g, text, menuX + menuW0 / 2, menuY + menuH0 / 2, src.COLOR_BLACK, src.COLOR_WHITE, 34);
+						AppData.DrawStringShadow(g, text, menuX + menuW0 / 2, menuY + menuH0 / 2, AppData.COLOR_BLACK, AppData.COLOR_WHITE, 34);
 					}
 					
 					g.PopClip();
@@ -905,11 +905,11 @@ namespace form
 						apdat_.resCom_.seb[99].DrawFrame(g, menuX + 6 + 10, menuY + 12, apdat_.resCom_.img, 0, - 1);
 						if (Language.Japanese())
 						{
-							TextLayout.Draw(g, text, menuX + 6 + 10 + 20, menuY + 2, menuW1 - 6 - 10 - 20, menuH0 - 4, src.COLOR_BLACK, 0, 33);
+							TextLayout.Draw(g, text, menuX + 6 + 10 + 20, menuY + 2, menuW1 - 6 - 10 - 20, menuH0 - 4, AppData.COLOR_BLACK, 0, 33);
 						}
 						else
 						{
-							TextLayout.Draw(g, text, menuX, menuY + 2, menuW1, menuH0 - 4, src.COLOR_BLACK, 0, 34);
+							TextLayout.Draw(g, text, menuX, menuY + 2, menuW1, menuH0 - 4, AppData.COLOR_BLACK, 0, 34);
 						}
 					}
 					else
@@ -925,12 +925,12 @@ namespace form
 						
 						if (Language.Japanese())
 						{
-							TextLayout.Draw(g, text, menuX + 2, menuY + 2, menuW1 - 4, menuH0 - 4, src.COLOR_BLACK, 0, 34);
+							TextLayout.Draw(g, text, menuX + 2, menuY + 2, menuW1 - 4, menuH0 - 4, AppData.COLOR_BLACK, 0, 34);
 						}
 						else
 						{
-							g.SetColor(src.COLOR_BLACK);
-							g.DrawStringBold(text, menuX + menuW1 / 2, menuY + menuH0 / 2, src.COLOR_WHITE, 34);
+							g.SetColor(AppData.COLOR_BLACK);
+							g.DrawStringBold(text, menuX + menuW1 / 2, menuY + menuH0 / 2, AppData.COLOR_WHITE, 34);
 						}
 					}
 					if (num > 0)
@@ -971,8 +971,8 @@ namespace form
 					int x2 = (VIEW_W - w2) / 2;
 					{
 						int[] bounds = main.AppData.FillRect3(g, x2, y2, w2, h2, Graphics.GetColorOfRGB(128, 69, 0), Graphics.GetColorOfRGB(229, 136, 26), Graphics.GetColorOfRGB(255, 252, 174));
-						g.SetColor(src.COLOR_WHITE);
-						g.DrawStringBold(LT("ハイスコア"), bounds[0] + 10, bounds[1] + bounds[3] / 2, src.COLOR_BLACK, 32);
+						g.SetColor(AppData.COLOR_WHITE);
+						g.DrawStringBold(LT("ハイスコア"), bounds[0] + 10, bounds[1] + bounds[3] / 2, AppData.COLOR_BLACK, 32);
 
 						apdat_.DrawNumImage(g, 0, string.Empty, apdat_.GetHighScore(), string.Empty, bounds[0] + bounds[2] - 16, bounds[1] + bounds[3] / 2, 0, 36);
 						surface.GameView.AddTouch(g, 32, bounds[0], bounds[1], bounds[2], bounds[3], 786433);
@@ -1026,7 +1026,7 @@ namespace form
 					string text = menuStrs[mh];
 					
 					g.ClipRect(mbox[0], mbox[1], mbox[2], mbox[3], true);
-					TextLayout.Draw(g, text, menuX + 2, menuY + 2, menuW0 - 4, menuH0 - 4, src.COLOR_BLACK, 0, 34);
+					TextLayout.Draw(g, text, menuX + 2, menuY + 2, menuW0 - 4, menuH0 - 4, AppData.COLOR_BLACK, 0, 34);
 					g.PopClip();
 					
 					// Unlike the other menus, these touches are added whether or not an entry has
@@ -1085,7 +1085,7 @@ namespace form
 					string text = menuStrs[mh];
 					
 					g.ClipRect(mbox[0], mbox[1], mbox[2], mbox[3], true);
-					TextLayout.Draw(g, text, menuX + 2, menuY + 2, menuW0 - 4, menuH0 - 4, src.COLOR_BLACK, 0, 34);
+					TextLayout.Draw(g, text, menuX + 2, menuY + 2, menuW0 - 4, menuH0 - 4, AppData.COLOR_BLACK, 0, 34);
 					g.PopClip();
 					
 					if (frame_ >= 5)
@@ -1219,7 +1219,7 @@ namespace form
                         window[WNDRET_BOX_TOP] + 2,
                         window[WNDRET_BOX_WIDTH] - 4,
                         window[WNDRET_BOX_HEIGHT] - 4,
-                        src.COLOR_BLACK, 4, 34);
+                        AppData.COLOR_BLACK, 4, 34);
 					g.PopClip();
 					
 					if (frame_ >= 70)
@@ -1347,7 +1347,7 @@ namespace form
 					int tdw = sprites[4];
 					int tdh = sprites[5];
 					g.ClipRect(tdx, tdy, tdw, ig, true);
-					TextLayout.Draw(g, eventTexts_[page_], tdx, tdy, tdw, tdh, src.COLOR_BLACK, 4, 34);
+					TextLayout.Draw(g, eventTexts_[page_], tdx, tdy, tdw, tdh, AppData.COLOR_BLACK, 4, 34);
 					g.PopClip();
 					
 					if (frame_ >= 70)
@@ -1434,7 +1434,7 @@ namespace form
 							{
 								// The value area is split into at least two parts, even for a
 								// single option.
-								int[] cr = apdat_.GetEvenlyDivisionArea(b2x, b3x, 2, cl, src.ClampMin(CONFIG_VALUE_NAMES[ck].Length, 2));
+								int[] cr = apdat_.GetEvenlyDivisionArea(b2x, b3x, 2, cl, AppData.ClampMin(CONFIG_VALUE_NAMES[ck].Length, 2));
 								
 								//ハイライト
 								bool bhl = false;
@@ -1588,7 +1588,7 @@ namespace form
 					//このゲームについて
 					g.SetColor(30, 30, 30);
 					g.DrawString(LT("このゲームについて"), window[WNDRET_BOX_LEFT] + window[WNDRET_BOX_WIDTH] / 2, window[WNDRET_BOX_TOP] + 8, 2);
-					g.SetColor(src.COLOR_BLACK);
+					g.SetColor(AppData.COLOR_BLACK);
 					g.DrawString(LT("開園ピクセル牧場") + " " + (Config.TRIAL_VERSION ? 
 					                                               LT("Lite版") : string.Empty), 
 					             window[WNDRET_BOX_LEFT] + window[WNDRET_BOX_WIDTH] / 2, 
@@ -1614,8 +1614,8 @@ namespace form
 				int uc0 = Graphics.GetColorOfRGB(34, 34, 34);
 				int uc2 = Graphics.GetColorOfRGB(179, 179, 179);
 				int uc1 = Graphics.GetColorOfRGB(0, 162, 24);
-				src.FillRect3(g, winX, winY, winW, winH, uc0, uc2, uc1);
-				src.DrawGradation(g, winX + 3, winY + 3, winW - 6, winH - 5, Graphics.GetColorOfRGB(0, TYPE_LOBI, TYPE_RESIDENT_LIST), Graphics.GetColorOfRGB(0, 151, TYPE_BUILD_INFO));
+				AppData.FillRect3(g, winX, winY, winW, winH, uc0, uc2, uc1);
+				AppData.DrawGradation(g, winX + 3, winY + 3, winW - 6, winH - 5, Graphics.GetColorOfRGB(0, TYPE_LOBI, TYPE_RESIDENT_LIST), Graphics.GetColorOfRGB(0, 151, TYPE_BUILD_INFO));
 				int textW = 178;
 				int textH = 164;
 				int textX = 120 - textW / 2;
@@ -1625,7 +1625,7 @@ namespace form
 				int tc2 = Graphics.GetColorOfRGB(202, 214, 205);
 				int tc1 = Graphics.GetColorOfRGB(247, 253, 247);
 				int b1c = Graphics.GetColorOfRGB(TAIKAI_LIST_W, 134, 212);
-				src.FillRect3(g, textX, textY, textW, textH, tc0, tc2, tc1);
+				AppData.FillRect3(g, textX, textY, textW, textH, tc0, tc2, tc1);
 				g.SetColor(b1c);
 				g.DrawRect(textX + 5, textY + 3, textW - 10 - 1, textH - 6 - 2);
 				if (apdat_.IsTopForm(this))
@@ -1683,7 +1683,7 @@ namespace form
 						// before the label, or the text would be dimmed too.
 						g.SetRenderMode(0, 128, 127);
 					}
-					int[] bounds = src.DrawGradationBox(g, bx, by, bw, bh, 
+					int[] bounds = AppData.DrawGradationBox(g, bx, by, bw, bh, 
 					                                    Graphics.GetColorOfRGB(63, TYPE_SOUBI_LIST, 16)
 					                                    , Graphics.GetColorOfRGB(198, 115, 6)
 					                                    , Graphics.GetColorOfRGB(207, 136, TYPE_EVENT_ZENGAMEN)
@@ -2011,7 +2011,7 @@ namespace form
 									apdat_.DrawNumImage(g, TYPE_AISYOU_DETAIL_LIST, string.Empty, ttpx, string.Empty
 									                    , cx2 + 6 - 6, cy2 + 58 - 3 + 6
 									                    , 0, TYPE_BUILD_CONFIRM);
-									apdat_.resCom_.seb[122].DrawFrame(g, cx2 + 6 + 9 * src.GetFig(ttpx) - 6
+									apdat_.resCom_.seb[122].DrawFrame(g, cx2 + 6 + 9 * AppData.GetFig(ttpx) - 6
 										,cy2+58-12+6,apdat_.resCom_.img,0,-1);
 								}
 							}
@@ -2023,16 +2023,16 @@ namespace form
 								string tx1 = StringUtil.Replace(LT("設置<0>"), JString.ValueOf(oy2));
 
 								// Weak devices get the shadowed string instead of the bold one.
-								if (src.IsWeakDrawDevice())
+								if (AppData.IsWeakDrawDevice())
 								{
-									src.DrawStringShadow(g, tx1, cx2 + 95 + 5, cy2 - 2
-									               , src.COLOR_BLACK,src.COLOR_WHITE
+									AppData.DrawStringShadow(g, tx1, cx2 + 95 + 5, cy2 - 2
+									               , AppData.COLOR_BLACK,AppData.COLOR_WHITE
 										,4,9);
 								}
 								else
 								{
-									src.DrawStringBold(g, tx1, cx2 + 95 + 5, cy2 - 2
-									               , src.COLOR_BLACK,src.COLOR_WHITE
+									AppData.DrawStringBold(g, tx1, cx2 + 95 + 5, cy2 - 2
+									               , AppData.COLOR_BLACK,AppData.COLOR_WHITE
 										,4,9);
 								}
 							}
@@ -2088,7 +2088,7 @@ namespace form
 				int[] bbounds = apdat_.DrawBottomBox(g, (VIEW_W - 240) / 2 + 60, VIEW_H - 42 + 1);
 				g.PushFont(8);
 				TextLayout.Draw(g, text2, bbounds[0] + 3, bbounds[1] + 2
-				                , bbounds[2] - 6, bbounds[3] - 4, src.COLOR_BLACK, 1, TYPE_SHOP_MENU);
+				                , bbounds[2] - 6, bbounds[3] - 4, AppData.COLOR_BLACK, 1, TYPE_SHOP_MENU);
 				g.PopFont();
 			}
 			else
