@@ -514,7 +514,7 @@ public class AppData
 		}
 	}
 
-	// The row state the jobs change, table by table, in a fixed order (save and load share it).
+	// The row state the game changes, table by table, in a fixed order (save and load share it).
 	private int[] GetRowState(object row)
 	{
 		if (row is data.ChipModel cm) return new int[] { cm.state_, cm.new_ ? 1 : 0 };
@@ -1062,14 +1062,14 @@ public class AppData
 		return n;
 	}
 
-	// Facilities: every building but roads (model type 1) and gates (type 2).
+	// Facilities: every building but roads and gates.
 	public int GetBuildingNum()
 	{
 		int n = 0;
 		game.Map map = scene_.GetTownMap();
 		for (int i = 0; i < map.buildings_.Size(); ++i) {
 			int t = ((game.Building)map.buildings_.ElementAt(i)).GetModel().type_;
-			if (t != 1 && t != 2) ++n;
+			if (t != game.Map.TYPE_ROAD && t != game.Map.TYPE_IRIGUCHI) ++n;
 		}
 		return n;
 	}
@@ -1167,7 +1167,7 @@ public class AppData
 		for (int i = 0; i < map.buildings_.Size(); ++i) {
 			game.Building b = (game.Building)map.buildings_.ElementAt(i);
 			int t = b.GetModel().type_;
-			if (b.hatake_ == null && t != 1 && t != 2 && InArea(b, xi, yi, r)) list.AddElement(b);
+			if (b.hatake_ == null && t != game.Map.TYPE_ROAD && t != game.Map.TYPE_IRIGUCHI && InArea(b, xi, yi, r)) list.AddElement(b);
 		}
 		return list;
 	}

@@ -111,7 +111,7 @@ namespace game
 
 		public void Draw(bririlin.unity.ui.Graphics g, float x, float y, int anim, int frame, int frame2, int[] opt)
 		{
-			g.DrawString(GetName(), x, y, bririlin.unity.ui.Graphics.HCENTER | 64);
+			g.DrawString(GetName(), x, y, bririlin.unity.ui.Graphics.HCENTER | bririlin.unity.ui.Graphics.BOTTOM);
 		}
 
 		public void DrawHuman(bririlin.unity.ui.Graphics g, float x, float y, int anim, int frame)
