@@ -97,7 +97,7 @@ namespace data
 		}
 
 		/// <summary>Keeps the result when it beats the best score.</summary>
-		public void SetBest(int point, int syuruiNum, int num, int b, int g, int s, int v)
+		public void SetBest(int point, int syuruiNum, int num, int para0, int para1, int para2, int para3)
 		{
 			if (point <= best_) {
 				return;
@@ -105,10 +105,10 @@ namespace data
 			best_ = point;
 			bestSyuruiNum_ = syuruiNum;
 			bestNum_ = num;
-			bestPara0_ = b;
-			bestPara1_ = g;
-			bestPara2_ = s;
-			bestPara3_ = v;
+			bestPara0_ = para0;
+			bestPara1_ = para1;
+			bestPara2_ = para2;
+			bestPara3_ = para3;
 		}
 
 		/// <summary>The prize: bonusValue_ added to the bonus param of every judged field data or of every facility.</summary>

@@ -127,7 +127,7 @@ public class GameForm : MyFormBase
 			subForm.mapchip_ = chip;
 			Push(subForm);
 		} else if (item != null) {
-			chip.map_.AddMapHistory(bririlin.unity.util.StringUtil.Replace(LT("<0>を使いました。"), item.name_), null, -1, 0);
+			chip.map_.AddMapHistory(LT("<0>を使いました。", item.name_), null, -1, 0);
 		}
 	}
 

@@ -143,13 +143,12 @@ public static class Program
 	static string DescribeForms()
 	{
 		form.FormManager formMan = form.FormManager.GetInstance();
-		FieldInfo typeField = FindField(typeof(form.SubForm), "type_");
 		string text = "forms:";
 		for (int i = 0; i < formMan.GetFormsNum(); i++) {
 			bririlin.unity.form.FormBase f = formMan.GetForm(i);
 			text += " " + f.GetType().Name;
-			if (f is form.SubForm) {
-				text += "(" + typeField.GetValue(f) + ")";
+			if (f is form.SubForm sub) {
+				text += "(" + sub.type_ + ")";
 			}
 		}
 		return text;

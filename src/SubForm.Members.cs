@@ -490,7 +490,7 @@ public partial class SubForm : MyFormBase
 	public void DrawMonthlySales(Graphics g, int x, int y, int value, int kind, int max)
 	{
 		g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-		g.DrawString((long)Math.Min(value, max), x + 180, y + 4, Graphics.RIGHT | Graphics.TOP);
+		g.DrawString(Math.Min(value, max), x + 180, y + 4, Graphics.RIGHT | Graphics.TOP);
 	}
 
 	public int GetBoxFooterY(int boxBottom)
