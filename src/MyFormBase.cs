@@ -99,7 +99,7 @@ public class MyFormBase : bririlin.unity.form.FormBase
 		return LT(fmt, value.ToString());
 	}
 
-	// Font spec "size,style,offset" as the Graphics stand-in takes it.
+	// Font spec "size,style,offset" as Graphics takes it.
 	public static string LF(string spec)
 	{
 		return spec;

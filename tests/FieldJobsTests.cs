@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-// Screens.md jobs 19-23 and 25: fields, things raised, growth results, customers, spot dictionary, farm rename.
+// Fields, things raised, growth results, customers, spot dictionary, farm rename.
 public class FieldJobsTests
 {
 	// Shop -> 建築する -> 畑・牧場 tab -> 畑 -> 建てる, a field at 6,5; then a map tap on it -> BUILD_INFO ->

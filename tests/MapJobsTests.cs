@@ -1,8 +1,8 @@
 using System.Linq;
 using Xunit;
 
-// Jobs 6, 7, 8, 24, 29 (build, demolish / rearrange, facility details and products, facility list jump,
-// event corner) and the build rules.
+// Build, demolish / rearrange, facility details and products, facility list jump, event corner, and the
+// build rules.
 public class MapJobsTests
 {
 	// Shop menu -> 建築する -> build list (施設 tab), the two tutorial talks closed.

@@ -37,7 +37,7 @@ public static class Play
 		return output.ToString();
 	}
 
-	// In the jobs' tests an exception in a frame is a fault.
+	// An exception in a frame fails the test.
 	static string NoFault(string output)
 	{
 		Xunit.Assert.DoesNotContain("\nexception: ", output);

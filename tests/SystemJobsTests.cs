@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Jobs 2-5, 31, 34, 35 (base menu, title flow, clear points and carry-over) and the save/load rules.
+// Base menu, title flow, clear points and carry-over, and the save/load rules.
 public class SystemJobsTests
 {
 	// Builds a shop (money 3000 -> 2200) through the shop menu, then saves from the base menu.
@@ -75,7 +75,7 @@ public class SystemJobsTests
 		Assert.True(Play.Data().ExistSaveData());
 	}
 
-	// What the simulation and the jobs leave running: a grown field, an entered contest, a rank-up challenge,
+	// What the simulation and the screens leave running: a grown field, an entered contest, a rank-up challenge,
 	// a second staff member's development, a town item and a held corner (the new game has the applicants).
 	static void Running(main.AppData d)
 	{
