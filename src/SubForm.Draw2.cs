@@ -1,6 +1,3 @@
-using System;
-
-
 using System.Linq;
 
 using bririlin;
@@ -8,8 +5,6 @@ using bririlin.unity.ui;
 using bririlin.unity.surface;
 using bririlin.unity.graph;
 using bririlin.unity.util;
-
-using game;
 
 using data;
 

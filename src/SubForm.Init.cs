@@ -1,5 +1,4 @@
 namespace form {
-using System;
 
 public partial class SubForm : MyFormBase
 {

@@ -8,7 +8,6 @@ using bririlin.unity.util;
 using lobi;
 using main;
 using data;
-using bririlin.common;
 using bririlin.unity;
 using system.panel;
 
