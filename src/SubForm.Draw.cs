@@ -375,7 +375,7 @@ namespace form
 						if (mh == 0)
 						{
 							apdat_.GetFirstResident().Draw(g, menuX + 16, menuY + menuH0 - 12,
-							105, 0, (int[]) null);
+							105, 0, null);
 						}
 						else if (mh == 1)
 						{
@@ -623,7 +623,7 @@ namespace form
 							Human h = (Human) ary1_.ElementAt(mq);
 							int mqx = menuX + 10 + mq * 14;
 							int mqy = menuY + menuH0 + 5;
-							h.Draw(g, mqx, mqy, 9, 0, (int[]) null);
+							h.Draw(g, mqx, mqy, 9, 0, null);
 						}
 					}
 					else if (mh == 1)
@@ -1120,7 +1120,7 @@ namespace form
 				{
 					int di = 1;
 					g.DrawString(human_.GetName(), x + 134, y + boxH - 16 - 4, 66);
-					human_.Draw(g, x + TYPE_SOUBI_HENKOU, y + boxH - 16, di, 0, (int[]) null);
+					human_.Draw(g, x + TYPE_SOUBI_HENKOU, y + boxH - 16, di, 0, null);
 				}
 				else
 				{

@@ -1732,7 +1732,7 @@ namespace form {
 					// A contest is greyed out when another contest is running or its state is 2.
 					// The comparison is by reference.
 					bool isParticipate = true;
-					if( (apdat_.contest_!=null) && ((object)list!=(object)apdat_.contest_.data_) ){
+					if( (apdat_.contest_!=null) && (list!=apdat_.contest_.data_) ){
 						isParticipate=false;
 					}
 					if( list.state_==2 ){
