@@ -265,13 +265,13 @@ namespace game
 				list.AddElement(b);
 			}
 			for (int i = 0; i < list.Size(); ++i) {
-				Building x = list.ElementAt(i);
-				for (int j = 0; x.hatake_ != null && j < x.hatake_.buildings_.Size(); ++j) {
-					if (!list.Contains(x.hatake_.buildings_.ElementAt(j))) {
-						list.AddElement(x.hatake_.buildings_.ElementAt(j));
+				Building building = list.ElementAt(i);
+				for (int j = 0; building.hatake_ != null && j < building.hatake_.buildings_.Size(); ++j) {
+					if (!list.Contains(building.hatake_.buildings_.ElementAt(j))) {
+						list.AddElement(building.hatake_.buildings_.ElementAt(j));
 					}
 				}
-				UpdateLinks(x);
+				UpdateLinks(building);
 			}
 		}
 
